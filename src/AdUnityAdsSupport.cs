@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+
+public class AdUnityAdsSupport : IAdsSupport
+{
+    AdsManager admanager = null;
+
+    public void InitializeSDK() {
+        admanager = AdsManager.Instance();
+
+        if (Advertisement.isSupported) {
+            string app_id = admanager.ads_key.adsKey.unity_ads_sdk.ads_id;
+
+            /// Initialize unity ads and unity videos
+            Advertisement.Initialize(app_id, false);
+        }
+#if UNITY_ANDROID
+#else
+        else {
+            Debug.Log("Platform not supported");
+        }
+#endif
+    }
+
+    public bool RequestRewardVideo() {
+        return Advertisement.IsReady();
+    }
+
+    public void ShowRewardVideo() {
+        if (RequestRewardVideo()) {
+
+            bool resultBool = true;
+
+            Advertisement.Show(string.Empty, new ShowOptions
+            {
+                resultCallback = result =>
+                {
+                    switch (result) {
+                        case UnityEngine.Advertisements.ShowResult.Finished:
+                            resultBool = true;
+                            AdsManagerEventlistener.OnUnityadsVideoComplate();
+                            break;
+                        case UnityEngine.Advertisements.ShowResult.Failed:
+                            resultBool = false;
+                            break;
+                        case UnityEngine.Advertisements.ShowResult.Skipped:
+                            resultBool = false;
+                            break;
+                    }
+
+                    if (!resultBool) {
+                        AdsManagerEventlistener.OnUnityadsVideoFailed();
+                    }
+
+                }
+            });
+        }
+    }
+
+    public ADVERTISE RequestRewardVideoSpecific() {
+        return ADVERTISE.UNITYADS;
+    }
+}

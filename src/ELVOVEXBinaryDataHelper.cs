@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Newtonsoft.Json;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+
+public class ELVOVEXBinaryDataHelper
+{
+	/// <summary>
+	/// Restricts what the formatter may build: only byte[] resolves, and any other type name in the
+	/// file throws SerializationException instead of constructing that type.
+	/// </summary>
+	private sealed class ByteArrayOnlyBinder : SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			if (typeName == typeof(byte[]).FullName) {
+				return typeof(byte[]);
+			}
+			throw new SerializationException("Unexpected type in save data: " + typeName);
+		}
+	}
+
+	public static byte[] GetCompressByte(string string_data)
+	{
+		// Non-ASCII characters in the JSON become '?' here, and the change is not reversed on
+		// load.
+		byte[] source = Encoding.ASCII.GetBytes(string_data);
+		return source;
+	}
+
+	public static void WriteBinaryData(string path, string Data)
+	{
+		
+		if(File.Exists(path)){
+			File.Delete(path);
+		}
+
+		var compressStrream 	= GetCompressByte(Data);
+		// The bytes are stored as a BinaryFormatter byte[] record, so the file must be read back
+		// through LoadFromBinaryToString.
+		BinaryFormatter bf		= new BinaryFormatter();  
+        FileStream file			= System.IO.File.Create(path); 
+		bf.Serialize(file, compressStrream);
+		file.Close();
+
+	}
+
+	public static string LoadFromBinaryToString(string path)
+	{
+
+		// A missing file gives an empty string, which callers treat as a new player.
+		if (!File.Exists(path)){
+			return string.Empty;
+		}
+		var binaryFormatter = new BinaryFormatter();
+		// Must be set before Deserialize, or the type check does not apply.
+		binaryFormatter.Binder = new ByteArrayOnlyBinder();
+		FileStream file1 				= File.Open(path, FileMode.Open);
+		var Data_binary 				= (byte[]) binaryFormatter.Deserialize(file1);
+		file1.Close();
+		var Data_deserial_to_string 	= Encoding.ASCII.GetString(Data_binary);
+		return Data_deserial_to_string;
+
+	}
+
+
+
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using Fenvivan.MatchFruit;
+
+/// <summary>
+/// Migration from 200 to 300. Its completion log text reads 200 to 210 and does not match these
+/// versions.
+/// </summary>
+public class StrategyUnity200ToUnityV300 : StrategyUnity200ToUnityV210
+{
+	#region implemented abstract members of ELVOVEXMigrationStrategyTemplate
+
+	public override void PrepareMigration ()
+	{
+
+	}
+
+	public override void OnMigrationCompleted ()
+	{
+		Debug.Log ("Strategy Strategy Unity V200 To Unity V210");
+	}
+
+	public override void PerformMigration ()
+	{
+		Debug.Log ("perform migration");
+	}
+
+	public override int targetVersion ()
+	{
+		return 300;
+	}
+
+	public override int installedVersion ()
+	{
+		return 200;
+	}
+
+	#endregion
+}

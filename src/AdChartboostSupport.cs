@@ -19,6 +19,26 @@ public class AdChartboostSupport : IAdsSupport
         // Caches one rewarded video at the default location, which the ready check and show also
         // use.
         CBExternal.cacheRewardedVideo(CBLocation.Default);
+        // Static handlers, so a second initialisation does not report a video twice.
+        Chartboost.didCompleteRewardedVideo -= OnCompleteRewardedVideo;
+        Chartboost.didCompleteRewardedVideo += OnCompleteRewardedVideo;
+        Chartboost.didDismissRewardedVideo -= OnDismissRewardedVideo;
+        Chartboost.didDismissRewardedVideo += OnDismissRewardedVideo;
+    }
+
+    /// <summary>
+    /// Set by a completed video, so its dismissal that follows is not reported as a failure.
+    /// </summary>
+    static bool is_video_completed = false;
+
+    static void OnCompleteRewardedVideo(CBLocation location, int reward) {
+        is_video_completed = true;
+        if (AdsManagerEventlistener.OnChartboostVideoComplete != null) AdsManagerEventlistener.OnChartboostVideoComplete();
+    }
+
+    static void OnDismissRewardedVideo(CBLocation location) {
+        if (!is_video_completed && AdsManagerEventlistener.OnChartboostVideoFailed != null) AdsManagerEventlistener.OnChartboostVideoFailed();
+        is_video_completed = false;
     }
 
     public bool RequestRewardVideo() {

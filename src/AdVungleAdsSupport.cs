@@ -19,10 +19,20 @@ public class AdVungleAdsSupport : IAdsSupport
         is_reward_video_loaded = false;
     }
 
+    private static void onAdFinishedEvent(AdFinishedEventArgs args) {
+        if (args.IsCompletedView) {
+            if (AdsManagerEventlistener.OnVungleVideoComplete != null) AdsManagerEventlistener.OnVungleVideoComplete();
+        }
+        else if (AdsManagerEventlistener.OnVungleVideoFailed != null) AdsManagerEventlistener.OnVungleVideoFailed();
+    }
+
     public void InitializeSDK() {
         /// Initialize vungle video sdks
         Vungle.onCachedAdAvailableEvent += onCachedAdAvailableEvent;
         Vungle.onAdEndedEvent += onUnCachedAd;
+        // Static handler, so a second initialisation does not report a video twice.
+        Vungle.onAdFinishedEvent -= onAdFinishedEvent;
+        Vungle.onAdFinishedEvent += onAdFinishedEvent;
 
         ads_manager = AdsManager.Instance();
 

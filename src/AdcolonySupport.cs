@@ -17,6 +17,13 @@ public class AdcolonySupport : IAdsSupport
         return string.IsNullOrEmpty(arg1) || string.IsNullOrEmpty(arg2);
     }
 
+    private static void OnV4VCResult(bool success, string name, int amount) {
+        if (success) {
+            if (AdsManagerEventlistener.OnAdcolonyVideoComplete != null) AdsManagerEventlistener.OnAdcolonyVideoComplete();
+        }
+        else if (AdsManagerEventlistener.OnAdcolonyVideoFailed != null) AdsManagerEventlistener.OnAdcolonyVideoFailed();
+    }
+
     public void InitializeSDK() {
         ads_manager = AdsManager.Instance();
 
@@ -27,6 +34,7 @@ public class AdcolonySupport : IAdsSupport
 
         // The zone passed here is the one later checked by IsV4VCAvailable and shown by ShowV4VC.
         AdColony.Configure(version, app_id, zone_ids);
+        AdColony.OnV4VCResult = OnV4VCResult;
     }
 
     public bool RequestRewardVideo() {

@@ -267,7 +267,7 @@ public class ELVOVEXGameSystem : MonoBehaviour
                     ELVOVEXBatchService.gemBonus = 0;
                     ELVOVEXGameData.Instance.saveLoadData.SaveLocal();
                 }
-                else if (_result == SERVERCONFLICTRESULTS.NO_CONFLICT)
+                else if (_result == SERVERCONFLICTRESULTS.LOCAL_DATA)
                 {
                     foreach (var i in ELVOVEXGameData.Instance.matchFruitData._dictionary_LevelSelect.Keys)
                     {

@@ -97,7 +97,7 @@ public class ELVOVEXGifeVideoAds : MonoBehaviour
 	}
 
 	public void ShowVideo(RectTransform button) { 
-		if(LevelManager.THIS.gameStatus != GameState.Playing && LevelManager.THIS.gameStatus != GameState.Prepare)
+		if(LevelManager.THIS.gameStatus != GameState.Playing && LevelManager.THIS.gameStatus != GameState.PrepareGame)
 			return;
 		isClick = true;
 		if (button.GetComponent<Animator>() != null)

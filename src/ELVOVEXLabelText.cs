@@ -19,7 +19,7 @@ public class ELVOVEXLabelText : MonoBehaviour {
 			ELVOVEXGameLanguage lst = ELVOVEXGameData.Instance.gameLanguage;
 			// Placeholder that shows up only if no branch assigns the text.
 			string text = "?$?" + name;
-			if(LevelManager.THIS.limitType == LimitType.Moves)
+			if(LevelManager.THIS.limitType == LIMIT.MOVES)
 			{
 				text = lst.move;
 			}

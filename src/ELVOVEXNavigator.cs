@@ -320,7 +320,7 @@ public class ELVOVEXNavigator : MonoBehaviour
                 {
                     accept();
                     ClearBackDialog();
-                    _dialogCloudConflict.transform.GetChild(0).GetComponent<ELVOVEXDialogAnimationController>().CloseDialog(null);
+                    _dialogCloudConflict.transform.GetChild(0).GetComponent<ELVOVEXDialogAnimationController>().CloseDialog(oncomplete: null);
                 });
             });
 
@@ -331,7 +331,7 @@ public class ELVOVEXNavigator : MonoBehaviour
                 {
                     deny();
                     ClearBackDialog();
-                    _dialogCloudConflict.transform.GetChild(0).GetComponent<ELVOVEXDialogAnimationController>().CloseDialog(null);
+                    _dialogCloudConflict.transform.GetChild(0).GetComponent<ELVOVEXDialogAnimationController>().CloseDialog(oncomplete: null);
                 });
             });
         }

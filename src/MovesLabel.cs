@@ -8,7 +8,7 @@ public class MovesLabel : MonoBehaviour
 	{
 		// Move limits use sprites[0], others sprites[1]. Nothing changes without a LevelManager.
 		if ( null != LevelManager.THIS ) {
-			if ( LevelManager.LimitType.Move == LevelManager.THIS.limitType ) {
+			if ( LIMIT.MOVES == LevelManager.THIS.limitType ) {
 				GetComponent<UnityEngine.UI.Image>().sprite = sprites[0];
 			} else {
 				GetComponent<UnityEngine.UI.Image>().sprite = sprites[1];

@@ -1,0 +1,40 @@
+/// <summary>
+/// The player's purse and lives as the level screen sees them, kept in ELVOVEXGameData.
+/// </summary>
+public class InitScript
+{
+	static InitScript _instance;
+
+	public static InitScript Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = new InitScript();
+			}
+			return _instance;
+		}
+	}
+
+	public static int Gems
+	{
+		get { return ELVOVEXGameData.Instance.matchFruitData.game_gems; }
+		set { ELVOVEXGameData.Instance.matchFruitData.game_gems = value; }
+	}
+
+	public int CapOfLife
+	{
+		get { return ELVOVEXGameData.DEFAULT_MAX_LIFE; }
+	}
+
+	public int GetLife()
+	{
+		return ELVOVEXGameData.Instance._life_counter;
+	}
+
+	public void CallFBLogin()
+	{
+		ELVOVEXGameSystem.Instance.LoginFacebook();
+	}
+}

@@ -46,7 +46,8 @@ namespace Prime31
 	public static class GoogleIAB
 	{
 		private const int UserCanceled = 1;
-		private static readonly List<GooglePurchase> _owned = new List<GooglePurchase>();
+		// Replaced, never changed in place, so a test world's reset of statics brings back the empty first value.
+		private static GooglePurchase[] _owned = new GooglePurchase[0];
 		private static bool _bound;
 		private static bool _paid;
 
@@ -92,7 +93,7 @@ namespace Prime31
 					productId = sku,
 					purchaseState = GooglePurchase.GooglePurchaseState.Purchased
 				};
-				_owned.Add(purchase);
+				_owned = _owned.Concat(new[] { purchase }).ToArray();
 				GoogleIABManager.PurchaseSucceeded(purchase);
 			});
 		}
@@ -107,7 +108,7 @@ namespace Prime31
 					GoogleIABManager.ConsumeFailed("Item not owned: " + sku);
 					return;
 				}
-				_owned.Remove(owned);
+				_owned = _owned.Where(p => p != owned).ToArray();
 				GoogleIABManager.ConsumeSucceeded(owned);
 			});
 		}

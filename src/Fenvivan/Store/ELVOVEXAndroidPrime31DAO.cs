@@ -20,10 +20,8 @@ namespace Fenvivan.Store
         private SMPIStoreEventDelegate _storeEventDelegate;
         private ELVOVEXStoreItemGameProvider _storeItemGameProvider;
         private List<ELVOVEXStoreItems> _storeItems = new List<ELVOVEXStoreItems>();
-        // Billing events are static and reach every DAO, so each one answers only its own requests.
-        private bool _isPulling;
+        // A restore and a pull both query the inventory; this tells their answers apart.
         private bool _isRestoring;
-        private String _purchasingItemId;
 
         public ELVOVEXAndroidPrime31DAO(String publicKey)
         {
@@ -47,14 +45,11 @@ namespace Fenvivan.Store
             _storeItemGameProvider = provider;
             List<String> skus = new List<String>(provider.GetItemsGameConsumableIdentifier());
             skus.AddRange(provider.GetItemsGameNonConsumableIdentifier());
-
-            _isPulling = true;
             GoogleIAB.queryInventory(skus.ToArray());
         }
 
         public void PerformPurchase(String itemId)
         {
-            _purchasingItemId = itemId;
             GoogleIAB.purchaseProduct(itemId);
         }
 
@@ -80,12 +75,7 @@ namespace Fenvivan.Store
                 _storeEventDelegate.DidRestoreItemsCompleted(restoredItems);
                 return;
             }
-            if (!_isPulling)
-            {
-                return;
-            }
 
-            _isPulling = false;
             _storeItems = new List<ELVOVEXStoreItems>();
             foreach (GoogleSkuInfo sku in skus)
             {
@@ -110,9 +100,8 @@ namespace Fenvivan.Store
                 _isRestoring = false;
                 _storeEventDelegate.DidRestoreItemsFailed();
             }
-            else if (_isPulling)
+            else
             {
-                _isPulling = false;
                 _storeEventDelegate.DidPulledItemsFailed();
             }
         }
@@ -123,28 +112,18 @@ namespace Fenvivan.Store
         /// </summary>
         void OnPurchaseSucceeded(GooglePurchase purchase)
         {
-            if (_purchasingItemId != purchase.productId)
-            {
-                return;
-            }
-            if (_storeItemGameProvider != null && _storeItemGameProvider.GetItemsGameConsumableIdentifier().Contains(purchase.productId))
+            if (_storeItemGameProvider.GetItemsGameConsumableIdentifier().Contains(purchase.productId))
             {
                 GoogleIAB.consumeProduct(purchase.productId);
             }
             else
             {
-                _purchasingItemId = null;
                 _storeEventDelegate.DidPurchaseELVOVEXItem(GetStoreItem(purchase.productId));
             }
         }
 
         void OnPurchaseFailed(String error, int response)
         {
-            if (_purchasingItemId == null)
-            {
-                return;
-            }
-            _purchasingItemId = null;
             if (response == BILLING_RESPONSE_RESULT_USER_CANCELED || response == IABHELPER_USER_CANCELLED)
             {
                 _storeEventDelegate.DidCancelPurchased(error);
@@ -157,21 +136,11 @@ namespace Fenvivan.Store
 
         void OnConsumePurchaseSucceeded(GooglePurchase purchase)
         {
-            if (_purchasingItemId != purchase.productId)
-            {
-                return;
-            }
-            _purchasingItemId = null;
             _storeEventDelegate.DidPurchaseELVOVEXItem(GetStoreItem(purchase.productId));
         }
 
         void OnConsumePurchaseFailed(String error)
         {
-            if (_purchasingItemId == null)
-            {
-                return;
-            }
-            _purchasingItemId = null;
             _storeEventDelegate.DidFailedPurchased(error, IABHELPER_UNKNOWN_ERROR);
         }
 

@@ -19,10 +19,7 @@ public class AdChartboostSupport : IAdsSupport
         // Caches one rewarded video at the default location, which the ready check and show also
         // use.
         CBExternal.cacheRewardedVideo(CBLocation.Default);
-        // Static handlers, so a second initialisation does not report a video twice.
-        Chartboost.didCompleteRewardedVideo -= OnCompleteRewardedVideo;
         Chartboost.didCompleteRewardedVideo += OnCompleteRewardedVideo;
-        Chartboost.didDismissRewardedVideo -= OnDismissRewardedVideo;
         Chartboost.didDismissRewardedVideo += OnDismissRewardedVideo;
     }
 

@@ -30,8 +30,6 @@ public class AdVungleAdsSupport : IAdsSupport
         /// Initialize vungle video sdks
         Vungle.onCachedAdAvailableEvent += onCachedAdAvailableEvent;
         Vungle.onAdEndedEvent += onUnCachedAd;
-        // Static handler, so a second initialisation does not report a video twice.
-        Vungle.onAdFinishedEvent -= onAdFinishedEvent;
         Vungle.onAdFinishedEvent += onAdFinishedEvent;
 
         ads_manager = AdsManager.Instance();

@@ -12,6 +12,12 @@ public class ELVOVEXMoregameButtonEvent : MonoBehaviour
     public Image border_image;
     public string storeURL;
 
+    void Awake()
+    {
+        // The button's click hands on to OpenStore, for the placeholders filled later too.
+        GetComponent<Button>().onClick.AddListener(OpenStore);
+    }
+
     /// <summary>
     /// Opens the promoted game's store page; a loading placeholder has none yet and does nothing.
     /// </summary>

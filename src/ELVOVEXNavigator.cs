@@ -86,7 +86,7 @@ public class ELVOVEXNavigator : MonoBehaviour
     /// </summary>
     public void SetDialogState(Action callBack)
     {
-        if (_gameState != GameState.DIALOG && _gameState != GameState.SUB_DIALOG)
+        if (_gameState != GameState.DIALOG && _gameState != GameState.SUB_DIALOG && _gameState != GameState.SUB_IN_DIALOG)
         {
             _pauseState = _gameState;
             _gameState = GameState.DIALOG;

@@ -13,12 +13,6 @@ public class ShowVideo : MonoBehaviour
         get { return AdsManager.Instance().IsLoadRewardVideoCompleted(); }
     }
 
-    void Start()
-    {
-        // Starts the networks early so a video is cached before the first offer.
-        AdsManager.Instance();
-    }
-
     /// <summary>
     /// Silences sound and music, then shows the next ready video; ELVOVEXVideoListener restores the
     /// sound when the video ends.

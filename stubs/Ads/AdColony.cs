@@ -26,7 +26,7 @@ public static class AdColony
 		Debug.Log("[AdColony] showing V4VC video in zone " + zoneId);
 		StandInLater.Run(() =>
 		{
-			if (OnV4VCResult != null) OnV4VCResult(true, string.Empty, 0);
+			if (OnV4VCResult != null) OnV4VCResult(!AdsStandIn.NoFill("adcolony"), string.Empty, 0);
 		});
 		return true;
 	}

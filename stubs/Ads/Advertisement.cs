@@ -37,7 +37,7 @@ namespace UnityEngine.Advertisements
 			Debug.Log("[UnityAds] show " + (string.IsNullOrEmpty(placementId) ? "default placement" : placementId) + (ready ? string.Empty : ": not ready"));
 			StandInLater.Run(() =>
 			{
-				if (options != null && options.resultCallback != null) options.resultCallback(ready ? ShowResult.Finished : ShowResult.Failed);
+				if (options != null && options.resultCallback != null) options.resultCallback(ready && IsReady() ? ShowResult.Finished : ShowResult.Failed);
 			});
 		}
 	}

@@ -61,7 +61,7 @@ namespace ChartboostSDK
 			Debug.Log("[Chartboost] showing rewarded video at " + location);
 			StandInLater.Run(() =>
 			{
-				if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 0);
+				if (!AdsStandIn.NoFill("chartboost") && didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 0);
 				if (didDismissRewardedVideo != null) didDismissRewardedVideo(location);
 				// The SDK caches the next video by itself.
 				Cache(location);

@@ -23,7 +23,7 @@ public static class Vungle
 		Debug.Log("[Vungle] playing ad");
 		StandInLater.Run(() =>
 		{
-			if (onAdFinishedEvent != null) onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = true });
+			if (onAdFinishedEvent != null) onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = !AdsStandIn.NoFill("vungle") });
 			if (onAdEndedEvent != null) onAdEndedEvent();
 			Cache();
 		});

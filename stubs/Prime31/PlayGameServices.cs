@@ -52,6 +52,12 @@ namespace Prime31
 
 		public static void loadSnapshot(string snapshotName)
 		{
+			// Without a connection the download never comes back (the game times the pull out).
+			if (Application.internetReachability == NetworkReachability.NotReachable)
+			{
+				Debug.Log("[PlayGameServices] no connection: snapshot " + snapshotName + " is not loaded");
+				return;
+			}
 			StandInLater.Run(() =>
 			{
 				if (_folder == null)

@@ -18,6 +18,8 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
         static string _pendingScene;
         internal static double _time, _realTime;
+        /// <summary>How many times ResetWorld ran: what was owed to an older world is dropped.</summary>
+        internal static int _worlds;
 
         public static event Action Tick;
 
@@ -88,7 +90,7 @@ namespace UnityEngine
             foreach (Component c in _live) c._destroyed = true;
             _objects.Clear(); _live.Clear(); _routines.Clear(); _invokes.Clear(); _destroys.Clear();
             _pendingScene = null;
-            _time = 0; _realTime = 0;
+            _time = 0; _realTime = 0; _worlds++;
             Time.frameCount = 0; Time.deltaTime = 0f; Time.unscaledDeltaTime = 0f; Time.timeScale = 1f;
             PlayerPrefs._cache = null;
             Input.Clear();

@@ -110,6 +110,19 @@ namespace UnityEngine.UI
         public Vector2 cellSize { get { return _cellSize; } set { _cellSize = value; } }
         public Vector2 spacing { get { return _spacing; } set { _spacing = value; } }
         public int constraintCount { get { return _constraintCount; } set { _constraintCount = Math.Max(1, value); } }
+
+        // Each frame the active children fill columns of constraintCount rows, from the top left.
+        void Update()
+        {
+            int i = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf || !(child is RectTransform rect)) continue;
+                rect.anchoredPosition = new Vector2(padding.left + (i / _constraintCount) * (_cellSize.x + _spacing.x),
+                    -padding.top - (i % _constraintCount) * (_cellSize.y + _spacing.y));
+                i++;
+            }
+        }
     }
 
     public class ScrollRect : MonoBehaviour

@@ -61,8 +61,13 @@ namespace UnityEngine
             return uri;
         }
 
+        /// <summary>Stand-in only: requests sent and not yet answered, so a stepped clock can wait for real replies.</summary>
+        public static int InFlight { get { return _inFlight; } }
+        static int _inFlight;
+
         async Task Send(HttpRequestMessage request)
         {
+            System.Threading.Interlocked.Increment(ref _inFlight);
             try
             {
                 using (HttpResponseMessage response = await _client.SendAsync(request).ConfigureAwait(false))
@@ -73,6 +78,7 @@ namespace UnityEngine
             }
             catch (Exception e) { _error = e.Message; }
             _done = true;
+            System.Threading.Interlocked.Decrement(ref _inFlight);
         }
 
         public string url { get { return _url; } }

@@ -16,11 +16,6 @@ namespace Fenvivan.Advertise
             MoPub.RequestInterstitialAd(INTERSTITIAL_AD_UNIT_ID);
         }
 
-        void OnDestroy()
-        {
-            MoPubManager.OnInterstitialDismissedEvent -= OnInterstitialDismissed;
-        }
-
         /// <summary>
         /// Loads the next one as soon as the shown one is closed.
         /// </summary>

@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace MatchFruit.Tests
+{
+    /// <summary>The start, home and back-key jobs: loading screen, home menu, navigator dialogs.</summary>
+    public class StartTests
+    {
+        // The scenes as examples/Host builds them; Loads counts each scene's loads.
+        static readonly Dictionary<string, int> Loads = new Dictionary<string, int>();
+
+        static void Set(Component c, string field, object value)
+        {
+            c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
+        }
+
+        static GameObject Inactive(string name, Transform parent)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            if (parent != null) go.transform.SetParent(parent);
+            return go;
+        }
+
+        static void Start()
+        {
+            Loads.Clear();
+            PlayerLoop.RegisterScene("main", () => { Count("main"); BuildMain(); });
+            PlayerLoop.RegisterScene("game", () => { Count("game"); BuildGame(); });
+            GameObject prefabs = Inactive("Prefabs", null);
+            GameObject soundBase = new GameObject("SoundBase");
+            soundBase.transform.SetParent(prefabs.transform);
+            soundBase.AddComponent<AudioSource>();
+            soundBase.AddComponent<SoundBase>();
+            GameObject loading = Inactive("LoadingScreen", null);
+            Set(loading.AddComponent<ELVOVEXLoadingScreen>(), "_prefab_soundBase", soundBase);
+            loading.SetActive(true);
+        }
+
+        static void Count(string scene) { Loads[scene] = Loads.TryGetValue(scene, out int n) ? n + 1 : 1; }
+        static int LoadsOf(string scene) { return Loads.TryGetValue(scene, out int n) ? n : 0; }
+
+        static void BuildMain()
+        {
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            GameObject canvas = Inactive("CanvasMenu", null);
+            canvas.AddComponent<RectTransform>();
+            canvas.AddComponent<Canvas>();
+            GameObject play = new GameObject("Play");
+            play.transform.SetParent(canvas.transform);
+            RectTransform playRect = play.AddComponent<RectTransform>();
+            play.AddComponent<Image>();
+            Button button = play.AddComponent<Button>();
+            GameObject help = new GameObject("NeedHelp");
+            help.transform.SetParent(canvas.transform);
+            ELVOVEXMenuControls menu = canvas.AddComponent<ELVOVEXMenuControls>();
+            Set(menu, "buttonPlay", playRect);
+            Set(menu, "needHelp", help.AddComponent<Text>());
+            button.onClick.AddListener(() => menu.Play(playRect));
+            canvas.SetActive(true);
+        }
+
+        static void BuildGame()
+        {
+            GameObject level = Inactive("LevelManager", null);
+            level.AddComponent<LevelManager>();
+            GUIEvents events = level.AddComponent<GUIEvents>();
+            GameObject pause = new GameObject("Pause");
+            pause.transform.SetParent(level.transform);
+            ELVOVEXPlayGroundNavigator navigator = level.AddComponent<ELVOVEXPlayGroundNavigator>();
+            Set(navigator, "_guiEvent", events);
+            Set(navigator, "_buttonPuase", pause.AddComponent<RectTransform>());
+            level.SetActive(true);
+        }
+
+        /// <summary>Starts the game and steps until the home menu has started.</summary>
+        static void StartToHome()
+        {
+            Start();
+            Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == 1 && Navigator.CurrentState == ELVOVEXNavigator.GameState.HOME, 300f));
+        }
+
+        static ELVOVEXNavigator Navigator { get { return ELVOVEXGameSystem.Instance._navigator; } }
+        static Transform Dialogs { get { return Navigator.transform.GetChild(0); } }
+        static string Text(Transform dialog, string path) { return dialog.Find(path).GetComponent<Text>().text; }
+
+        static StringWriter CaptureConsole()
+        {
+            StringWriter output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            return output;
+        }
+
+        static int Occurrences(StringWriter output, string text)
+        {
+            return output.ToString().Split('\n').Count(l => l.Contains(text));
+        }
+
+        [Theory]
+        [InlineData("wifi", 0, 15)]
+        [InlineData("wifi", 5, 20)]
+        [InlineData("none", 5, 15)]
+        public void NewPlayerGetsStartingGemsFromAppConfigurationAndVersion400ThenMainOnce(string internet, int batchBonus, int gems)
+        {
+            TestWorld.Reset();
+            Environment.SetEnvironmentVariable("UNITY_INTERNET", internet);
+            ELVOVEXBatchService.gemBonus = batchBonus;
+            Start();
+            ELVOVEXGameSystem system = ELVOVEXGameSystem.Instance;
+            Assert.NotNull(system._navigator);
+            Assert.NotNull(system.facebookService);
+            Assert.NotNull(system.appConfigConnection);
+            Assert.NotNull(ELVOVEXGameData.Instance.cloudService);
+            Assert.NotNull(SoundBase.Instance);
+            Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == 1, 300f));
+            Assert.Equal(gems, ELVOVEXGameData.Instance.matchFruitData.game_gems);
+            Assert.Equal(400, new FrantGardenVersionUpdateManager().GetInstalledVersion());
+            TestWorld.Run(12f);
+            Assert.Equal(1, LoadsOf("main"));
+        }
+
+        [Fact]
+        public void ExistingSaveLoadsAndMainLoadsOnceWhenThePullFails()
+        {
+            string first = TestWorld.Reset();
+            StartToHome();
+            ELVOVEXGameData.Instance.matchFruitData.game_gems = 42;
+            ELVOVEXGameData.Instance.saveLoadData.SaveLocal();
+            string second = TestWorld.Reset();
+            foreach (string file in Directory.GetFiles(first)) File.Copy(file, Path.Combine(second, Path.GetFileName(file)));
+
+            Start();
+            Assert.Equal(42, ELVOVEXGameData.Instance.matchFruitData.game_gems);
+            Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == 1, 9f));
+            TestWorld.Run(12f);
+            Assert.Equal(1, LoadsOf("main"));
+        }
+
+        [Fact]
+        public void HomeSetsNavigatorHelpTextAndInterstitialAndPlayLoadsGameOnce()
+        {
+            StringWriter output = CaptureConsole();
+            TextWriter console = Console.Out;
+            try
+            {
+                TestWorld.Reset();
+                Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "French");
+                StartToHome();
+                Assert.Same(Camera.main, Dialogs.GetComponent<Canvas>().worldCamera);
+                Assert.Equal("Besoin d'aide?", TestWorld.Find("CanvasMenu/NeedHelp").GetComponent<Text>().text);
+                Assert.Equal(1, Occurrences(output, "[Flurry] event Home Screen"));
+
+                // The app configuration shows one interstitial every third arrival at home.
+                for (int arrival = 2; arrival <= 3; arrival++)
+                {
+                    Application.LoadLevel("main");
+                    Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == arrival));
+                    TestWorld.Run(0.5f);
+                }
+                Assert.Equal(1, Occurrences(output, "[MoPub] showing interstitial"));
+
+                TestWorld.Click("CanvasMenu/Play");
+                TestWorld.Click("CanvasMenu/Play");
+                TestWorld.Run(2f);
+                Assert.Equal(1, LoadsOf("game"));
+                Assert.NotNull(LevelManager.THIS);
+                Assert.Equal(ELVOVEXNavigator.GameState.PLAY_GROUND, Navigator.CurrentState);
+            }
+            finally
+            {
+                Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+            }
+        }
+
+        [Fact]
+        public void BackKeyOnHomeOpensQuitDialogWhoseOkQuitsThroughTheBridge()
+        {
+            TestWorld.Reset();
+            StartToHome();
+            Input.PressKey(KeyCode.Escape);
+            TestWorld.Run(1f);
+            Transform quit = Dialogs.Find("Quit");
+            Assert.True(quit.gameObject.activeInHierarchy);
+            ELVOVEXGameLanguage language = ELVOVEXGameData.Instance.gameLanguage;
+            Assert.Equal(language.game_title, Text(quit, "Image/Title"));
+            Assert.Equal(language.confirm_exit, Text(quit, "Image/Text_Discription"));
+            Assert.Equal(language.dialog_native_ok, Text(quit, "Image/Ok/Text"));
+            Assert.Equal(ELVOVEXNavigator.GameState.DIALOG, Navigator.CurrentState);
+
+            // Back again closes it and returns home; a third press shows the same dialog again.
+            Input.PressKey(KeyCode.Escape);
+            TestWorld.Run(1f);
+            Assert.False(quit.gameObject.activeInHierarchy);
+            Assert.Equal(ELVOVEXNavigator.GameState.HOME, Navigator.CurrentState);
+            Input.PressKey(KeyCode.Escape);
+            TestWorld.Run(1f);
+            Assert.True(quit.gameObject.activeInHierarchy);
+            Assert.Single(Dialogs.Cast<Transform>().Where(t => t.name == "Quit"));
+
+            Assert.False(Application.HasQuit);
+            TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/Quit/Image/Ok");
+            TestWorld.Run(1f);
+            Assert.True(Application.HasQuit);
+        }
+
+        [Fact]
+        public void DialogsOpenWithTheirTextsOnceAndTheBusyBlockerIgnoresBack()
+        {
+            TestWorld.Reset();
+            StartToHome();
+            ELVOVEXGameLanguage language = ELVOVEXGameData.Instance.gameLanguage;
+            int accepted = 0, denied = 0;
+            for (int i = 0; i < 2; i++)
+            {
+                Navigator.ShowDialogNoInternet();
+                Navigator.ShowDialogStoreNotAvailable();
+                Navigator.ShowDialogBatch("Gift " + i, "5 gems " + i);
+                Navigator.ShowDialogCloudConflict(() => accepted++, () => denied++);
+                TestWorld.Run(1f);
+            }
+            foreach (string name in new[] { "NoInternet", "StoreNotAvailable", "Batch", "CloudConflict" })
+                Assert.Single(Dialogs.Cast<Transform>().Where(t => t.name == name && t.gameObject.activeSelf));
+            Assert.Equal(language.dialog_no_internet_connection, Text(Dialogs.Find("NoInternet"), "Image/Text_Discription"));
+            Assert.Equal(language.dialog_store_not_available, Text(Dialogs.Find("StoreNotAvailable"), "Image/Text_Discription"));
+            Assert.Equal("Gift 1", Text(Dialogs.Find("Batch"), "Image/Title"));
+            Assert.Equal("5 gems 1", Text(Dialogs.Find("Batch"), "Image/Text_Discription"));
+            Assert.Equal(language.dialog_batch_ok, Text(Dialogs.Find("Batch"), "Image/Ok/Text"));
+            Assert.Equal(language.synchronise_message, Text(Dialogs.Find("CloudConflict"), "Image/Text_Discription"));
+            // Four dialogs slid in: three levels pushed, the fourth replaces the top callback.
+            Assert.Equal(ELVOVEXNavigator.GameState.SUB_IN_DIALOG, Navigator.CurrentState);
+
+            TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/CloudConflict/Image/Ok");
+            TestWorld.Run(1f);
+            Assert.Equal(1, accepted);
+            Assert.Equal(0, denied);
+            Assert.False(Dialogs.Find("CloudConflict").gameObject.activeSelf);
+            Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
+
+            Navigator.SetBusy(true);
+            Input.PressKey(KeyCode.Escape);
+            TestWorld.Run(1f);
+            Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
+            Navigator.SetBusy(false);
+            Input.PressKey(KeyCode.Escape);
+            TestWorld.Run(1f);
+            Assert.Equal(ELVOVEXNavigator.GameState.DIALOG, Navigator.CurrentState);
+            Input.PressKey(KeyCode.Escape);
+            TestWorld.Run(1f);
+            Assert.Equal(ELVOVEXNavigator.GameState.HOME, Navigator.CurrentState);
+        }
+    }
+}

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Host;
 using Xunit;
 
 namespace MatchFruit.Tests
@@ -15,71 +16,16 @@ namespace MatchFruit.Tests
         // The scenes as examples/Host builds them; Loads counts each scene's loads.
         static readonly Dictionary<string, int> Loads = new Dictionary<string, int>();
 
-        static void Set(Component c, string field, object value)
-        {
-            c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
-        }
-
-        static GameObject Inactive(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            if (parent != null) go.transform.SetParent(parent);
-            return go;
-        }
-
         static void Start()
         {
             Loads.Clear();
-            PlayerLoop.RegisterScene("main", () => { Count("main"); BuildMain(); });
-            PlayerLoop.RegisterScene("game", () => { Count("game"); BuildGame(); });
-            GameObject prefabs = Inactive("Prefabs", null);
-            GameObject soundBase = new GameObject("SoundBase");
-            soundBase.transform.SetParent(prefabs.transform);
-            soundBase.AddComponent<AudioSource>();
-            soundBase.AddComponent<SoundBase>();
-            GameObject loading = Inactive("LoadingScreen", null);
-            Set(loading.AddComponent<ELVOVEXLoadingScreen>(), "_prefab_soundBase", soundBase);
-            loading.SetActive(true);
+            PlayerLoop.RegisterScene("main", () => { Count("main"); Scenes.BuildMain(); });
+            PlayerLoop.RegisterScene("game", () => { Count("game"); Scenes.BuildGame(); });
+            Scenes.BuildLoading();
         }
 
         static void Count(string scene) { Loads[scene] = Loads.TryGetValue(scene, out int n) ? n + 1 : 1; }
         static int LoadsOf(string scene) { return Loads.TryGetValue(scene, out int n) ? n : 0; }
-
-        static void BuildMain()
-        {
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            GameObject canvas = Inactive("CanvasMenu", null);
-            canvas.AddComponent<RectTransform>();
-            canvas.AddComponent<Canvas>();
-            GameObject play = new GameObject("Play");
-            play.transform.SetParent(canvas.transform);
-            RectTransform playRect = play.AddComponent<RectTransform>();
-            play.AddComponent<Image>();
-            Button button = play.AddComponent<Button>();
-            GameObject help = new GameObject("NeedHelp");
-            help.transform.SetParent(canvas.transform);
-            ELVOVEXMenuControls menu = canvas.AddComponent<ELVOVEXMenuControls>();
-            Set(menu, "buttonPlay", playRect);
-            Set(menu, "needHelp", help.AddComponent<Text>());
-            button.onClick.AddListener(() => menu.Play(playRect));
-            canvas.SetActive(true);
-        }
-
-        static void BuildGame()
-        {
-            GameObject level = Inactive("LevelManager", null);
-            level.AddComponent<LevelManager>();
-            GUIEvents events = level.AddComponent<GUIEvents>();
-            GameObject pause = new GameObject("Pause");
-            pause.transform.SetParent(level.transform);
-            ELVOVEXPlayGroundNavigator navigator = level.AddComponent<ELVOVEXPlayGroundNavigator>();
-            Set(navigator, "_guiEvent", events);
-            Set(navigator, "_buttonPuase", pause.AddComponent<RectTransform>());
-            level.SetActive(true);
-        }
 
         /// <summary>Starts the game and steps until the home menu has started.</summary>
         static void StartToHome()

@@ -1,11 +1,12 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MatchFruit.Tests.TestWorld;
 
 namespace MatchFruit.Tests
 {
@@ -30,7 +31,7 @@ namespace MatchFruit.Tests
             AdsStandIn.SetNoFill("adcolony", true);
             Assert.Equal(new[] { "vungle", "chartboost", "vungle" }, Enumerable.Range(0, 3).Select(i => show()));
             // With no fill anywhere only the video Vungle had cached is left.
-            foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
+            NoFill();
             Assert.Equal("vungle", show());
             Assert.False(video.ads);
             Assert.Null(show());
@@ -98,12 +99,12 @@ namespace MatchFruit.Tests
         public void GemRewardVideo_FailedOrMissing_OnlyClearsBusy(bool videoReady)
         {
             Start();
-            if (!videoReady) foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
+            if (!videoReady) NoFill();
             ELVOVEXVideoAvaribleDialog dialog = RewardDialog("MenuComplete", true);
             int gems = ELVOVEXGameData.Instance.matchFruitData.game_gems;
             dialog.ShowVideoAds(dialog.GetComponent<RectTransform>());
             Assert.Equal(videoReady, RunUntilShown());
-            foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
+            NoFill();
             TestWorld.Run(0.3f);
             Assert.False(Busy());
             Assert.Equal(gems, ELVOVEXGameData.Instance.matchFruitData.game_gems);
@@ -120,7 +121,7 @@ namespace MatchFruit.Tests
         {
             Start();
             ELVOVEXGameData.Instance.matchFruitData.game_gems = 20;
-            if (!videoReady) foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
+            if (!videoReady) NoFill();
             if (!online) Application.SetInternetReachability(NetworkReachability.NotReachable);
             RewardDialog(menu, playground, price);
             Assert.Equal(panel, Find(menu + "/Dialog/Video/Panel").activeSelf);
@@ -173,7 +174,7 @@ namespace MatchFruit.Tests
         public void FreeBoostGift_UnlocksAfterTwentyMovesWithAVideoAndABoostBelowNine(int moves, string count, bool videoReady, bool unlocked)
         {
             Start();
-            if (!videoReady) foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
+            if (!videoReady) NoFill();
             BoostLevel(new[] { 50, 50, 0 }, new[] { count, count, count }, true);
             ELVOVEXGameData.Instance._move_counter = moves;
             TestWorld.Run(1.2f);
@@ -208,7 +209,7 @@ namespace MatchFruit.Tests
             menu.SetActive(true);
             menu.GetComponent<ELVOVEXMenuPlayVideo>().ShowVideoAds(menu.GetComponent<RectTransform>());
             Assert.True(RunUntilShown());
-            if (!completes) foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
+            if (!completes) NoFill();
             TestWorld.Run(0.5f);
             Assert.Equal(new[] { limit, stripes, completes ? 0 : 25 }, new[] { LevelManager.THIS.Limit, ELVOVEXGameData.Instance.saveLoadBoostElement.GetBoostcount(BoostType.Stripes), ELVOVEXGameData.Instance._move_counter });
             Assert.Null(Find("PlayVideo"));
@@ -225,17 +226,13 @@ namespace MatchFruit.Tests
             Fenvivan.AppConfiguration.ELVOVEXAppConfigurationConnection.OnConnectingComplete += ok => done = ok;
             game.appConfigConnection.StartConnection();
             Assert.True(TestWorld.RunUntil(() => done));
-            new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
             var shown = new System.Collections.Generic.List<int>();
             for (int arrival = 1; arrival <= 6; arrival++)
             {
-                GameObject home = Inactive("CanvasMenu", null);
-                ELVOVEXMenuControls menu = home.AddComponent<ELVOVEXMenuControls>();
-                Set(menu, "buttonPlay", Ui<RectTransform>("Play", home));
-                Set(menu, "needHelp", Ui<Text>("NeedHelp", home));
-                home.SetActive(true);
+                Scenes.BuildMain();
                 if (Logged(() => { }, 1f).Contains("[MoPub] showing interstitial")) shown.Add(arrival);
-                UnityEngine.Object.Destroy(home);
+                UnityEngine.Object.Destroy(Find("CanvasMenu"));
+                UnityEngine.Object.Destroy(Find("Main Camera"));
             }
             Assert.Equal(new[] { 3, 6 }, shown);
         }
@@ -286,7 +283,7 @@ namespace MatchFruit.Tests
                 Environment.SetEnvironmentVariable("BATCH_STANDIN_OFFERS", Path.Combine(Application.persistentDataPath, "offers.json"));
             }
             // The listener's callback list is not among the statics TestWorld resets.
-            ((IList)typeof(ELVOVEXVideoListener).GetField("ListVideoCallBack", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            ClearStatic(typeof(ELVOVEXVideoListener), "ListVideoCallBack");
             SoundBase sound = new GameObject("SoundBase").AddComponent<SoundBase>();
             GameObject music = new GameObject("Music");
             music.AddComponent<AudioSource>();
@@ -299,15 +296,15 @@ namespace MatchFruit.Tests
         static ELVOVEXVideoAvaribleDialog RewardDialog(string menu, bool playground, string price = null)
         {
             ELVOVEXGameSystem.Instance._navigator.SetGameState(playground ? ELVOVEXNavigator.GameState.PLAY_GROUND : ELVOVEXNavigator.GameState.HOME);
-            GameObject canvas = new GameObject("CanvasGlobal");
-            GameObject popup = Inactive("GemsReward", canvas);
+            GameObject popup = Scenes.Inactive("GemsReward", new GameObject("CanvasGlobal").transform);
             Set(popup.AddComponent<ELVOVEXGemReward>(), "rectGem", popup.AddComponent<RectTransform>());
-            GameObject video = Inactive("Video", Ui<RectTransform>("Dialog", new GameObject(menu)).gameObject);
+            GameObject video = Scenes.Inactive("Video", Ui("Dialog", new GameObject(menu).transform));
             video.AddComponent<RectTransform>();
             ELVOVEXVideoAvaribleDialog dialog = video.AddComponent<ELVOVEXVideoAvaribleDialog>();
-            Set(dialog, "panel_video", Ui<RectTransform>("Panel", video));
-            Set(dialog, "_gems_bonus", Ui<Text>("Gems", video)).text = "7";
-            if (price != null) (video.AddComponent<ELVOVEXButtonPrice>()._priceText = Ui<Text>("Price", video)).text = price;
+            Text gems;
+            Set(dialog, "panel_video", Ui("Panel", video.transform), "_gems_bonus", gems = Ui<Text>("Gems", video.transform));
+            gems.text = "7";
+            if (price != null) (video.AddComponent<ELVOVEXButtonPrice>()._priceText = Ui<Text>("Price", video.transform)).text = price;
             video.SetActive(true);
             return dialog;
         }
@@ -323,72 +320,43 @@ namespace MatchFruit.Tests
             BoostIcon[] icons = new BoostIcon[3];
             for (int i = 0; i < 3; i++)
             {
-                GameObject button = Ui<RectTransform>("Boost" + i, boosts).gameObject;
+                GameObject button = Ui("Boost" + i, boosts.transform).gameObject;
                 button.SetActive(i != 1 || timeShown);
                 icons[i] = button.AddComponent<BoostIcon>();
                 icons[i].type = new[] { BoostType.ExtraMoves, BoostType.ExtraTime, BoostType.Stripes }[i];
                 icons[i]._image_type = button.AddComponent<Image>();
-                labels[i] = Ui<Text>("Count", Ui<RectTransform>("Inner", Ui<RectTransform>("Frame", button).gameObject).gameObject);
+                labels[i] = Ui<Text>("Frame/Inner/Count", button.transform);
                 labels[i].text = counts[i];
             }
-            GameObject controls = Inactive("DialogControls", null);
+            GameObject controls = Scenes.Inactive("DialogControls", null);
             ELVOVEXDialogControls dialogs = controls.AddComponent<ELVOVEXDialogControls>();
-            dialogs._gameLimit = Ui<RectTransform>("Limit", controls);
+            dialogs._gameLimit = Ui("Limit", controls.transform);
             dialogs._boostIcon_item = icons;
             controls.SetActive(true);
 
-            GameObject gift = Inactive("Gift", null);
-            gift.AddComponent<RectTransform>();
+            GameObject gift = Scenes.Inactive("Gift", null);
+            RectTransform g = gift.AddComponent<RectTransform>();
             ELVOVEXGifeVideoAds ads = gift.AddComponent<ELVOVEXGifeVideoAds>();
-            RectTransform giftImage = Ui<RectTransform>("Present", gift);
+            RectTransform giftImage = Ui("Present", g);
             giftImage.gameObject.AddComponent<Animator>();
-            Set(ads, "_gift", giftImage);
-            Set(ads, "lock_gift_panel", Ui<RectTransform>("Lock", gift));
-            Set(ads, "_star", new[] { Ui<Image>("Star0", gift).rectTransform, Ui<Image>("Star1", gift).rectTransform });
-            Set(ads, "text_button_count", labels);
-            Set(ads, "_percent_boost", weights.Select((w, i) => new ELVOVEXGifeVideoAds.BoostModel { _id = i, _percentag = w }).ToArray());
+            Set(ads, "_gift", giftImage, "lock_gift_panel", Ui("Lock", g), "_star", new[] { Ui<Image>("Star0", g).rectTransform, Ui<Image>("Star1", g).rectTransform },
+                "text_button_count", labels, "_percent_boost", weights.Select((w, i) => new ELVOVEXGifeVideoAds.BoostModel { _id = i, _percentag = w }).ToArray());
             gift.SetActive(true);
 
-            GameObject menu = Inactive("PlayVideo", null);
-            menu.AddComponent<RectTransform>();
+            GameObject menu = Scenes.Inactive("PlayVideo", null);
+            RectTransform m = menu.AddComponent<RectTransform>();
             menu.AddComponent<AnimationManager>();
-            Ui<RectTransform>("Dialog", menu).gameObject.AddComponent<ELVOVEXDialogAnimationController>();
-            ELVOVEXMenuPlayVideo play = menu.AddComponent<ELVOVEXMenuPlayVideo>();
-            Set(play, "_bonus_move", 5);
-            Set(play, "_bonus_time", 30);
-            Set(play, "_giveVideoAds", ads);
-            Set(play, "_image_boost", Ui<Image>("Boost", menu));
-            Set(play, "_boost_sprite", new Sprite[3]);
-            Set(play, "_button_playVideo", Ui<Button>("Play", menu));
-            Set(play, "_text_move_time", Ui<Text>("MoveTime", menu));
-            dialogs._playVideo = menu.GetComponent<RectTransform>();
+            Ui<ELVOVEXDialogAnimationController>("Dialog", m);
+            Set(menu.AddComponent<ELVOVEXMenuPlayVideo>(), "_bonus_move", 5, "_bonus_time", 30, "_giveVideoAds", ads, "_image_boost", Ui<Image>("Boost", m),
+                "_boost_sprite", new Sprite[3], "_button_playVideo", Ui<Button>("Play", m), "_text_move_time", Ui<Text>("MoveTime", m));
+            dialogs._playVideo = m;
             return ads;
         }
 
-        static GameObject Inactive(string name, GameObject parent)
+        /// <summary>No network has a video to give.</summary>
+        static void NoFill()
         {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            if (parent != null) go.transform.SetParent(parent.transform);
-            return go;
-        }
-
-        static T Ui<T>(string name, GameObject parent) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            RectTransform rect = go.AddComponent<RectTransform>();
-            return typeof(T) == typeof(RectTransform) ? (T)(Component)rect : go.AddComponent<T>();
-        }
-
-        static T Set<T>(object target, string field, T value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return value; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
+            foreach (string n in Networks) AdsStandIn.SetNoFill(n, true);
         }
 
         static object Get(object target, string field)
@@ -396,26 +364,9 @@ namespace MatchFruit.Tests
             return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
         }
 
-        static GameObject Find(string path)
-        {
-            return TestWorld.Find(path);
-        }
-
         static bool Busy()
         {
             return (bool)Get(ELVOVEXGameSystem.Instance._navigator, "_isBusy");
-        }
-
-        /// <summary>What the game and the SDKs log while the action runs and the clock steps on.</summary>
-        static string Logged(Action action, float seconds)
-        {
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try { action(); TestWorld.Run(seconds); }
-            finally { Console.SetOut(console); }
-            console.Write(log.ToString());
-            return log.ToString();
         }
 
         /// <summary>The network whose video the log shows, or null.</summary>

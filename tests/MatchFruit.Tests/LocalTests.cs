@@ -5,14 +5,15 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Facebook.Unity;
 using Fenvivan.AppConfiguration;
 using Fenvivan.Common;
 using Fenvivan.HelpModule;
 using Fenvivan.VersionManagerFramework;
+using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MatchFruit.Tests.TestWorld;
 
 namespace MatchFruit.Tests
 {
@@ -23,40 +24,6 @@ namespace MatchFruit.Tests
     public class LocalTests
     {
         // ---- helpers ----
-        static void Set(object target, string field, object value)
-        {
-            Type t = target.GetType();
-            while (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
-            t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).SetValue(target, value);
-        }
-
-        /// <summary>A component on a new object whose fields are set before it wakes, as a scene would load it.</summary>
-        static T Build<T>(string name, Transform parent = null, params object[] fields) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            if (parent != null) go.transform.SetParent(parent);
-            T c = go.AddComponent<T>();
-            for (int i = 0; i < fields.Length; i += 2) Set(c, (string)fields[i], fields[i + 1]);
-            go.SetActive(true);
-            return c;
-        }
-
-        static RectTransform Rect(string name, Transform parent = null)
-        {
-            GameObject go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent);
-            return go.AddComponent<RectTransform>();
-        }
-
-        /// <summary>The loading scene: its sound prefab and the loading screen.</summary>
-        static void StartGame()
-        {
-            GameObject sound = new GameObject("SoundPrefab");
-            sound.AddComponent<SoundBase>();
-            Build<ELVOVEXLoadingScreen>("Loading", null, "_prefab_soundBase", sound);
-        }
-
         /// <summary>The app started again on the same device: a new world over the same data folder.</summary>
         static void Restart(string dir)
         {
@@ -66,21 +33,12 @@ namespace MatchFruit.Tests
 
         static string SaveFile { get { return Application.persistentDataPath + "/MatchFruitData"; } }
 
-        static string Captured(Action action)
-        {
-            TextWriter old = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try { action(); } finally { Console.SetOut(old); }
-            return log.ToString();
-        }
-
         // ---- 1. local progress ----
         [Fact]
         public void Progress_SavedInOneStart_IsLoadedByTheNext()
         {
             string dir = TestWorld.Reset();
-            StartGame();
+            Scenes.BuildLoading();
             ELVOVEXGameData data = ELVOVEXGameData.Instance;
             data.matchFruitData.game_gems = 42;
             data.matchFruitData.comsume_gems = 7;
@@ -91,7 +49,7 @@ namespace MatchFruit.Tests
             data.saveLoadBoostElement.SaveBoost(BoostType.Bomb, 4);
             data.saveLoadBoostElement.SaveBoost(BoostType.Bomb, 2);
             Restart(dir);
-            StartGame();
+            Scenes.BuildLoading();
             data = ELVOVEXGameData.Instance;
             Assert.Equal(new[] { 42, 7, 3 }, new[] { data.matchFruitData.game_gems, data.matchFruitData.comsume_gems, data.matchFruitData.game_play_counter });
             Assert.Equal(1500, data.TotalScore);
@@ -131,7 +89,7 @@ namespace MatchFruit.Tests
             vm.CreateOrUpdateVersionNumber(installed);
             List<bool> migrated = new List<bool>();
             ELVOVEXVersionManager.OnCompletedMigration += migrated.Add;
-            string log = Captured(StartGame);
+            string log = Logged(Scenes.BuildLoading);
             Assert.Contains("V" + installed + " To Unity V400", log);
             Assert.Equal(new List<bool> { true }, migrated);
             Assert.Equal(400, vm.GetInstalledVersion());
@@ -182,12 +140,9 @@ namespace MatchFruit.Tests
         // ---- 3. settings ----
         static ELVOVEXSoundUI SoundButton(ELVOVEXSoundController controller, BUTTONSOUNDTYPE type)
         {
-            RectTransform board = Rect(type + "Board");
-            board.gameObject.AddComponent<Image>();
-            Image on = Rect("Checked", board).gameObject.AddComponent<Image>();
-            Image off = Rect("UnChecked", board).gameObject.AddComponent<Image>();
-            return Build<ELVOVEXSoundUI>(type + "Button", board, "buttonSoundType", type, "soundController", controller,
-                "_checked", on, "_unChecked", off, "_boradImage", board.gameObject.GetComponent<Image>());
+            Image board = Ui<Image>(type + "Board");
+            return Build<ELVOVEXSoundUI>(type + "Button", board.transform, "buttonSoundType", type, "soundController", controller,
+                "_checked", Ui<Image>("Checked", board.transform), "_unChecked", Ui<Image>("UnChecked", board.transform), "_boradImage", board);
         }
 
         [Fact]
@@ -201,10 +156,10 @@ namespace MatchFruit.Tests
             ELVOVEXSoundUI musicButton = SoundButton(controller, BUTTONSOUNDTYPE.MUSIC);
             ELVOVEXSoundUI soundButton = SoundButton(controller, BUTTONSOUNDTYPE.SOUND);
             Assert.True(musicButton._checked.gameObject.activeSelf);
-            Sprite[] ticks = { Sprite.Create(new Texture2D(1, 1), new UnityEngine.Rect(0, 0, 1, 1), Vector2.zero), Sprite.Create(new Texture2D(1, 1), new UnityEngine.Rect(0, 0, 1, 1), Vector2.zero) };
-            Image tick = Rect("Tick").gameObject.AddComponent<Image>();
+            Sprite[] ticks = Sprites(2);
+            Image tick = Ui<Image>("Tick");
             ELVOVEXNotificationUI notification = Build<ELVOVEXNotificationUI>("Notification", null, "tick", tick, "tickSprite", ticks);
-            Button notificationButton = Rect("NotificationButton").gameObject.AddComponent<Button>();
+            Button notificationButton = Ui<Button>("NotificationButton");
             Assert.Same(ticks[0], tick.sprite);
             controller.OnProgress(musicButton);
             controller.OnProgress(soundButton);
@@ -262,7 +217,7 @@ namespace MatchFruit.Tests
             level.limitType = LIMIT.TIME;
             Text Label(string name)
             {
-                Text text = Rect(name).gameObject.AddComponent<Text>();
+                Text text = Ui<Text>(name);
                 text.fontSize = 30;
                 text.gameObject.AddComponent<ELVOVEXLabelText>();
                 return text;
@@ -304,8 +259,7 @@ namespace MatchFruit.Tests
         {
             TestWorld.Reset();
             ELVOVEXGameLanguage lang = ELVOVEXGameData.Instance.gameLanguage;
-            Transform frame = Rect("Frame", Rect("Panel", Rect("MenuFailed")));
-            GameObject title = Rect("Title", frame).gameObject;
+            GameObject title = Ui("MenuFailed/Panel/Frame/Title").gameObject;
             title.AddComponent<ELVOVEXCurrentText>();
             title.AddComponent<ELVOVEXTextDialogLevel>().text = "12";
             Assert.Equal(lang.level + " 12 " + lang.failed + " !", title.GetComponent<ELVOVEXTextDialogLevel>().text);
@@ -394,7 +348,7 @@ namespace MatchFruit.Tests
             GameObject menu = new GameObject("CanvasMenu");
             menu.SetActive(false);
             ELVOVEXMenuControls controls = menu.AddComponent<ELVOVEXMenuControls>();
-            controls.SendMail(Rect("Help"));
+            controls.SendMail(Ui("Help"));
             TestWorld.Run(0.5f);
             string[] parts = Application.LastOpenedURL.Split('?', '&');
             Assert.StartsWith("mailto:", parts[0]);
@@ -424,7 +378,7 @@ namespace MatchFruit.Tests
         {
             TestWorld.Reset();
             SendEmail button = Build<SendEmail>("Support", null, "email", "care@studio.example");
-            button.SendEmailTO(Rect("Mail"));
+            button.SendEmailTO(Ui("Mail"));
             TestWorld.Run(0.5f);
             Assert.StartsWith("mailto:care@studio.example?subject=&body=", Application.LastOpenedURL);
             Assert.DoesNotContain(" ", Application.LastOpenedURL);
@@ -439,7 +393,7 @@ namespace MatchFruit.Tests
             LocalNotifications.Schedule(DateTime.Now.AddDays(1), "old", "old");
             List<bool> pauses = new List<bool>();
             ELVOVEXMatchFruitManager.OnApllicationPause += pauses.Add;
-            StartGame();
+            Scenes.BuildLoading();
             TestWorld.Run(0.1f);
             Assert.Empty(LocalNotifications.Scheduled);
             PlayerLoop.SendApplicationPause(true);
@@ -464,7 +418,7 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             List<bool> results = new List<bool>();
             ELVOVEXAppConfigurationConnection.OnConnectingComplete += results.Add;
-            StartGame();
+            Scenes.BuildLoading();
             Assert.True(TestWorld.RunUntil(() => results.Count > 0, 60f));
             Assert.Equal(new List<bool> { true }, results);
             ELVOVEXGameData data = ELVOVEXGameData.Instance;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -7,6 +6,7 @@ using Assets.Plugins.SmartLevelsMap.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MatchFruit.Tests.TestWorld;
 using Slide = ELVOVEXAnimatoinBase.AnimationAction;
 
 namespace MatchFruit.Tests
@@ -17,37 +17,6 @@ namespace MatchFruit.Tests
     /// </summary>
     public class ScreenTests
     {
-        // An object with a RectTransform at path below parent (a new root when parent is null); missing parts are made.
-        static GameObject Ui(Transform parent, string path)
-        {
-            foreach (string part in path.Split('/'))
-            {
-                Transform found = parent == null ? null : parent.Find(part);
-                if (found == null)
-                {
-                    GameObject go = new GameObject(part);
-                    found = go.AddComponent<RectTransform>();
-                    if (parent != null) found.SetParent(parent);
-                }
-                parent = found;
-            }
-            return parent.gameObject;
-        }
-
-        static T Add<T>(Transform parent, string path) where T : Component { return Ui(parent, path).AddComponent<T>(); }
-
-        // Sets serialized fields (name, value, name, value...) as the scene file would.
-        static void Set(object o, params object[] pairs)
-        {
-            for (int i = 0; i < pairs.Length; i += 2)
-            {
-                Type t = o.GetType();
-                FieldInfo f = null;
-                for (; f == null && t != null; t = t.BaseType) f = t.GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                f.SetValue(o, pairs[i + 1]);
-            }
-        }
-
         static LevelManager Level(GameState state = GameState.Playing)
         {
             new GameObject("SoundBase").AddComponent<SoundBase>();
@@ -59,14 +28,12 @@ namespace MatchFruit.Tests
         // A hidden menu of CanvasGlobal; with a slide, its dialog child "Image" slides in and out.
         static GameObject Menu(string name, Slide slide = Slide.NONE)
         {
-            GameObject menu = Ui((GameObject.Find("CanvasGlobal") ?? Ui(null, "CanvasGlobal")).transform, name);
+            GameObject menu = Ui(name, GameObject.Find("CanvasGlobal")?.transform ?? Ui("CanvasGlobal")).gameObject;
             menu.SetActive(false);
             menu.AddComponent<AnimationManager>();
-            if (slide != Slide.NONE) Add<ELVOVEXDialogAnimationController>(menu.transform, "Image").animationAction = slide;
+            if (slide != Slide.NONE) Ui<ELVOVEXDialogAnimationController>("Image", menu.transform).animationAction = slide;
             return menu;
         }
-
-        static Sprite[] Sprites(int n) { return Enumerable.Range(0, n).Select(i => Sprite.Create(null, new Rect(), Vector2.zero)).ToArray(); }
 
         static Color Rgb(int r, int g, int b) { return new Color(r / 255f, g / 255f, b / 255f, 1f); }
 
@@ -84,26 +51,24 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             LevelManager level = Level(state);
             Set(level, "isCheckingMatch", checkingMatch, "_isDialogShow", dialogShown);
-            GameObject menu = Menu("MenuPause", Slide.MOVE_FROM_UP), hud = Ui(null, "PlayGround");
+            GameObject menu = Menu("MenuPause", Slide.MOVE_FROM_UP), hud = Ui("PlayGround").gameObject;
             hud.SetActive(false);
             ELVOVEXPlayGroundNavigator navigator = hud.AddComponent<ELVOVEXPlayGroundNavigator>();
-            Set(navigator, "_guiEvent", hud.AddComponent<GUIEvents>(), "_buttonPuase", Ui(hud.transform, "Pause").transform);
+            Set(navigator, "_guiEvent", hud.AddComponent<GUIEvents>(), "_buttonPuase", Ui("Pause", hud.transform));
             hud.SetActive(true);
 
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.Equal(new[] { pauses, pauses }, new[] { menu.activeSelf, level._isPause });
             if (!pauses) return;
             Assert.Equal(Vector2.zero, ((RectTransform)menu.transform.GetChild(0)).anchoredPosition);
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.Equal(new[] { false, false }, new[] { menu.activeSelf, level._isPause });
         }
 
         // Marks TargetCheck1, TargetCheck2, TargetUnCheck1, TargetUnCheck2 where PreFailed looks them up.
         static Transform[] Marks(GameObject menu)
         {
-            return new[] { "Check1", "Check2", "UnCheck1", "UnCheck2" }.Select(m => Ui(menu.transform, "Image/Image/Banner/Targets/Target" + m).transform).ToArray();
+            return new[] { "Check1", "Check2", "UnCheck1", "UnCheck2" }.Select(m => Ui("Image/Image/Banner/Targets/Target" + m, menu.transform)).ToArray();
         }
 
         [Theory]
@@ -121,13 +86,13 @@ namespace MatchFruit.Tests
             LevelManager.Score = score;
             GameObject preFailed = Menu("PreFailed"), failed = Menu("MenuFailed");
             Transform[] preMarks = Marks(preFailed), failedMarks = Marks(failed);
-            Text price = Add<Text>(preFailed.transform, "Buy/Price");
-            Set(preFailed.AddComponent<PreFailed>(), "_price_text", price, "buttonContinue", Ui(preFailed.transform, "Continue").transform);
+            Text price = Ui<Text>("Buy/Price", preFailed.transform);
+            Set(preFailed.AddComponent<PreFailed>(), "_price_text", price, "buttonContinue", Ui("Continue", preFailed.transform));
             ELVOVEXLimitTypeControllers offer = preFailed.AddComponent<ELVOVEXLimitTypeControllers>();
             Sprite[] icons = Sprites(2);
-            Image icon = Add<Image>(preFailed.transform, "Continue/Icon");
-            Text bonusText = Add<Text>(preFailed.transform, "Continue/Bonus"), videoText = Add<Text>(preFailed.transform, "Video/Bonus");
-            Set(offer, "_limitType", icons, "_continuePlay", icon, "_videoPlay", Add<Image>(preFailed.transform, "Video/Icon"),
+            Image icon = Ui<Image>("Continue/Icon", preFailed.transform);
+            Text bonusText = Ui<Text>("Continue/Bonus", preFailed.transform), videoText = Ui<Text>("Video/Bonus", preFailed.transform);
+            Set(offer, "_limitType", icons, "_continuePlay", icon, "_videoPlay", Ui<Image>("Video/Icon", preFailed.transform),
                 "_bonus_move_time", bonusText, "_bonus_move_time_video", videoText);
             Set(failed.AddComponent<ELVOVEXMenuFailed>(), "TargetCheck1", failedMarks[0], "TargetCheck2", failedMarks[1], "TargetUnCheck1", failedMarks[2], "TargetUnCheck2", failedMarks[3]);
 
@@ -152,8 +117,8 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             Set(Level(GameState.PrepareGame), "target", target, "ingrCountTarget", ingredients, "TargetBlocks", blocks);
             GameObject menu = Menu("PrePlay");
-            Image border = Add<Image>(menu.transform, "Border");
-            Text description = Add<Text>(menu.transform, "Description");
+            Image border = Ui<Image>("Border", menu.transform);
+            Text description = Ui<Text>("Description", menu.transform);
             Sprite[] sprites = Sprites(2);
             Set(menu.AddComponent<ELVOVEXPrePlayController>(), "_prePlay_component", menu.AddComponent<PrePlay>(), "_borader", border, "_discription", description,
                 "_sprite_borader", sprites, "_discription_original_positon", new Vector2(10, -60));
@@ -170,7 +135,7 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             LevelManager level = Level();
             GameObject shop = Menu("LiveShop");
-            Text price = Add<Text>(shop.transform, "Image/Image/BuyLife/Price");
+            Text price = Ui<Text>("Image/Image/BuyLife/Price", shop.transform);
             shop.AddComponent<LifeShop>();
             shop.SetActive(true);
             Assert.Equal("12", price.text);
@@ -180,8 +145,8 @@ namespace MatchFruit.Tests
             shop.SetActive(true);
             Assert.False(price.transform.parent.gameObject.activeSelf);
 
-            GameObject hud = Ui(null, "Lives");
-            Text life = Add<Text>(hud.transform, "Life"), timer = Add<Text>(hud.transform, "Timer");
+            GameObject hud = Ui("Lives").gameObject;
+            Text life = Ui<Text>("Life", hud.transform), timer = Ui<Text>("Timer", hud.transform);
             timer.enabled = false;
             Set(hud.AddComponent<ELVOVEXLifeTimerController>(), "_lifeText", life, "_timerText", timer);
             foreach (int count in new[] { 5, 3, 0 })
@@ -200,8 +165,8 @@ namespace MatchFruit.Tests
             GameObject menu = Menu("Tutorial");
             Tutorial tutorial = menu.AddComponent<Tutorial>();
             tutorial.sprites = Sprites(3);
-            tutorial.image = Add<Image>(menu.transform, "Page");
-            Button next = Add<Button>(menu.transform, "Next"), back = Add<Button>(menu.transform, "Back");
+            tutorial.image = Ui<Image>("Page", menu.transform);
+            Button next = Ui<Button>("Next", menu.transform), back = Ui<Button>("Back", menu.transform);
             Set(tutorial, "next", next.transform, "back", back.transform);
             next.onClick.AddListener(() => tutorial.Next((RectTransform)next.transform));
             back.onClick.AddListener(() => tutorial.Back((RectTransform)back.transform));
@@ -232,8 +197,8 @@ namespace MatchFruit.Tests
             };
             GameObject tip = Menu("InGameTutorial");
             ELVOVEXInGameTutorialMenu page = tip.AddComponent<ELVOVEXInGameTutorialMenu>();
-            Set(page, "_imgTutorial", Add<Image>(tip.transform, "Picture"), "_txtTutorial", Add<Text>(tip.transform, "Tip"), "_txtTips", Add<Text>(tip.transform, "Title"),
-                "_txtLetsGo", Add<Text>(tip.transform, "Go"));
+            Set(page, "_imgTutorial", Ui<Image>("Picture", tip.transform), "_txtTutorial", Ui<Text>("Tip", tip.transform), "_txtTips", Ui<Text>("Title", tip.transform),
+                "_txtLetsGo", Ui<Text>("Go", tip.transform));
             GameFieldAnim field = new GameObject("GameField").AddComponent<GameFieldAnim>();
             TestWorld.Run(0.1f);
             MethodInfo animationEnd = typeof(GameFieldAnim).GetMethod("EndAnimGamField", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -256,9 +221,9 @@ namespace MatchFruit.Tests
         public void GoalCounterCountsDownAsDoneOverTotalAndTicks()
         {
             TestWorld.Reset();
-            GameObject goal = Ui(null, "Goal"), check = Ui(goal.transform, "Checked");
+            GameObject goal = Ui("Goal").gameObject, check = Ui("Checked", goal.transform).gameObject;
             check.SetActive(false);
-            ELVOVEXText counter = Add<ELVOVEXText>(goal.transform, "Count");
+            ELVOVEXText counter = Ui<ELVOVEXText>("Count", goal.transform);
             foreach (var (left, shown) in new[] { ("20", "00/20"), ("5", "15/20") })
             {
                 counter.text = left;
@@ -306,8 +271,7 @@ namespace MatchFruit.Tests
             Assert.Equal(name == "MenuFailed", level._isLoseGame);
 
             // The back key closes the top dialog: it slides out past its start side and hides.
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(0.5f);
+            PressBack(0.5f);
             Vector2 end = dialog.anchoredPosition;
             Assert.True(end.x * x + end.y * y > x * x + y * y, "closed at " + end);
             Assert.Equal(new[] { false, false, false }, new[] { menu.activeSelf, level._isDialogShow, level._isPause });
@@ -405,7 +369,7 @@ namespace MatchFruit.Tests
         {
             TestWorld.Reset();
             GameObject burst = new GameObject("Burst");
-            ParticleSystem[] systems = { burst.AddComponent<ParticleSystem>(), Add<ParticleSystem>(burst.transform, "Sparks"), Add<ParticleSystem>(burst.transform, "Smoke") };
+            ParticleSystem[] systems = { burst.AddComponent<ParticleSystem>(), Ui<ParticleSystem>("Sparks", burst.transform), Ui<ParticleSystem>("Smoke", burst.transform) };
             ELVOVEXAffectColorController colour = burst.AddComponent<ELVOVEXAffectColorController>();
             Set(colour, "_particleSystem", systems[1], "_particleSystem_1", systems[2]);
 
@@ -449,16 +413,16 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             ELVOVEXGameData.Instance.matchFruitData._dictionary_LevelSelect[7] = new Dictionary<string, int> { { "score", 900 }, { "star", 2 } };
             foreach (var (key, value) in new[] { ("Level.007.StarsCount", 2), ("OpenLevel", 7), ("Score7", 900) }) PlayerPrefs.SetInt(key, value);
-            GameObject button = Ui(null, "Level7");
-            GameObject[] stars = Enumerable.Range(1, 3).Select(i => Ui(button.transform, "Star" + i)).ToArray();
+            GameObject button = Ui("Level7").gameObject;
+            GameObject[] stars = Enumerable.Range(1, 3).Select(i => Ui("Star" + i, button.transform).gameObject).ToArray();
             foreach (GameObject star in stars) star.SetActive(false);
             Level level = button.AddComponent<Level>();
-            Set(level, "number", 7, "label", Add<Text>(button.transform, "Label"), "lockimage", Ui(button.transform, "Lock"));
-            Text number = Add<Text>(null, "Level12/Button/Number");
+            Set(level, "number", 7, "label", Ui<Text>("Label", button.transform), "lockimage", Ui("Lock", button.transform).gameObject);
+            Text number = Ui<Text>("Level12/Button/Number");
             number.gameObject.AddComponent<MapLevelNumber>();
-            GameObject board = Ui(null, "Leadboard");
+            GameObject board = Ui("Leadboard").gameObject;
             board.SetActive(false);
-            Text score = Add<Text>(board.transform, "Slot/Score");
+            Text score = Ui<Text>("Slot/Score", board.transform);
             board.AddComponent<Offlineleadboard>();
 
             board.SetActive(true);
@@ -479,16 +443,16 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             for (int n = 1; n <= levelsWon; n++)
                 ELVOVEXGameData.Instance.matchFruitData._dictionary_LevelSelect[n] = new Dictionary<string, int> { { "score", 100 }, { "star", 1 } };
-            GameObject map = Ui(null, "LevelsMap");
+            GameObject map = Ui("LevelsMap").gameObject;
             map.SetActive(false);
             map.AddComponent<LevelsMap>();
             for (int n = 1; n <= 10; n++)
             {
-                GameObject spot = Ui(map.transform, "Path/Level" + n);
+                GameObject spot = Ui("Path/Level" + n, map.transform).gameObject;
                 spot.AddComponent<MapLevel>().Number = n;
                 ((RectTransform)spot.transform).anchoredPosition = new Vector2(0, 300 * n - 200);
             }
-            RectTransform screen = (RectTransform)Ui(null, "Screen").transform, content = (RectTransform)Ui(screen, "Content").transform;
+            RectTransform screen = Ui("Screen"), content = Ui("Content", screen);
             screen.sizeDelta = new Vector2(800, 1000);
             content.sizeDelta = new Vector2(800, 3200);
             Set(map.AddComponent<ELVOVEXSetPositionListLevel>(), "screenContent", screen, "backgroundContent", content);
@@ -506,18 +470,18 @@ namespace MatchFruit.Tests
             // A new launch holds no items or buttons (TestWorld.Reset does not restore static lists).
             ELVOVEXMoregameData.mgButtonCollection = new List<MoreGameItem>();
             ELVOVEXMoregameController.lst_Button.Clear();
-            ELVOVEXMoregameController controller = Ui(null, "MoreGame").AddComponent<ELVOVEXMoregameController>();
-            GameObject panel = Ui(controller.transform, "Panel");
+            ELVOVEXMoregameController controller = Ui<ELVOVEXMoregameController>("MoreGame");
+            GameObject panel = Ui("Panel", controller.transform).gameObject;
             panel.SetActive(false);
-            GameObject content = Ui(panel.transform, "Content"), template = Ui(null, "MoreGameButton");
+            GameObject content = Ui("Content", panel.transform).gameObject, template = Ui("MoreGameButton").gameObject;
             template.SetActive(false);
             template.AddComponent<Button>();
-            Set(controller, "contentPanel", content, "contentTransform", content.transform, "connection_text", Add<Text>(panel.transform, "Connection"),
-                "buttonBack", Add<Image>(panel.transform, "Back"), "prefab_button", template,
+            Set(controller, "contentPanel", content, "contentTransform", content.transform, "connection_text", Ui<Text>("Connection", panel.transform),
+                "buttonBack", Ui<Image>("Back", panel.transform), "prefab_button", template,
                 "moregameAnamation", new ELVOVEXMoregameController.MoreGameAnimation { time_Delay = 0.05f, time_Move = 0.1f });
             content.AddComponent<GridLayoutGroup>();
-            Set(template.AddComponent<ELVOVEXMoregameButtonEvent>(), "loading_text", Add<Text>(template.transform, "Loading"), "button_sprite", Add<Image>(template.transform, "Picture"),
-                "button_text", Add<Text>(template.transform, "Name"), "border_image", Add<Image>(template.transform, "Border"));
+            Set(template.AddComponent<ELVOVEXMoregameButtonEvent>(), "loading_text", Ui<Text>("Loading", template.transform), "button_sprite", Ui<Image>("Picture", template.transform),
+                "button_text", Ui<Text>("Name", template.transform), "border_image", Ui<Image>("Border", template.transform));
             template.transform.Find("Border").gameObject.SetActive(false);
             return controller;
         }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using Assets.Plugins.SmartLevelsMap.Scripts;
@@ -14,6 +13,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MatchFruit.Tests.TestWorld;
 
 namespace MatchFruit.Tests
 {
@@ -22,8 +22,6 @@ namespace MatchFruit.Tests
     {
         static readonly HttpClient Http = new HttpClient();
 
-        // On a two-core machine the thread pool adds threads slowly, and loopback answers then lag by half a second.
-        static SocialTests() { System.Threading.ThreadPool.SetMinThreads(16, 16); }
         const string Blocker = "GameSystem/Navigator/Navigator(Clone)/InputBlocker";
         const string Dialogs = "GameSystem/Navigator/Navigator(Clone)/";
 
@@ -75,27 +73,6 @@ namespace MatchFruit.Tests
         }
 
         static int LocalScore(int level) => Data.matchFruitData._dictionary_LevelSelect[level]["score"];
-        static void Set(object target, string field, object value) => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-
-        static RectTransform UI(string name, Transform parent = null)
-        {
-            RectTransform rect = new GameObject(name).AddComponent<RectTransform>();
-            if (parent != null) rect.SetParent(parent);
-            return rect;
-        }
-
-        static T Child<T>(string name, Transform parent) where T : Component => UI(name, parent).gameObject.AddComponent<T>();
-
-        /// <summary>A component on an inactive object, its serialized fields set, then woken as the scene loads it.</summary>
-        static T Build<T>(string name, params object[] fields) where T : Component
-        {
-            GameObject go = UI(name).gameObject;
-            go.SetActive(false);
-            T c = go.AddComponent<T>();
-            for (int i = 0; i < fields.Length; i += 2) Set(c, (string)fields[i], fields[i + 1]);
-            go.SetActive(true);
-            return c;
-        }
 
         // ---------------------------------------------------------------- 1. login and logout
 
@@ -105,10 +82,10 @@ namespace MatchFruit.Tests
             string dir = TestWorld.Reset();
             string id = NewId();
             Account(id);
-            Text label = Child<Text>("Label", null);
-            RectTransform button = UI("Button"), loginButton = UI("LoginButton");
-            ELVOVEXFacebookLogout panel = Build<ELVOVEXFacebookLogout>("Logout", "panel_logout_from_facebook", UI("Panel"), "_text_button_logout", label);
-            Build<ELVOVEXFacebookController>("Home", "buttonLogin", loginButton);
+            Text label = Ui<Text>("Label");
+            RectTransform button = Ui("Button"), loginButton = Ui("LoginButton");
+            ELVOVEXFacebookLogout panel = Build<ELVOVEXFacebookLogout>("Logout", null, "panel_logout_from_facebook", Ui("Panel"), "_text_button_logout", label);
+            Build<ELVOVEXFacebookController>("Home", null, "buttonLogin", loginButton);
             Assert.Equal("Login", label.text);
 
             panel.LogoutFacebook(button);
@@ -384,38 +361,37 @@ namespace MatchFruit.Tests
         {
             // TestWorld resets plain static values only: the friend list and the score cache are collections.
             ELVOVEXMapFacebookUsers.facebookUserList.Clear();
-            object cache = typeof(ELVOVEXMapFriendsScoreList).GetField("listTopScore", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            cache.GetType().GetMethod("Clear").Invoke(cache, null);
+            ClearStatic(typeof(ELVOVEXMapFriendsScoreList), "listTopScore");
             MapScene s = new MapScene();
-            RectTransform map = UI("Map");
+            RectTransform map = Ui("Map");
             map.gameObject.AddComponent<LevelsMap>();
             for (int n = 1; n <= 5; n++)
             {
-                MapLevel level = Child<MapLevel>("Level" + n, map);
+                MapLevel level = Ui<MapLevel>("Level" + n, map);
                 level.Number = n;
-                level.buttonLevel = UI("Button", level.transform).gameObject;
+                level.buttonLevel = Ui("Button", level.transform).gameObject;
                 level.buttonLevel.transform.position = new Vector3(n, 2 * n, 0);
             }
-            RectTransform group = UI("AvatarGroup"), online = UI("Online");
-            RectTransform[] slots = Enumerable.Range(0, 4).Select(i => UI("Slot" + i, group)).ToArray();
-            foreach (RectTransform slot in slots.Concat(new[] { online })) Child<Image>("Picture", slot);
+            RectTransform group = Ui("AvatarGroup"), online = Ui("Online");
+            RectTransform[] slots = Enumerable.Range(0, 4).Select(i => Ui("Slot" + i, group)).ToArray();
+            foreach (RectTransform slot in slots.Concat(new[] { online })) Ui<Image>("Picture", slot);
             ELVOVEXMapFriendUserItem item = group.gameObject.AddComponent<ELVOVEXMapFriendUserItem>();
             Set(item, "profileTrans", slots);
-            Build<ELVOVEXMapFacebookUsers>("FacebookUsers", "_userItemPrefab", item, "_content", s.Avatars = UI("Avatars"), "_userProfileOffline", UI("OfflineProfile").gameObject, "_userProfileOnline", online.gameObject);
+            Build<ELVOVEXMapFacebookUsers>("FacebookUsers", null, "_userItemPrefab", item, "_content", s.Avatars = Ui("Avatars"), "_userProfileOffline", Ui("OfflineProfile").gameObject, "_userProfileOnline", online.gameObject);
 
             s.Level = new GameObject("LevelManager").AddComponent<LevelManager>();
-            ELVOVEXMapFriendsScoreItem row = Child<ELVOVEXMapFriendsScoreItem>("ScoreItem", null);
-            row._profileImage = Child<Image>("Picture", row.transform);
-            row._textNo = Child<Text>("No", row.transform); row._textName = Child<Text>("Name", row.transform); row._textScore = Child<Text>("Score", row.transform);
-            RectTransform scroll = UI("Scroll");
+            ELVOVEXMapFriendsScoreItem row = Ui<ELVOVEXMapFriendsScoreItem>("ScoreItem");
+            row._profileImage = Ui<Image>("Picture", row.transform);
+            row._textNo = Ui<Text>("No", row.transform); row._textName = Ui<Text>("Name", row.transform); row._textScore = Ui<Text>("Score", row.transform);
+            RectTransform scroll = Ui("Scroll");
             scroll.sizeDelta = new Vector2(200, 100);
-            GridLayoutGroup grid = Child<GridLayoutGroup>("Rows", scroll);
+            GridLayoutGroup grid = Ui<GridLayoutGroup>("Rows", scroll);
             grid.spacing = new Vector2(10, 0); // cells of 100 x 100 in one row
             grid.constraintCount = 1;
             s.Rows = grid.transform;
-            s.List = Build<ELVOVEXMapFriendsScoreList>("ScoreList", "content", (RectTransform)s.Rows, "scoreItemPrefab", row, "grid", grid,
-                "scrollRect", scroll.gameObject.AddComponent<ScrollRect>(), "buttonMe", s.Me = Child<Button>("Me", scroll), "onlinePanel", UI("OnlinePanel").gameObject,
-                "offlinePanel", (s.Offline = UI("OfflinePanel")).gameObject, "textLoading", Child<Text>("Loading", scroll), "textFacebook", s.Facebook = Child<Text>("Facebook", scroll));
+            s.List = Build<ELVOVEXMapFriendsScoreList>("ScoreList", null, "content", (RectTransform)s.Rows, "scoreItemPrefab", row, "grid", grid,
+                "scrollRect", scroll.gameObject.AddComponent<ScrollRect>(), "buttonMe", s.Me = Ui<Button>("Me", scroll), "onlinePanel", Ui("OnlinePanel").gameObject,
+                "offlinePanel", (s.Offline = Ui("OfflinePanel")).gameObject, "textLoading", Ui<Text>("Loading", scroll), "textFacebook", s.Facebook = Ui<Text>("Facebook", scroll));
             return s;
         }
 
@@ -446,7 +422,7 @@ namespace MatchFruit.Tests
             TestWorld.Run(0.5f);
             Assert.True(s.Me.gameObject.activeSelf);
             Assert.Equal(-220f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
-            s.List.GotoTopRank(UI("Top"));
+            s.List.GotoTopRank(Ui("Top"));
             TestWorld.Run(0.8f);
             Assert.Equal(0f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
             s.List.GotoMe((RectTransform)s.Me.transform);
@@ -482,7 +458,7 @@ namespace MatchFruit.Tests
             Assert.Equal(new[] { "1 Ann Playe. 1" }, s.RowTexts(s.Offline));
 
             Account(id, "\"email\",\"user_friends\"", id + "a:Bob:1"); // this time the player grants it
-            s.List.LoginFacebook(UI("Login"));
+            s.List.LoginFacebook(Ui("Login"));
             Assert.True(TestWorld.RunUntil(() => ELVOVEXGameSystem.Instance.facebookService.ContainsPermission("user_friends")));
             TestWorld.Run(0.5f);
             Func<int, string> show = level =>
@@ -507,13 +483,13 @@ namespace MatchFruit.Tests
             TestWorld.Reset();
             Login(NewId(), "\"email\",\"user_friends\",\"publish_actions\"", "f1:Bob:300", "f2:Cyd:50", "f3:Dee Has A Very Long Given Name:900");
             DialogManager.StandInAnswer = yes;
-            ELVOVEXFacebookLeaderboardItem item = Child<ELVOVEXFacebookLeaderboardItem>("Row", null);
-            item.sp_img = Child<Image>("Picture", item.transform);
-            Image[] crowns = Enumerable.Range(1, 3).Select(i => Child<Image>("Crown" + i, item.sp_img.transform)).ToArray();
+            ELVOVEXFacebookLeaderboardItem item = Ui<ELVOVEXFacebookLeaderboardItem>("Row");
+            item.sp_img = Ui<Image>("Picture", item.transform);
+            Image[] crowns = Enumerable.Range(1, 3).Select(i => Ui<Image>("Crown" + i, item.sp_img.transform)).ToArray();
             Set(item.sp_img.gameObject.AddComponent<ELVOVEXCrown>(), "crown", crowns);
-            item.rank_num_text = Child<Text>("Rank", item.transform); item.name_text = Child<Text>("Name", item.transform); item.score_text = Child<Text>("Score", item.transform);
-            GridLayoutGroup grid = Child<GridLayoutGroup>("Board", null);
-            Build<ELVOVEXFacebookLeaderboard>("Leaderboard", "item_prefab", item, "layout_group", grid, "back_button", UI("Back"));
+            item.rank_num_text = Ui<Text>("Rank", item.transform); item.name_text = Ui<Text>("Name", item.transform); item.score_text = Ui<Text>("Score", item.transform);
+            GridLayoutGroup grid = Ui<GridLayoutGroup>("Board");
+            Build<ELVOVEXFacebookLeaderboard>("Leaderboard", null, "item_prefab", item, "layout_group", grid, "back_button", Ui("Back"));
             TestWorld.RunUntil(() => grid.transform.childCount == 4, 3f);
             ELVOVEXFacebookLeaderboardItem[] rows = grid.GetComponentsInChildren<ELVOVEXFacebookLeaderboardItem>();
             if (!yes) { Assert.Empty(rows); return; }
@@ -540,12 +516,7 @@ namespace MatchFruit.Tests
             Assert.Equal(4.54f + "EUR", prices.GetPriceByName("com.fenvivan.matchfruit.gempack2"));
             Assert.Equal("?", prices.GetPriceByName("unknown.pack"));
 
-            TextWriter console = Console.Out;
-            StringWriter log = new StringWriter();
-            Console.SetOut(log);
-            try { new ELVOVEXFacebookShare().ShareLink(); TestWorld.Run(0.5f); }
-            finally { Console.SetOut(console); }
-            Assert.Contains("share dialog: http://www.studio.example/app/1word/ \"Triangle\"", log.ToString());
+            Assert.Contains("share dialog: http://www.studio.example/app/1word/ \"Triangle\"", Logged(() => new ELVOVEXFacebookShare().ShareLink(), 0.5f));
         }
     }
 }

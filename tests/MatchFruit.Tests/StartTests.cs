@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Host;
 using Xunit;
+using static MatchFruit.Tests.TestWorld;
 
 namespace MatchFruit.Tests
 {
@@ -37,18 +37,6 @@ namespace MatchFruit.Tests
         static ELVOVEXNavigator Navigator { get { return ELVOVEXGameSystem.Instance._navigator; } }
         static Transform Dialogs { get { return Navigator.transform.GetChild(0); } }
         static string Text(Transform dialog, string path) { return dialog.Find(path).GetComponent<Text>().text; }
-
-        static StringWriter CaptureConsole()
-        {
-            StringWriter output = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(output));
-            return output;
-        }
-
-        static int Occurrences(StringWriter output, string text)
-        {
-            return output.ToString().Split('\n').Count(l => l.Contains(text));
-        }
 
         [Theory]
         [InlineData("wifi", 0, 15)]
@@ -93,37 +81,31 @@ namespace MatchFruit.Tests
         [Fact]
         public void HomeSetsNavigatorHelpTextAndInterstitialAndPlayLoadsGameOnce()
         {
-            StringWriter output = CaptureConsole();
-            TextWriter console = Console.Out;
-            try
-            {
-                TestWorld.Reset();
-                Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "French");
-                StartToHome();
-                Assert.Same(Camera.main, Dialogs.GetComponent<Canvas>().worldCamera);
-                Assert.Equal("Besoin d'aide?", TestWorld.Find("CanvasMenu/NeedHelp").GetComponent<Text>().text);
-                Assert.Equal(1, Occurrences(output, "[Flurry] event Home Screen"));
+            TestWorld.Reset();
+            Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "French");
+            string log = Logged(StartToHome);
+            Assert.Same(Camera.main, Dialogs.GetComponent<Canvas>().worldCamera);
+            Assert.Equal("Besoin d'aide?", TestWorld.Find("CanvasMenu/NeedHelp").GetComponent<Text>().text);
+            Assert.Equal(1, Lines(log, "[Flurry] event Home Screen"));
 
-                // The app configuration shows one interstitial every third arrival at home.
+            // The app configuration shows one interstitial every third arrival at home.
+            log += Logged(() =>
+            {
                 for (int arrival = 2; arrival <= 3; arrival++)
                 {
                     Application.LoadLevel("main");
                     Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == arrival));
                     TestWorld.Run(0.5f);
                 }
-                Assert.Equal(1, Occurrences(output, "[MoPub] showing interstitial"));
+            });
+            Assert.Equal(1, Lines(log, "[MoPub] showing interstitial"));
 
-                TestWorld.Click("CanvasMenu/Play");
-                TestWorld.Click("CanvasMenu/Play");
-                TestWorld.Run(2f);
-                Assert.Equal(1, LoadsOf("game"));
-                Assert.NotNull(LevelManager.THIS);
-                Assert.Equal(ELVOVEXNavigator.GameState.PLAY_GROUND, Navigator.CurrentState);
-            }
-            finally
-            {
-                Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
-            }
+            TestWorld.Click("CanvasMenu/Play");
+            TestWorld.Click("CanvasMenu/Play");
+            TestWorld.Run(2f);
+            Assert.Equal(1, LoadsOf("game"));
+            Assert.NotNull(LevelManager.THIS);
+            Assert.Equal(ELVOVEXNavigator.GameState.PLAY_GROUND, Navigator.CurrentState);
         }
 
         [Fact]
@@ -131,8 +113,7 @@ namespace MatchFruit.Tests
         {
             TestWorld.Reset();
             StartToHome();
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Transform quit = Dialogs.Find("Quit");
             Assert.True(quit.gameObject.activeInHierarchy);
             ELVOVEXGameLanguage language = ELVOVEXGameData.Instance.gameLanguage;
@@ -142,14 +123,12 @@ namespace MatchFruit.Tests
             Assert.Equal(ELVOVEXNavigator.GameState.DIALOG, Navigator.CurrentState);
 
             // Back again closes it and returns home; a third press shows the same dialog again.
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.False(quit.gameObject.activeInHierarchy);
             Assert.Equal(ELVOVEXNavigator.GameState.HOME, Navigator.CurrentState);
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.True(quit.gameObject.activeInHierarchy);
-            Assert.Single(Dialogs.Cast<Transform>().Where(t => t.name == "Quit"));
+            Assert.Single(Dialogs.Cast<Transform>(), t => t.name == "Quit");
 
             Assert.False(Application.HasQuit);
             TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/Quit/Image/Ok");
@@ -173,7 +152,7 @@ namespace MatchFruit.Tests
                 TestWorld.Run(1f);
             }
             foreach (string name in new[] { "NoInternet", "StoreNotAvailable", "Batch", "CloudConflict" })
-                Assert.Single(Dialogs.Cast<Transform>().Where(t => t.name == name && t.gameObject.activeSelf));
+                Assert.Single(Dialogs.Cast<Transform>(), t => t.name == name && t.gameObject.activeSelf);
             Assert.Equal(language.dialog_no_internet_connection, Text(Dialogs.Find("NoInternet"), "Image/Text_Discription"));
             Assert.Equal(language.dialog_store_not_available, Text(Dialogs.Find("StoreNotAvailable"), "Image/Text_Discription"));
             Assert.Equal("Gift 1", Text(Dialogs.Find("Batch"), "Image/Title"));
@@ -191,15 +170,12 @@ namespace MatchFruit.Tests
             Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
 
             Navigator.SetBusy(true);
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
             Navigator.SetBusy(false);
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.Equal(ELVOVEXNavigator.GameState.DIALOG, Navigator.CurrentState);
-            Input.PressKey(KeyCode.Escape);
-            TestWorld.Run(1f);
+            PressBack();
             Assert.Equal(ELVOVEXNavigator.GameState.HOME, Navigator.CurrentState);
         }
     }

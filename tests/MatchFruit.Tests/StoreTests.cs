@@ -46,7 +46,7 @@ namespace MatchFruit.Tests
 
         int Count(string text)
         {
-            return _log.ToString().Split('\n').Count(line => line.Contains(text));
+            return TestWorld.Lines(_log.ToString(), text);
         }
 
         void AnswerOf(Action call)

@@ -61,21 +61,42 @@ namespace MatchFruit.Tests
             Assert.Equal(1, LoadsOf("main"));
         }
 
-        [Fact]
-        public void ExistingSaveLoadsAndMainLoadsOnceWhenThePullFails()
+        [Theory]
+        [InlineData("fails")]
+        [InlineData("completes")]
+        [InlineData("times out")]
+        public void ExistingSaveLoadsAndMainLoadsOnceWhetherThePullCompletesFailsOrTimesOut(string pull)
         {
             string first = TestWorld.Reset();
             StartToHome();
+            if (pull != "fails")
+            {
+                TestWorld.SetAccount("{\"id\":\"start-" + pull.Length + "\",\"name\":\"Ann\",\"email\":\"ann@mail.test\"}");
+                ELVOVEXGameSystem.Instance.LoginFacebook();
+                Assert.True(TestWorld.RunUntil(() => ELVOVEXGameSystem.Instance.facebookService.IsUserLogin()));
+            }
             ELVOVEXGameData.Instance.matchFruitData.game_gems = 42;
             ELVOVEXGameData.Instance.saveLoadData.SaveLocal();
             string second = TestWorld.Reset();
-            foreach (string file in Directory.GetFiles(first)) File.Copy(file, Path.Combine(second, Path.GetFileName(file)));
-
-            Start();
-            Assert.Equal(42, ELVOVEXGameData.Instance.matchFruitData.game_gems);
-            Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == 1, 9f));
-            TestWorld.Run(12f);
-            Assert.Equal(1, LoadsOf("main"));
+            foreach (string file in Directory.GetFiles(first)) File.Copy(file, Path.Combine(second, Path.GetFileName(file)), true);
+            if (pull != "fails") Environment.SetEnvironmentVariable("FB_STANDIN_ACCOUNT", Path.Combine(second, "account.json"));
+            bool completed = false;
+            ELVOVEXDataServerService.onCompleted += () => completed = true;
+            // A server that takes the request and never answers.
+            System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            if (pull == "times out") Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
+            try
+            {
+                Start();
+                Assert.Equal(42, ELVOVEXGameData.Instance.matchFruitData.game_gems);
+                Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == 1, pull == "times out" ? 12f : 9f));
+                Assert.Equal(pull == "completes", completed);
+                Assert.True(pull != "times out" || Time.time >= 10f);
+                TestWorld.Run(12f);
+                Assert.Equal(1, LoadsOf("main"));
+            }
+            finally { silent.Stop(); }
         }
 
         [Fact]

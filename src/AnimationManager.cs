@@ -15,7 +15,7 @@ public class AnimationManager : MonoBehaviour
 	/// </summary>
 	public void CloseMenu()
 	{
-		ELVOVEXDialogAnimationController dialog = FindDialog();
+		ELVOVEXDialogAnimationController dialog = GetComponentInChildren<ELVOVEXDialogAnimationController>(true);
 		if (dialog != null)
 		{
 			dialog.CloseDialog(oncomplete: null);
@@ -69,18 +69,5 @@ public class AnimationManager : MonoBehaviour
 		level.Limit += level.limitType == LIMIT.TIME ? FAILED_BONUS_SECONDS : FAILED_BONUS_MOVES;
 		level.gameStatus = GameState.Playing;
 		CloseMenu();
-	}
-
-	ELVOVEXDialogAnimationController FindDialog()
-	{
-		foreach (Transform child in transform)
-		{
-			ELVOVEXDialogAnimationController dialog = child.GetComponent<ELVOVEXDialogAnimationController>();
-			if (dialog != null)
-			{
-				return dialog;
-			}
-		}
-		return null;
 	}
 }

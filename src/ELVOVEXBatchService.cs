@@ -29,16 +29,13 @@ public class ELVOVEXBatchService : MonoBehaviour
     void OnRedeemOffer(Offer offer)
     {
         int gems = offer.Resources.Where(r => r.Reference == GEMS_REFERENCE).Sum(r => r.Quantity);
-        if (gems > 0)
-        {
-            ELVOVEXGameData data = ELVOVEXGameData.Instance;
-            data.matchFruitData.game_gems += gems;
-            gemBonus += gems;
-            data.saveLoadData.Save();
-        }
+        ELVOVEXGameData data = ELVOVEXGameData.Instance;
+        data.matchFruitData.game_gems += gems;
+        gemBonus += gems;
+        data.saveLoadData.Save();
         string title, message;
         offer.OfferAdditionalParameters.TryGetValue("title", out title);
         offer.OfferAdditionalParameters.TryGetValue("message", out message);
-        ELVOVEXGameSystem.Instance._navigator.ShowDialogBatch(title ?? string.Empty, message ?? string.Empty);
+        ELVOVEXGameSystem.Instance._navigator.ShowDialogBatch(title, message);
     }
 }

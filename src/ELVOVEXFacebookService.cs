@@ -80,13 +80,13 @@ public class ELVOVEXFacebookService
 
     public void PerformFacebookLogout(Action callback)
     {
-        if (FB.IsInitialized) FB.LogOut();
-        if (callback != null) callback();
+        FB.LogOut();
+        callback();
     }
 
     public bool IsUserLogin()
     {
-        return FB.IsInitialized && FB.IsLoggedIn;
+        return FB.IsLoggedIn;
     }
 
     /// <summary>
@@ -106,7 +106,7 @@ public class ELVOVEXFacebookService
                 data.User_Email = GetString(me, "email");
                 data.User_ProfileURL = GetPictureUrl(me);
             }
-            if (callback != null) callback();
+            callback();
         });
     }
 
@@ -117,7 +117,7 @@ public class ELVOVEXFacebookService
     public bool ContainsPermission(string permission)
     {
         AccessToken token = AccessToken.CurrentAccessToken;
-        return IsUserLogin() && token != null && token.Permissions != null && token.Permissions.Contains(permission);
+        return token != null && token.Permissions.Contains(permission);
     }
 
     public void PerformRequestUserFriendsPermission(ELVOVEXFacebookDelegate callback)
@@ -155,7 +155,7 @@ public class ELVOVEXFacebookService
             List<ELVOVEXFacebookUser> users = new List<ELVOVEXFacebookUser>();
             foreach (IDictionary<string, object> entry in GetData(result))
             {
-                IDictionary<string, object> user = entry["user"] as IDictionary<string, object>;
+                IDictionary<string, object> user = (IDictionary<string, object>)entry["user"];
                 ELVOVEXFacebookUser fbUser = new ELVOVEXFacebookUser();
                 fbUser.userId = GetString(user, "id");
                 fbUser.userName = GetString(user, "name");
@@ -193,16 +193,13 @@ public class ELVOVEXFacebookService
 
     private static IEnumerable<IDictionary<string, object>> GetData(IGraphResult result)
     {
-        object data;
-        if (result.ResultDictionary == null || !result.ResultDictionary.TryGetValue("data", out data) || !(data is IEnumerable<object>))
-            return Enumerable.Empty<IDictionary<string, object>>();
-        return ((IEnumerable<object>)data).OfType<IDictionary<string, object>>();
+        return ((IEnumerable<object>)result.ResultDictionary["data"]).OfType<IDictionary<string, object>>();
     }
 
     private static string GetString(IDictionary<string, object> dictionary, string key)
     {
         object value;
-        return dictionary != null && dictionary.TryGetValue(key, out value) && value != null ? value.ToString() : string.Empty;
+        return dictionary.TryGetValue(key, out value) && value != null ? value.ToString() : string.Empty;
     }
 
     /// <summary>
@@ -210,10 +207,8 @@ public class ELVOVEXFacebookService
     /// </summary>
     private static string GetPictureUrl(IDictionary<string, object> user)
     {
-        object picture;
-        if (!user.TryGetValue("picture", out picture)) return string.Empty;
-        IDictionary<string, object> data = picture is IDictionary<string, object> ? ((IDictionary<string, object>)picture)["data"] as IDictionary<string, object> : null;
-        return GetString(data, "url");
+        IDictionary<string, object> picture = (IDictionary<string, object>)user["picture"];
+        return GetString((IDictionary<string, object>)picture["data"], "url");
     }
 
     #endregion
@@ -253,7 +248,6 @@ public class ELVOVEXFacebookService
     /// </summary>
     public void ClearProfilesImageCatch()
     {
-        if (!Directory.Exists(Application.persistentDataPath)) return;
         foreach (string file in Directory.GetFiles(Application.persistentDataPath, PROFILE_IMAGE_PREFIX + "*"))
         {
             File.Delete(file);
@@ -275,7 +269,6 @@ public class ELVOVEXFacebookService
     {
         if (!string.IsNullOrEmpty(id) && SetImage(png, image))
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllBytes(ImagePath(id), png);
         }
     }

@@ -55,9 +55,9 @@ public class ELVOVEXMoregameJSonConnection : MonoBehaviour
             {
                 items = JsonMapper.ToObject<MoreGameItem[]>(feed.text);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                Debug.Log(e.Message);
+                // A malformed feed counts as corrupt below.
             }
         }
         if (items == null)

@@ -3,14 +3,10 @@
 /// </summary>
 public class ELVOVEXNotificationManager
 {
-	SMPISchedulingStrategy _schedulingStrategy;
-
-	public SMPISchedulingStrategy getSchedulingStrategy {
-		get { return _schedulingStrategy; }
-	}
+	public SMPISchedulingStrategy getSchedulingStrategy { get; private set; }
 
 	public void InitializeWithStrategy (SMPISchedulingStrategy schedulingStrategy)
 	{
-		_schedulingStrategy = schedulingStrategy;
+		getSchedulingStrategy = schedulingStrategy;
 	}
 }

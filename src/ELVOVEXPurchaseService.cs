@@ -3,10 +3,7 @@
 /// </summary>
 public class ELVOVEXPurchaseService
 {
-    private ELVOVEXShopStoreKitService _shopStoreKitService;
-
     public ELVOVEXPurchaseService(ELVOVEXShopStoreKitService shopStoreKitService)
     {
-        _shopStoreKitService = shopStoreKitService;
     }
 }

@@ -1,12 +1,11 @@
 using System;
 using Fenvivan.Store;
-using UnityEngine;
 
 namespace FenviVanScripts
 {
     /// <summary>
-    /// Restores the unlock-content purchase. The game has no locked content behind it, so restoring
-    /// it only reports the item.
+    /// Restores the unlock-content purchase. The game has no locked content behind it, so there is
+    /// nothing to give back.
     /// </summary>
     public class ELVOVEXStoreRestorationStrategyUnlockContent : SMPIRestorationStrategy
     {
@@ -17,7 +16,6 @@ namespace FenviVanScripts
 
         public void PerformRestoration()
         {
-            Debug.Log("Restored " + GetItemID());
         }
     }
 }

@@ -3,19 +3,7 @@
 /// </summary>
 public class InitScript
 {
-	static InitScript _instance;
-
-	public static InitScript Instance
-	{
-		get
-		{
-			if (_instance == null)
-			{
-				_instance = new InitScript();
-			}
-			return _instance;
-		}
-	}
+	public static readonly InitScript Instance = new InitScript();
 
 	public static int Gems
 	{

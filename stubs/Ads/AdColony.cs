@@ -1,11 +1,9 @@
-// Stand-in for the AdColony SDK (AdColony: Configure, V4VC rewarded videos and their result delegates).
+// Stand-in for the AdColony SDK (AdColony: Configure, V4VC rewarded videos and their result handler).
 using UnityEngine;
 
 public static class AdColony
 {
-	public delegate void V4VCResultDelegate(bool success, string name, int amount);
-
-	public static V4VCResultDelegate OnV4VCResult;
+	public static System.Action<bool, string, int> OnV4VCResult;
 
 	private static string[] _zones = new string[0];
 
@@ -24,7 +22,7 @@ public static class AdColony
 	{
 		if (!IsV4VCAvailable(zoneId)) return false;
 		Debug.Log("[AdColony] showing V4VC video in zone " + zoneId);
-		StandInLater.Run(() =>
+		PlayerLoop.Later(() =>
 		{
 			if (OnV4VCResult != null) OnV4VCResult(!AdsStandIn.NoFill("adcolony"), string.Empty, 0);
 		});

@@ -34,10 +34,10 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions options)
 		{
 			bool ready = IsReady();
-			Debug.Log("[UnityAds] show " + (string.IsNullOrEmpty(placementId) ? "default placement" : placementId) + (ready ? string.Empty : ": not ready"));
-			StandInLater.Run(() =>
+			Debug.Log("[UnityAds] show" + (ready ? string.Empty : ": not ready"));
+			PlayerLoop.Later(() =>
 			{
-				if (options != null && options.resultCallback != null) options.resultCallback(ready && IsReady() ? ShowResult.Finished : ShowResult.Failed);
+				options.resultCallback(ready && IsReady() ? ShowResult.Finished : ShowResult.Failed);
 			});
 		}
 	}

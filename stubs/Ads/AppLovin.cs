@@ -25,7 +25,7 @@ public static class AppLovin
 	public static void LoadRewardedInterstitial()
 	{
 		_loaded = _initialized && !AdsStandIn.NoFill("applovin");
-		if (!_loaded) StandInLater.Run(() => Send("LOADREWARDEDFAILED"));
+		if (!_loaded) PlayerLoop.Later(() => Send("LOADREWARDEDFAILED"));
 	}
 
 	public static bool IsIncentInterstitialReady()
@@ -39,7 +39,7 @@ public static class AppLovin
 		// A shown ad is used up: the next one needs another LoadRewardedInterstitial.
 		_loaded = false;
 		Debug.Log("[AppLovin] showing rewarded video");
-		StandInLater.Run(() =>
+		PlayerLoop.Later(() =>
 		{
 			Send("DISPLAYEDREWARDED");
 			Send("REWARDAPPROVEDINFO");

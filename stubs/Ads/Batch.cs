@@ -33,15 +33,10 @@ namespace Batch
 	{
 	}
 
-	/// <summary>The offers part of the SDK. Its delegate types live in src (BatchTypes.cs), so the event is a plain Action.</summary>
+	/// <summary>The offers part of the SDK. Its delegate types live in src (BatchTypes.cs), so the handler is a plain Action.</summary>
 	public class UnlockModule
 	{
-		public event Action<Offer> RedeemAutomaticOffer;
-
-		internal void Automatic(Offer offer)
-		{
-			if (RedeemAutomaticOffer != null) RedeemAutomaticOffer(offer);
-		}
+		public Action<Offer> RedeemAutomaticOffer;
 	}
 
 	public class BatchPlugin : MonoBehaviour
@@ -62,25 +57,18 @@ namespace Batch
 				return;
 			}
 			Debug.Log("[Batch] started");
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
-				JObject offers = LoadOffers();
+				JObject offers = StandInSettings.JsonFile("BATCH_STANDIN_OFFERS");
 				JArray automatic = offers == null ? null : offers["automatic"] as JArray;
 				if (automatic == null) return;
-				foreach (JObject offer in automatic.OfType<JObject>().Where(TakeOnce).ToList()) Unlock.Automatic(ToOffer(offer));
+				foreach (JObject offer in automatic.OfType<JObject>().Where(TakeOnce).ToList()) Unlock.RedeemAutomaticOffer?.Invoke(ToOffer(offer));
 			});
-		}
-
-		private static JObject LoadOffers()
-		{
-			string file = Environment.GetEnvironmentVariable("BATCH_STANDIN_OFFERS");
-			return string.IsNullOrEmpty(file) || !File.Exists(file) ? null : JObject.Parse(File.ReadAllText(file));
 		}
 
 		/// <summary>True the first time an offer's reference is redeemed on this device.</summary>
 		private static bool TakeOnce(JObject offer)
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			string file = Path.Combine(Application.persistentDataPath, "batch_standin_redeemed.txt");
 			string reference = (string)offer["reference"];
 			if (File.Exists(file) && File.ReadAllLines(file).Contains(reference)) return false;

@@ -7,18 +7,11 @@ namespace ChartboostSDK
 {
 	public class CBLocation
 	{
-		public static readonly CBLocation Default = new CBLocation("Default");
-
-		private readonly string _name;
-
-		private CBLocation(string name)
-		{
-			_name = name;
-		}
+		public static readonly CBLocation Default = new CBLocation();
 
 		public override string ToString()
 		{
-			return _name;
+			return "Default";
 		}
 	}
 
@@ -59,7 +52,7 @@ namespace ChartboostSDK
 			if (!hasRewardedVideo(location)) return;
 			_cached.Remove(location);
 			Debug.Log("[Chartboost] showing rewarded video at " + location);
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				if (!AdsStandIn.NoFill("chartboost") && didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 0);
 				if (didDismissRewardedVideo != null) didDismissRewardedVideo(location);

@@ -5,9 +5,7 @@ using UnityEngine;
 
 public static class MoPubManager
 {
-	public static event Action<string> OnInterstitialDismissedEvent;
-
-	internal static void Dismissed(string id) { if (OnInterstitialDismissedEvent != null) OnInterstitialDismissedEvent(id); }
+	public static Action<string> OnInterstitialDismissedEvent;
 }
 
 public static class MoPub
@@ -21,7 +19,7 @@ public static class MoPub
 
 	public static void RequestInterstitialAd(string adUnitId)
 	{
-		StandInLater.Run(() =>
+		PlayerLoop.Later(() =>
 		{
 			if (string.IsNullOrEmpty(adUnitId) || AdsStandIn.NoFill("mopub"))
 			{
@@ -41,6 +39,6 @@ public static class MoPub
 	{
 		if (adUnitId == null || !_loaded.Remove(adUnitId)) return;
 		Debug.Log("[MoPub] showing interstitial " + adUnitId);
-		StandInLater.Run(() => MoPubManager.Dismissed(adUnitId));
+		PlayerLoop.Later(() => MoPubManager.OnInterstitialDismissedEvent?.Invoke(adUnitId));
 	}
 }

@@ -16,12 +16,12 @@ public static class Vungle
 	public static event Action onAdEndedEvent;
 	public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
 
-	public static void playAd(bool incentivized = false, string user = "", int orientation = 6)
+	public static void playAd(bool incentivized, string user, int orientation)
 	{
 		if (!_cached) return;
 		_cached = false;
 		Debug.Log("[Vungle] playing ad");
-		StandInLater.Run(() =>
+		PlayerLoop.Later(() =>
 		{
 			if (onAdFinishedEvent != null) onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = !AdsStandIn.NoFill("vungle") });
 			if (onAdEndedEvent != null) onAdEndedEvent();

@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 
@@ -18,7 +17,6 @@ namespace Facebook.Unity
 	public static class FB
 	{
 		private const string SessionFile = "fb_standin_session.json";
-		private static readonly string[] MeFields = { "id", "name", "email", "locale", "currency" };
 
 		public static bool IsInitialized { get; private set; }
 
@@ -27,22 +25,22 @@ namespace Facebook.Unity
 			get { return AccessToken.CurrentAccessToken != null; }
 		}
 
-		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+		public static void Init(Action onInitComplete)
 		{
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				IsInitialized = true;
 				RestoreSession();
-				if (onInitComplete != null) onInitComplete();
+				onInitComplete();
 			});
 		}
 
-		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
 			LogIn(permissions, callback);
 		}
 
-		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+		public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
 			LogIn(permissions, callback);
 		}
@@ -53,20 +51,16 @@ namespace Facebook.Unity
 			File.Delete(SessionPath());
 		}
 
-		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
 		{
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				JObject account = LoadAccount();
 				AccessToken token = AccessToken.CurrentAccessToken;
-				string path = Regex.Replace(query.Split('?')[0].Trim('/'), @"^v\d+\.\d+/", string.Empty);
+				string path = query.Split('?')[0];
 				if (token == null || account == null || (string)account["id"] != token.UserId)
 				{
 					Answer(callback, new StandInResult(null, "An active access token must be used to query information about the current user."));
-				}
-				else if (method != HttpMethod.GET)
-				{
-					Answer(callback, new StandInResult(null, "Unsupported " + method + " request: " + path));
 				}
 				else if (path.EndsWith("/picture"))
 				{
@@ -81,22 +75,22 @@ namespace Facebook.Unity
 			});
 		}
 
-		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+		public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, FacebookDelegate<IShareResult> callback)
 		{
 			// Nobody is there to confirm the share dialog, so it comes back cancelled.
 			Debug.Log("[FB] share dialog: " + contentURL + " \"" + contentTitle + "\" " + contentDescription);
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				StandInResult result = new StandInResult(new JObject { ["cancelled"] = true });
 				result.Cancelled = true;
-				if (callback != null) callback(result);
+				callback(result);
 			});
 		}
 
 		private static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
-			List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
-			StandInLater.Run(() =>
+			List<string> asked = permissions.ToList();
+			PlayerLoop.Later(() =>
 			{
 				JObject account = LoadAccount();
 				if (account == null)
@@ -104,22 +98,15 @@ namespace Facebook.Unity
 					Answer(callback, new StandInResult(null, "Login failed: no Facebook account on this device (setting FB_STANDIN_ACCOUNT)."));
 					return;
 				}
+				// The user grants what was asked and the account accepts, on top of what an earlier login of the same account granted.
 				HashSet<string> grants = new HashSet<string>(Strings(account["grants"])) { "public_profile" };
 				AccessToken old = AccessToken.CurrentAccessToken;
 				HashSet<string> granted = new HashSet<string> { "public_profile" };
 				if (old != null && old.UserId == (string)account["id"]) granted.UnionWith(old.Permissions);
 				granted.UnionWith(asked.Where(grants.Contains));
 				SetToken((string)account["id"], granted);
-				JObject body = new JObject
-				{
-					["user_id"] = (string)account["id"],
-					["granted_permissions"] = string.Join(",", granted),
-					["declined_permissions"] = string.Join(",", asked.Where(p => !grants.Contains(p)))
-				};
 				File.WriteAllText(SessionPath(), new JObject { ["id"] = (string)account["id"], ["permissions"] = new JArray(granted) }.ToString());
-				StandInResult result = new StandInResult(body);
-				result.AccessToken = AccessToken.CurrentAccessToken;
-				Answer(callback, result);
+				Answer(callback, new StandInResult(new JObject { ["user_id"] = (string)account["id"] }));
 			});
 		}
 
@@ -141,36 +128,18 @@ namespace Facebook.Unity
 			if ((string)session["id"] == (string)account["id"]) SetToken((string)session["id"], Strings(session["permissions"]));
 		}
 
+		/// <summary>Answers me (its fields), me/friends (needs user_friends) and app/scores (the player and the friends, best first).</summary>
 		private static JToken Graph(JObject account, AccessToken token, string path, string[] fields, out string error)
 		{
 			error = null;
-			bool friendsAllowed = token.Permissions.Contains("user_friends");
-			JArray friends = friendsAllowed ? (account["friends"] as JArray ?? new JArray()) : new JArray();
-			if (path == "me")
+			JArray friends = token.Permissions.Contains("user_friends") ? (account["friends"] as JArray ?? new JArray()) : new JArray();
+			if (path == "me") return User(account, fields.Where(f => f != "email" || token.Permissions.Contains("email")));
+			if (path == "me/friends") return new JObject { ["data"] = new JArray(friends.Select(f => User(f, fields))) };
+			if (path == "app/scores")
 			{
-				JObject me = new JObject();
-				foreach (string field in fields.Length == 0 ? new[] { "id", "name" } : fields)
-				{
-					if (field == "friends") me["friends"] = new JObject { ["data"] = new JArray(friends.Select(f => User(f, new[] { "id", "name" }))) };
-					else if (field == "picture") me["picture"] = PictureData(account);
-					else if (field == "email" && !token.Permissions.Contains("email")) continue;
-					else if (Array.IndexOf(MeFields, field) < 0) error = "(#100) Tried accessing nonexisting field (" + field + ")";
-					else if (account[field] != null) me[field] = account[field];
-				}
-				return me;
-			}
-			if (path == "me/friends")
-			{
-				string[] wanted = fields.Length == 0 ? new[] { "id", "name" } : fields;
-				return new JObject { ["data"] = new JArray(friends.Select(f => User(f, wanted))), ["summary"] = new JObject { ["total_count"] = friends.Count } };
-			}
-			if (path.EndsWith("/scores"))
-			{
-				// me/scores: the player's own score; <app>/scores: the player and the friends, best first.
-				IEnumerable<JToken> players = path == "me/scores" ? new JToken[] { account } : new JToken[] { account }.Concat(friends);
 				return new JObject
 				{
-					["data"] = new JArray(players.OrderByDescending(p => (int?)p["score"] ?? 0).Select(p => new JObject
+					["data"] = new JArray(new JToken[] { account }.Concat(friends).OrderByDescending(p => (int?)p["score"] ?? 0).Select(p => new JObject
 					{
 						["user"] = new JObject { ["id"] = p["id"], ["name"] = p["name"] },
 						["score"] = (int?)p["score"] ?? 0
@@ -181,21 +150,15 @@ namespace Facebook.Unity
 			return null;
 		}
 
-		private static JObject User(JToken user, string[] fields)
+		private static JObject User(JToken user, IEnumerable<string> fields)
 		{
 			JObject o = new JObject();
 			foreach (string field in fields)
 			{
-				if (field == "picture") o["picture"] = PictureData(user);
-				else if (field == "score") o["score"] = (int?)user["score"] ?? 0;
+				if (field == "picture") o["picture"] = new JObject { ["data"] = new JObject { ["url"] = PictureUrl(user, (string)user["id"]) } };
 				else if (user[field] != null) o[field] = user[field];
 			}
 			return o;
-		}
-
-		private static JObject PictureData(JToken user)
-		{
-			return new JObject { ["data"] = new JObject { ["url"] = PictureUrl(user, (string)user["id"]), ["is_silhouette"] = false } };
 		}
 
 		private static string PictureUrl(JToken account, string id)
@@ -215,7 +178,7 @@ namespace Facebook.Unity
 			{
 				if (!www.isDone)
 				{
-					StandInLater.Run(poll);
+					PlayerLoop.Later(poll);
 					return;
 				}
 				StandInResult result = string.IsNullOrEmpty(www.error) ? new StandInResult(new JObject { ["url"] = url }) : new StandInResult(null, www.error);
@@ -235,8 +198,7 @@ namespace Facebook.Unity
 
 		private static JObject LoadAccount()
 		{
-			string file = Environment.GetEnvironmentVariable("FB_STANDIN_ACCOUNT");
-			return string.IsNullOrEmpty(file) || !File.Exists(file) ? null : JObject.Parse(File.ReadAllText(file));
+			return StandInSettings.JsonFile("FB_STANDIN_ACCOUNT");
 		}
 
 		private static IEnumerable<string> Strings(JToken array)
@@ -246,13 +208,12 @@ namespace Facebook.Unity
 
 		private static string SessionPath()
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			return Path.Combine(Application.persistentDataPath, SessionFile);
 		}
 
 		private static void Answer<T>(FacebookDelegate<T> callback, StandInResult result) where T : IResult
 		{
-			if (callback != null) callback((T)(IResult)result);
+			callback((T)(IResult)result);
 		}
 	}
 }

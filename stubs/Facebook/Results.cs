@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK's result types (Facebook.Unity: IResult, ILoginResult, IGraphResult, IShareResult, AccessToken, delegates).
+// Stand-in for the Facebook SDK's result types (Facebook.Unity: IResult, ILoginResult, IGraphResult, IShareResult, AccessToken, FacebookDelegate).
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -7,10 +7,8 @@ using UnityEngine;
 namespace Facebook.Unity
 {
 	public delegate void FacebookDelegate<T>(T result) where T : IResult;
-	public delegate void InitDelegate();
-	public delegate void HideUnityDelegate(bool isUnityShown);
 
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET }
 
 	public interface IResult
 	{
@@ -22,7 +20,6 @@ namespace Facebook.Unity
 
 	public interface ILoginResult : IResult
 	{
-		AccessToken AccessToken { get; }
 	}
 
 	public interface IGraphResult : IResult
@@ -48,7 +45,6 @@ namespace Facebook.Unity
 		public IDictionary<string, object> ResultDictionary { get; private set; }
 		public string RawResult { get; private set; }
 		public bool Cancelled { get; internal set; }
-		public AccessToken AccessToken { get; internal set; }
 		public Texture2D Texture { get; internal set; }
 
 		public StandInResult(JToken body, string error = null)

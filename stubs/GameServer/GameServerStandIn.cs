@@ -74,7 +74,6 @@ namespace GameServer
                 }
             }
             _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            _listener.Prefixes.Add("http://localhost:" + port + "/");
         }
 
         private string PlayersFile { get { return Path.Combine(_dataFolder, "players.json"); } }
@@ -85,17 +84,8 @@ namespace GameServer
             new Thread(Loop) { IsBackground = true, Name = "GameServerStandIn" }.Start();
         }
 
-        public void Stop()
-        {
-            if (_listener.IsListening)
-            {
-                _listener.Stop();
-            }
-        }
-
         public void Dispose()
         {
-            Stop();
             _listener.Close();
         }
 
@@ -261,27 +251,27 @@ namespace GameServer
             }
         }
 
-        /// <summary>The listed friends' scores on one level (the caller adds its own row).</summary>
+        /// <summary>The listed friends' scores on one level, best first (the caller adds its own row).</summary>
         private object ScoreBoard(string socialId, int number, NameValueCollection form)
         {
             lock (_lock)
             {
-                var rows = Friends(socialId, form)
+                return Friends(socialId, form)
                     .SelectMany(p => p.levels.Where(l => l.number == number)
-                        .Select(l => new { id = p.id, name = p.name, social_id = p.facebook_id, score = l.score, star = l.star }));
-                return (form["sort"] == "asc" ? rows.OrderBy(r => r.score) : rows.OrderByDescending(r => r.score)).ToList();
+                        .Select(l => new { id = p.id, name = p.name, social_id = p.facebook_id, score = l.score, star = l.star }))
+                    .OrderByDescending(r => r.score).ToList();
             }
         }
 
-        /// <summary>Each listed friend's highest played level.</summary>
+        /// <summary>Each listed friend's highest played level, highest first.</summary>
         private object FriendsHighestLevel(string socialId, NameValueCollection form)
         {
             lock (_lock)
             {
-                var rows = Friends(socialId, form).Where(p => p.levels.Count > 0)
+                return Friends(socialId, form).Where(p => p.levels.Count > 0)
                     .Select(p => new { p, top = p.levels.OrderByDescending(l => l.number).First() })
-                    .Select(x => new { id = x.p.id, number = x.top.number, star = x.top.star, score = x.top.score, social_id = x.p.facebook_id });
-                return (form["sort"] == "asc" ? rows.OrderBy(r => r.number) : rows.OrderByDescending(r => r.number)).ToList();
+                    .Select(x => new { id = x.p.id, number = x.top.number, star = x.top.star, score = x.top.score, social_id = x.p.facebook_id })
+                    .OrderByDescending(r => r.number).ToList();
             }
         }
 

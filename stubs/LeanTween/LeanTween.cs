@@ -127,11 +127,6 @@ public static class LeanTween
 {
     private static readonly List<LTDescr> _tweens = new List<LTDescr>();
 
-    static LeanTween()
-    {
-        PlayerLoop.Tick += Update;
-    }
-
     public static LTDescr move(GameObject gameObject, Vector3 to, float time) { return Add(gameObject, LTDescr.Kind.Move, to, time); }
     /// <summary>Moves a UI element's anchored position.</summary>
     public static LTDescr move(RectTransform rectTrans, Vector3 to, float time) { return Add(rectTrans.gameObject, LTDescr.Kind.CanvasMove, to, time); }
@@ -157,7 +152,8 @@ public static class LeanTween
         return d;
     }
 
-    private static void Update()
+    /// <summary>Run by PlayerLoop.Step each frame.</summary>
+    internal static void Update()
     {
         float dt = Time.deltaTime;
         // Completions may start or cancel tweens, so work on a copy.

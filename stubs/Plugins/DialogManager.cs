@@ -7,7 +7,6 @@ public class DialogManager
 	private static DialogManager _instance;
 	private string _decideLabel = "OK";
 	private string _cancelLabel = "Cancel";
-	private int _lastId;
 
 	/// <summary>Stand-in only: the button the absent user presses (true = decide). Set by the host or a test.</summary>
 	public static bool StandInAnswer;
@@ -23,11 +22,10 @@ public class DialogManager
 		_cancelLabel = cancel;
 	}
 
-	public int ShowSelectDialog(string msg, Action<bool> del)
+	public void ShowSelectDialog(string msg, Action<bool> del)
 	{
 		bool answer = StandInAnswer;
 		Debug.Log("[DialogManager] " + msg + " [" + _decideLabel + "/" + _cancelLabel + "] -> " + (answer ? _decideLabel : _cancelLabel));
-		StandInLater.Run(() => { if (del != null) del(answer); });
-		return ++_lastId;
+		PlayerLoop.Later(() => del(answer));
 	}
 }

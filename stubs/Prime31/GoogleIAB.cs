@@ -9,7 +9,7 @@ namespace Prime31
 {
 	public class GooglePurchase
 	{
-		public enum GooglePurchaseState { Purchased, Canceled, Refunded }
+		public enum GooglePurchaseState { Purchased }
 
 		public string productId;
 		public GooglePurchaseState purchaseState;
@@ -28,19 +28,12 @@ namespace Prime31
 
 	public static class GoogleIABManager
 	{
-		public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
-		public static event Action<string> queryInventoryFailedEvent;
-		public static event Action<GooglePurchase> purchaseSucceededEvent;
-		public static event Action<string, int> purchaseFailedEvent;
-		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
-		public static event Action<string> consumePurchaseFailedEvent;
-
-		internal static void QuerySucceeded(List<GooglePurchase> p, List<GoogleSkuInfo> s) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(p, s); }
-		internal static void QueryFailed(string e) { if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(e); }
-		internal static void PurchaseSucceeded(GooglePurchase p) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(p); }
-		internal static void PurchaseFailed(string e, int code) { if (purchaseFailedEvent != null) purchaseFailedEvent(e, code); }
-		internal static void ConsumeSucceeded(GooglePurchase p) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }
-		internal static void ConsumeFailed(string e) { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(e); }
+		public static Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
+		public static Action<string> queryInventoryFailedEvent;
+		public static Action<GooglePurchase> purchaseSucceededEvent;
+		public static Action<string, int> purchaseFailedEvent;
+		public static Action<GooglePurchase> consumePurchaseSucceededEvent;
+		public static Action<string> consumePurchaseFailedEvent;
 	}
 
 	public static class GoogleIAB
@@ -65,27 +58,27 @@ namespace Prime31
 
 		public static void queryInventory(string[] skus)
 		{
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				if (!_bound)
 				{
-					GoogleIABManager.QueryFailed("Billing service is not bound");
+					GoogleIABManager.queryInventoryFailedEvent?.Invoke("Billing service is not bound");
 					return;
 				}
 				List<GoogleSkuInfo> infos = skus.Select(s => new GoogleSkuInfo { productId = s, title = s, type = "inapp" }).ToList();
-				GoogleIABManager.QuerySucceeded(_owned.Where(p => skus.Contains(p.productId)).ToList(), infos);
+				GoogleIABManager.queryInventorySucceededEvent?.Invoke(_owned.Where(p => skus.Contains(p.productId)).ToList(), infos);
 			});
 		}
 
 		public static void purchaseProduct(string sku)
 		{
 			bool paid = _paid;
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				if (!paid)
 				{
 					Debug.Log("[GoogleIAB] purchase of " + sku + " refused: not paid");
-					GoogleIABManager.PurchaseFailed("Purchase of " + sku + " refused: not paid", UserCanceled);
+					GoogleIABManager.purchaseFailedEvent?.Invoke("Purchase of " + sku + " refused: not paid", UserCanceled);
 					return;
 				}
 				GooglePurchase purchase = new GooglePurchase
@@ -94,22 +87,22 @@ namespace Prime31
 					purchaseState = GooglePurchase.GooglePurchaseState.Purchased
 				};
 				_owned = _owned.Concat(new[] { purchase }).ToArray();
-				GoogleIABManager.PurchaseSucceeded(purchase);
+				GoogleIABManager.purchaseSucceededEvent?.Invoke(purchase);
 			});
 		}
 
 		public static void consumeProduct(string sku)
 		{
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				GooglePurchase owned = _owned.FirstOrDefault(p => p.productId == sku);
 				if (owned == null)
 				{
-					GoogleIABManager.ConsumeFailed("Item not owned: " + sku);
+					GoogleIABManager.consumePurchaseFailedEvent?.Invoke("Item not owned: " + sku);
 					return;
 				}
 				_owned = _owned.Where(p => p != owned).ToArray();
-				GoogleIABManager.ConsumeSucceeded(owned);
+				GoogleIABManager.consumePurchaseSucceededEvent?.Invoke(owned);
 			});
 		}
 	}

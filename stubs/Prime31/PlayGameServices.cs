@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Prime31
 {
-	public enum GPGSnapshotConflictPolicy { Manual, LongestPlaytime, LastKnownGood, MostRecentlyModified, HighestProgress }
+	public enum GPGSnapshotConflictPolicy { MostRecentlyModified }
 
 	public class GPGSnapshot
 	{
@@ -15,19 +15,12 @@ namespace Prime31
 
 	public static class GPGManager
 	{
-		public static event Action<string> authenticationSucceededEvent;
-		public static event Action<string> authenticationFailedEvent;
-		public static event Action<GPGSnapshot> loadSnapshotSucceededEvent;
-		public static event Action<string> loadSnapshotFailedEvent;
-		public static event Action saveSnapshotSucceededEvent;
-		public static event Action<string> saveSnapshotFailedEvent;
-
-		internal static void AuthSucceeded(string id) { if (authenticationSucceededEvent != null) authenticationSucceededEvent(id); }
-		internal static void AuthFailed(string e) { if (authenticationFailedEvent != null) authenticationFailedEvent(e); }
-		internal static void LoadSucceeded(GPGSnapshot s) { if (loadSnapshotSucceededEvent != null) loadSnapshotSucceededEvent(s); }
-		internal static void LoadFailed(string e) { if (loadSnapshotFailedEvent != null) loadSnapshotFailedEvent(e); }
-		internal static void SaveSucceeded() { if (saveSnapshotSucceededEvent != null) saveSnapshotSucceededEvent(); }
-		internal static void SaveFailed(string e) { if (saveSnapshotFailedEvent != null) saveSnapshotFailedEvent(e); }
+		public static Action<string> authenticationSucceededEvent;
+		public static Action<string> authenticationFailedEvent;
+		public static Action<GPGSnapshot> loadSnapshotSucceededEvent;
+		public static Action<string> loadSnapshotFailedEvent;
+		public static Action saveSnapshotSucceededEvent;
+		public static Action<string> saveSnapshotFailedEvent;
 	}
 
 	public static class PlayGameServices
@@ -37,16 +30,16 @@ namespace Prime31
 		public static void authenticate()
 		{
 			string folder = Environment.GetEnvironmentVariable("PLAYGAMES_STANDIN_DIR");
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				if (string.IsNullOrEmpty(folder))
 				{
-					GPGManager.AuthFailed("Sign-in failed: no Play Games account on this device (setting PLAYGAMES_STANDIN_DIR)");
+					GPGManager.authenticationFailedEvent?.Invoke("Sign-in failed: no Play Games account on this device (setting PLAYGAMES_STANDIN_DIR)");
 					return;
 				}
 				Directory.CreateDirectory(folder);
 				_folder = folder;
-				GPGManager.AuthSucceeded("player:" + Path.GetFileName(Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar)));
+				GPGManager.authenticationSucceededEvent?.Invoke("player:" + Path.GetFileName(Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar)));
 			});
 		}
 
@@ -58,32 +51,30 @@ namespace Prime31
 				Debug.Log("[PlayGameServices] no connection: snapshot " + snapshotName + " is not loaded");
 				return;
 			}
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
 				if (_folder == null)
 				{
-					GPGManager.LoadFailed("Not signed in");
+					GPGManager.loadSnapshotFailedEvent?.Invoke("Not signed in");
 					return;
 				}
 				string file = SnapshotFile(snapshotName);
 				byte[] data = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
-				GPGManager.LoadSucceeded(new GPGSnapshot { snapshotData = data });
+				GPGManager.loadSnapshotSucceededEvent?.Invoke(new GPGSnapshot { snapshotData = data });
 			});
 		}
 
 		public static void saveSnapshot(string snapshotName, bool createIfMissing, byte[] data, string description, GPGSnapshotConflictPolicy conflictPolicy)
 		{
-			byte[] copy = data == null ? new byte[0] : (byte[])data.Clone();
-			StandInLater.Run(() =>
+			PlayerLoop.Later(() =>
 			{
-				string file = _folder == null ? null : SnapshotFile(snapshotName);
-				if (file == null) GPGManager.SaveFailed("Not signed in");
-				else if (!createIfMissing && !File.Exists(file)) GPGManager.SaveFailed("Snapshot not found: " + snapshotName);
-				else
+				if (_folder == null)
 				{
-					File.WriteAllBytes(file, copy);
-					GPGManager.SaveSucceeded();
+					GPGManager.saveSnapshotFailedEvent?.Invoke("Not signed in");
+					return;
 				}
+				File.WriteAllBytes(SnapshotFile(snapshotName), data);
+				GPGManager.saveSnapshotSucceededEvent?.Invoke();
 			});
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Application, SceneManager, Handheld and SystemInfo (device facts from settings), written for this project's scripts.
+// Stand-in for the Unity engine's Application, Handheld and SystemInfo (device facts from settings), written for this project's scripts.
 using System;
 using System.IO;
 
@@ -12,7 +12,6 @@ namespace UnityEngine
         public static bool HasQuit { get; internal set; }
         /// <summary>Stand-in-only: the last address given to OpenURL.</summary>
         public static string LastOpenedURL { get; internal set; }
-        public static string loadedLevelName { get; internal set; }
 
         /// <summary>Setting UNITY_PERSISTENT_DATA_PATH, default &lt;temp&gt;/MatchFruitData.</summary>
         public static string persistentDataPath
@@ -59,12 +58,12 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            PlayerLoop.SendApplicationQuit();
+            PlayerLoop.Broadcast("OnApplicationQuit");
             HasQuit = true;
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public enum SystemLanguage
     {
@@ -74,7 +73,7 @@ namespace UnityEngine
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public enum AndroidActivityIndicatorStyle { InversedLarge = 1, Small = 2 }
 
     public static class Handheld
     {
@@ -96,8 +95,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-    }
+    // Named by a using line in the game; none of its types are used.
+    internal static class NamespaceMarker { }
 }

@@ -1,35 +1,28 @@
-// Stand-in for the Unity engine's coroutine types (Coroutine, YieldInstruction, WaitForSeconds), written for this project's scripts.
+// Stand-in for the Unity engine's coroutine types (Coroutine, WaitForSeconds), written for this project's scripts.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float _seconds;
         public WaitForSeconds(float seconds) { _seconds = seconds; }
     }
 
-    /// <summary>A running routine: a stack of nested enumerators and what the top one waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    /// <summary>A running routine and what it waits for.</summary>
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly IEnumerator _root;
-        internal readonly string _method;
-        internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal bool _done;
         object _wait;
         double _until;
         int _frame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string method)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             _owner = owner;
             _root = root;
-            _method = method;
-            _stack.Push(root);
         }
 
         internal void Wait(object instruction)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -37,7 +38,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool CompareTag(string value) { return tag == value; }
 
         public void SetActive(bool value)
         {
@@ -84,16 +84,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in _components) if (c is T t) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (Component c in _components) if (type.IsInstanceOfType(c)) return c; return null; }
-        public T[] GetComponents<T>() { List<T> list = new List<T>(); foreach (Component c in _components) if (c is T t) list.Add(t); return list.ToArray(); }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        /// <summary>The components of this object and those below it; inactive ones only when asked.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
             Collect(this, includeInactive, list);
@@ -115,18 +107,10 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>Finds an active scene object by name or by path "a/b" ("/a" = root only).</summary>
+        /// <summary>The first active scene object with this name.</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject go in PlayerLoop._objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                Transform t = go.transform;
-                int i = parts.Length - 1;
-                while (i >= 0 && t != null && t._gameObject._name == parts[i]) { t = t._parent; i--; }
-                if (i < 0 && (!name.StartsWith("/") || t == null)) return go;
-            }
+            foreach (GameObject go in PlayerLoop._objects) if (go._name == name && go.activeInHierarchy) return go;
             return null;
         }
     }
@@ -138,20 +122,14 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
         internal override string GetName() { return _gameObject._name; }
         internal override void SetName(string value) { _gameObject._name = value; }
         internal virtual bool IsEnabled { get { return true; } }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string value) { return _gameObject.tag == value; }
     }
 
     public class Behaviour : Component
@@ -165,34 +143,20 @@ namespace UnityEngine
             {
                 if (_enabled == value) return;
                 _enabled = value;
-                if (_gameObject == null || !_awoken || !_gameObject.activeInHierarchy) return;
+                if (!_awoken || !_gameObject.activeInHierarchy) return;
                 if (value) PlayerLoop.Enable(this); else PlayerLoop.Disable(this);
             }
         }
-        public bool isActiveAndEnabled { get { return _enabled && _gameObject.activeInHierarchy; } }
         internal override bool IsEnabled { get { return _enabled; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartRoutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object r = value == null ? PlayerLoop.Call(this, methodName) : PlayerLoop.Call(this, methodName, value);
-            return PlayerLoop.StartRoutine(this, r as IEnumerator, methodName);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartRoutine(this, routine); }
+        public Coroutine StartCoroutine(string methodName) { return PlayerLoop.StartRoutine(this, PlayerLoop.Call(this, methodName) as IEnumerator); }
         public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopRoutines(this, c => ReferenceEquals(c._root, routine)); }
-        public void StopCoroutine(string methodName) { PlayerLoop.StopRoutines(this, c => c._method == methodName); }
-        public void StopCoroutine(Coroutine routine) { PlayerLoop.StopRoutines(this, c => ReferenceEquals(c, routine)); }
         public void StopAllCoroutines() { PlayerLoop.StopRoutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { PlayerLoop._invokes.RemoveAll(i => i.Owner == this); }
-        public void CancelInvoke(string methodName) { PlayerLoop._invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
-        public bool IsInvoking(string methodName) { return PlayerLoop._invokes.Exists(i => i.Owner == this && i.Method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }
     }
 }

@@ -28,31 +28,21 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && _destroyed); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-        public int GetInstanceID() { return GetHashCode(); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!Dead(obj)) PlayerLoop.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) PlayerLoop.DestroyNow(obj); }
 
         /// <summary>Marks the root of the object's hierarchy to survive scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target is Component c ? c.gameObject : null);
-            if (go != null) go.transform.root.gameObject._keepOnLoad = true;
+            Transform root = (target as GameObject ?? ((Component)target).gameObject).transform;
+            while (root._parent != null) root = root._parent;
+            root._gameObject._keepOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, null, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Component c in PlayerLoop._live)
-                if (type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) return c;
-            return null;
-        }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();
@@ -65,25 +55,17 @@ namespace UnityEngine
     /// <summary>Instantiate: clones a hierarchy, copies serialized fields and remaps references to the clones.</summary>
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, map);
-                copy._name = original._name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CloneTree(src, map, pairs);
             foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map);
             root._name = src._name + "(Clone)";
-            if (parent != null) root.transform.SetParent(parent, false);
             if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
+            if (rotation.HasValue) root.transform._localEuler = rotation.Value._euler;
             PlayerLoop.Register(root);
             if (root.activeInHierarchy) PlayerLoop.Activate(root);
             return (Object)map[original];

@@ -16,12 +16,10 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, double>> _destroys = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+        static readonly List<KeyValuePair<int, Action>> _later = new List<KeyValuePair<int, Action>>();
         static string _pendingScene;
-        internal static double _time, _realTime;
-        /// <summary>How many times ResetWorld ran: what was owed to an older world is dropped.</summary>
-        internal static int _worlds;
-
-        public static event Action Tick;
+        static int _ticks;
+        internal static double _time;
 
         public static void RegisterScene(string name, Action builder) { _scenes[name] = builder; }
         internal static void LoadScene(string name) { _pendingScene = name; }
@@ -29,10 +27,8 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
-            Time.deltaTime = dt * Time.timeScale;
-            _time += Time.deltaTime;
-            _realTime += dt;
+            Time.deltaTime = dt;
+            _time += dt;
             Input.NextFrame();
 
             bool started = true;
@@ -44,7 +40,7 @@ namespace UnityEngine
                     if (c._started || !c._awoken || c._destroyed || !c.IsEnabled || !c._gameObject.activeInHierarchy) continue;
                     c._started = true;
                     started = true;
-                    if (Send(c, "Start") is IEnumerator e && c is MonoBehaviour mb) StartRoutine(mb, e, null);
+                    if (Send(c, "Start") is IEnumerator e && c is MonoBehaviour mb) StartRoutine(mb, e);
                 }
             }
             foreach (Component c in _live.ToArray())
@@ -59,13 +55,12 @@ namespace UnityEngine
 
             foreach (Invocation inv in _invokes.ToArray())
             {
-                if (inv.Owner._destroyed) { _invokes.Remove(inv); continue; }
-                if (_time + 1e-5 < inv.Due || !_invokes.Contains(inv)) continue;
-                if (inv.Repeat >= 0f) inv.Due += Math.Max(inv.Repeat, 1e-4f); else _invokes.Remove(inv);
-                Call(inv.Owner, inv.Method);
+                if (_time + 1e-5 >= inv.Due && _invokes.Remove(inv)) Call(inv.Owner, inv.Method);
             }
 
-            if (Tick != null) Tick();
+            _ticks++;
+            foreach (KeyValuePair<int, Action> l in _later.FindAll(l => l.Key <= _ticks)) { _later.Remove(l); l.Value(); }
+            LeanTween.Update();
 
             foreach (KeyValuePair<Object, double> d in _destroys.ToArray())
                 if (d.Value <= _time + 1e-5) { _destroys.Remove(d); DestroyNow(d.Key); }
@@ -78,7 +73,6 @@ namespace UnityEngine
                 if (!_scenes.TryGetValue(scene, out builder)) { Debug.LogError("Scene '" + scene + "' couldn't be loaded: no builder registered"); return; }
                 foreach (GameObject go in _objects.ToArray())
                     if (!go._destroyed && go.transform._parent == null && !go._keepOnLoad) DestroyNow(go);
-                Application.loadedLevelName = scene;
                 builder();
             }
         }
@@ -88,23 +82,26 @@ namespace UnityEngine
         {
             foreach (GameObject go in _objects) go._destroyed = true;
             foreach (Component c in _live) c._destroyed = true;
-            _objects.Clear(); _live.Clear(); _routines.Clear(); _invokes.Clear(); _destroys.Clear();
+            _objects.Clear(); _live.Clear(); _routines.Clear(); _invokes.Clear(); _destroys.Clear(); _later.Clear();
             _pendingScene = null;
-            _time = 0; _realTime = 0; _worlds++;
-            Time.frameCount = 0; Time.deltaTime = 0f; Time.unscaledDeltaTime = 0f; Time.timeScale = 1f;
+            _time = 0;
+            Time.frameCount = 0; Time.deltaTime = 0f;
             PlayerPrefs._cache = null;
             Input.Clear();
             Application.HasQuit = false;
             Application.LastOpenedURL = null;
             Application._reachability = null;
-            Application.loadedLevelName = null;
             Handheld.ActivityIndicatorShown = false;
         }
 
-        public static void SendApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
-        public static void SendApplicationFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }
-        public static void SendApplicationQuit() { Broadcast("OnApplicationQuit"); }
-        static void Broadcast(string message, params object[] args)
+        /// <summary>The app goes to the background (focus lost, then pause) or comes back (pause ends, then focus).</summary>
+        public static void SendApplicationPause(bool paused)
+        {
+            if (paused) Broadcast("OnApplicationFocus", false);
+            Broadcast("OnApplicationPause", paused);
+            if (!paused) Broadcast("OnApplicationFocus", true);
+        }
+        internal static void Broadcast(string message, params object[] args)
         {
             foreach (Component c in _live.ToArray()) if (!c._destroyed) Send(c, message, args);
         }
@@ -222,9 +219,12 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>For the SDK stand-ins: runs the action on the next frame, as native SDKs answer asynchronously.</summary>
+        internal static void Later(Action action) { _later.Add(new KeyValuePair<int, Action>(_ticks + 2, action)); }
+
         // ---- coroutines and invokes ----
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner._gameObject.activeInHierarchy)
@@ -232,29 +232,20 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(owner, routine, method);
+            Coroutine co = new Coroutine(owner, routine);
             _routines.Add(co);
             Advance(co);
             return co;
         }
 
-        /// <summary>Runs the routine until its next wait; a yielded IEnumerator runs nested at once.</summary>
+        /// <summary>Runs the routine until its next wait.</summary>
         static void Advance(Coroutine co)
         {
-            while (!co._done)
-            {
-                if (co._stack.Count == 0) { Finish(co); return; }
-                IEnumerator top = co._stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); Finish(co); return; }
-                if (co._done) return;
-                if (!more) { co._stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co._stack.Push(nested); continue; }
-                co.Wait(y);
-                return;
-            }
+            bool more;
+            try { more = co._root.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); Finish(co); return; }
+            if (co._done) return;
+            if (more) co.Wait(co._root.Current); else Finish(co);
         }
         static void Finish(Coroutine co) { co._done = true; _routines.Remove(co); }
         internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> match)
@@ -263,27 +254,23 @@ namespace UnityEngine
                 if (ReferenceEquals(co._owner, owner) && match(co)) Finish(co);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            _invokes.Add(new Invocation { Owner = owner, Method = method, Due = _time + time, Repeat = repeat });
+            _invokes.Add(new Invocation { Owner = owner, Method = method, Due = _time + time });
         }
         internal sealed class Invocation
         {
             public MonoBehaviour Owner;
             public string Method;
             public double Due;
-            public float Repeat;
         }
     }
 
     public static class Time
     {
         public static float time { get { return (float)PlayerLoop._time; } }
-        public static float realtimeSinceStartup { get { return (float)PlayerLoop._realTime; } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 
     public static class Input
@@ -302,8 +289,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Menu = 319
+        Escape = 27, A = 97
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's PlayerPrefs: int, float and string values kept in a JSON file in the persistent data folder, written for this project's scripts.
+// Stand-in for the Unity engine's PlayerPrefs: int and string values kept in a JSON file in the persistent data folder, written for this project's scripts.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -10,7 +10,6 @@ namespace UnityEngine
         internal sealed class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
             public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
         internal static Store _cache;
@@ -28,21 +27,17 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
 
         // Each Set also writes the file, so a killed run keeps its values.
         public static void SetInt(string key, int value) { DeleteOnly(key); Data.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { DeleteOnly(key); Data.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { DeleteOnly(key); Data.strings[key] = value; Save(); }
 
-        public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
+        public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key); }
         public static void DeleteKey(string key) { DeleteOnly(key); Save(); }
-        public static void DeleteAll() { _cache = new Store(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data)); }
 
-        static void DeleteOnly(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
+        static void DeleteOnly(string key) { Data.ints.Remove(key); Data.strings.Remove(key); }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
 
         public void Invoke()
         {
@@ -31,7 +29,7 @@ namespace UnityEngine.UI
     {
         private Color _color = Color.white;
 
-        public virtual Color color { get { return _color; } set { _color = value; } }
+        public Color color { get { return _color; } set { _color = value; } }
         /// <summary>A UI element always sits on a RectTransform; a plain Transform is swapped for one.</summary>
         public RectTransform rectTransform
         {
@@ -46,9 +44,7 @@ namespace UnityEngine.UI
         protected virtual void OnDisable() { }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string _text = "";
         private int _fontSize = 14;
@@ -57,59 +53,45 @@ namespace UnityEngine.UI
         public int fontSize { get { return _fontSize; } set { _fontSize = value; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private Sprite _sprite;
-        private float _fillAmount = 1f;
 
         public Sprite sprite { get { return _sprite; } set { _sprite = value; } }
-        public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
-        private Texture _texture;
+        private Texture2D _texture;
 
-        public Texture texture { get { return _texture; } set { _texture = value; } }
+        public Texture2D texture { get { return _texture; } set { _texture = value; } }
     }
 
-    public class Selectable : MonoBehaviour
+    public class Button : MonoBehaviour
     {
         private bool _interactable = true;
 
         public bool interactable { get { return _interactable; } set { _interactable = value; } }
-    }
 
-    public class Button : Selectable
-    {
         public class ButtonClickedEvent : UnityEvent { }
 
         // Per instance: a clone starts with no listeners.
         [NonSerialized] private ButtonClickedEvent _onClick;
 
-        public ButtonClickedEvent onClick
-        {
-            get { return _onClick ?? (_onClick = new ButtonClickedEvent()); }
-            set { _onClick = value; }
-        }
+        public ButtonClickedEvent onClick { get { return _onClick ?? (_onClick = new ButtonClickedEvent()); } }
     }
 
-    public abstract class LayoutGroup : MonoBehaviour
+    public class GridLayoutGroup : MonoBehaviour
     {
         private RectOffset _padding = new RectOffset();
-
-        public RectOffset padding { get { return _padding; } set { _padding = value; } }
-    }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
         private Vector2 _cellSize = new Vector2(100f, 100f);
         private Vector2 _spacing;
         private int _constraintCount = 2;
 
-        public Vector2 cellSize { get { return _cellSize; } set { _cellSize = value; } }
+        public RectOffset padding { get { return _padding; } }
+        public Vector2 cellSize { get { return _cellSize; } }
         public Vector2 spacing { get { return _spacing; } set { _spacing = value; } }
-        public int constraintCount { get { return _constraintCount; } set { _constraintCount = Math.Max(1, value); } }
+        public int constraintCount { get { return _constraintCount; } set { _constraintCount = value; } }
 
         // Each frame the active children fill columns of constraintCount rows, from the top left.
         void Update()
@@ -127,13 +109,8 @@ namespace UnityEngine.UI
 
     public class ScrollRect : MonoBehaviour
     {
-        private RectTransform _content;
-        private Vector2 _velocity;
-
-        public RectTransform content { get { return _content; } set { _content = value; } }
-        public Vector2 velocity { get { return _velocity; } set { _velocity = value; } }
-
-        public void StopMovement() { _velocity = Vector2.zero; }
+        // Nothing scrolls here, so there is no movement to stop.
+        public void StopMovement() { }
     }
 }
 
@@ -141,9 +118,6 @@ namespace UnityEngine
 {
     public class RectOffset
     {
-        public int left, right, top, bottom;
-
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
+        public int left, top, bottom;
     }
 }

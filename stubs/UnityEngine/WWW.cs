@@ -9,22 +9,19 @@ using System.Web;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient _client = new HttpClient(new SocketsHttpHandler { UseProxy = false });
 
-        readonly string _url;
         volatile bool _done;
         string _error;
         byte[] _bytes = new byte[0];
         Texture2D _texture;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+        public WWW(string url, WWWForm form) : this(url, form.data, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            _url = url;
             string error;
             Uri target = Target(url, out error);
             if (error != null) { _error = error; _done = true; return; }
@@ -37,7 +34,7 @@ namespace UnityEngine
             if (headers != null)
                 foreach (KeyValuePair<string, string> h in headers)
                 {
-                    if (request.Content != null && h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
+                    if (h.Key == "Content-Type")
                         request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
                     else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
@@ -81,7 +78,6 @@ namespace UnityEngine
             System.Threading.Interlocked.Decrement(ref _inFlight);
         }
 
-        public string url { get { return _url; } }
         public bool isDone { get { return _done; } }
         public string error { get { return _done ? _error : null; } }
         public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
@@ -94,10 +90,8 @@ namespace UnityEngine
                 return _texture;
             }
         }
-        public void Dispose() { }
 
         public static string EscapeURL(string s) { return HttpUtility.UrlEncode(s); }
-        public static string UnEscapeURL(string s) { return HttpUtility.UrlDecode(s); }
     }
 
     public sealed class WWWForm
@@ -109,11 +103,6 @@ namespace UnityEngine
             if (_body.Length > 0) _body.Append('&');
             _body.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value));
         }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public byte[] data { get { return Encoding.UTF8.GetBytes(_body.ToString()); } }
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
+        internal byte[] data { get { return Encoding.UTF8.GetBytes(_body.ToString()); } }
     }
 }

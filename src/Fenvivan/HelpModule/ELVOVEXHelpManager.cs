@@ -11,11 +11,9 @@ namespace Fenvivan.HelpModule
     {
         private const string SUPPORT_MAIL_ADDRESS = "support@studio.example";
         private ISMPHelpFrameworkProvider _framework;
-        private ELVOVEXLanguageManager _languageManager;
 
         public void Initialize(ELVOVEXLanguageManager languageManager)
         {
-            _languageManager = languageManager;
 #if UNITY_WEBGL
             _framework = new ELVOVEXWebGLMailFramework();
 #else
@@ -29,26 +27,14 @@ namespace Fenvivan.HelpModule
             int version = new ELVOVEXVersionManagerConfiguration().CURRENT_VERSION;
             ELVOVEXHelpInfo info = new ELVOVEXHelpInfo();
             info._mailAddress = SUPPORT_MAIL_ADDRESS;
-            info._subject = GetSubject(_languageManager.GetLanguage());
+            ELVOVEXGameLanguage language = ELVOVEXGameData.Instance.gameLanguage;
+            info._subject = language.game_title + " : " + language.home_needHelp;
             info._content = string.Empty;
             info._buildVersion = (version / 100) + "." + (version / 10 % 10) + "." + (version % 10);
             info._buildNumber = version.ToString();
             info._osVersion = SystemInfo.operatingSystem;
             info._model = SystemInfo.deviceModel;
             _framework.SendMail(info);
-        }
-
-        private string GetSubject(SystemLanguage language)
-        {
-            switch (language)
-            {
-                case SystemLanguage.French:
-                    return "Frant's Garden : besoin d'aide";
-                case SystemLanguage.Spanish:
-                    return "Frant's Garden : necesito ayuda";
-                default:
-                    return "Frant's Garden : need help";
-            }
         }
     }
 }

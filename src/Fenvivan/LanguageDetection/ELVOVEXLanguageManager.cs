@@ -1,10 +1,7 @@
-using UnityEngine;
-
 namespace Fenvivan.LanguageDetection
 {
     /// <summary>
-    /// Where the player's language is kept: PLAYERPREF stores it in PlayerPrefs, detected from the
-    /// device the first time.
+    /// Where the player's language is kept: PLAYERPREF, in PlayerPrefs.
     /// </summary>
     public enum LANGUAGESTRATEGY
     {
@@ -12,29 +9,13 @@ namespace Fenvivan.LanguageDetection
     }
 
     /// <summary>
-    /// Gives the player's language by the chosen strategy.
+    /// The game system's language manager. The game's texts follow ELVOVEXGameLanguage, so nothing
+    /// asks this manager for a language and the strategy needs no keeping.
     /// </summary>
     public class ELVOVEXLanguageManager
     {
-        private const string KEY_LANGUAGE = "ELVOVEX_LANGUAGE";
-        private LANGUAGESTRATEGY _strategy;
-
         public void SetStrategy(LANGUAGESTRATEGY strategy)
         {
-            _strategy = strategy;
-        }
-
-        /// <summary>
-        /// The stored language; the first call stores the device language.
-        /// </summary>
-        public SystemLanguage GetLanguage()
-        {
-            if (!PlayerPrefs.HasKey(KEY_LANGUAGE))
-            {
-                PlayerPrefs.SetString(KEY_LANGUAGE, Application.systemLanguage.ToString());
-                PlayerPrefs.Save();
-            }
-            return (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString(KEY_LANGUAGE));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Prime31;
-using UnityEngine;
 
 namespace Fenvivan.Store
 {
@@ -94,7 +93,6 @@ namespace Fenvivan.Store
 
         void OnQueryInventoryFailed(String error)
         {
-            Debug.Log("Query inventory failed : " + error);
             if (_isRestoring)
             {
                 _isRestoring = false;

@@ -28,9 +28,7 @@ namespace Assets.Plugins.SmartLevelsMap.Scripts
 		{
 			if (_mapLevels == null)
 			{
-				_mapLevels = new List<MapLevel>();
-				CollectLevels(transform);
-				_mapLevels = _mapLevels.OrderBy(l => l.Number).ToList();
+				_mapLevels = gameObject.GetComponentsInChildren<MapLevel>(true).OrderBy(l => l.Number).ToList();
 				UpdateLocks();
 			}
 			return _mapLevels;
@@ -48,19 +46,6 @@ namespace Assets.Plugins.SmartLevelsMap.Scripts
 		{
 			_mapLevels = null;
 			GetMapLevels();
-		}
-
-		void CollectLevels(Transform parent)
-		{
-			foreach (Transform child in parent)
-			{
-				MapLevel level = child.GetComponent<MapLevel>();
-				if (level != null)
-				{
-					_mapLevels.Add(level);
-				}
-				CollectLevels(child);
-			}
 		}
 
 		void UpdateLocks()

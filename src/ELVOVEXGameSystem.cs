@@ -243,7 +243,7 @@ public class ELVOVEXGameSystem : MonoBehaviour
 
     /// <summary>
     /// Applies server progress by conflict result: server wins (local gems bonus kept and saved
-    /// only locally), no conflict (all levels marked to push and saved), or the player chooses
+    /// only locally), local data wins (all levels marked to push and saved), or the player chooses
     /// through a dialog.
     /// </summary>
     public void GetDataFromServerCallBack(ELVOVEXDataServerModel results)

@@ -18,7 +18,7 @@ namespace Host
         {
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")))
                 Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "MatchFruitHost"));
-            using (GameServer.GameServerStandIn server = new GameServer.GameServerStandIn(0, null))
+            using (GameServer.GameServerStandIn server = new GameServer.GameServerStandIn(0))
             {
                 server.Start();
                 Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:" + server.Port);

@@ -41,7 +41,6 @@ namespace GameServer
         private static readonly Regex _playerCall = new Regex("^" + API + "([^/]+)/(update|friends-highest-level)$");
         private static readonly Regex _moregameImage = new Regex("^/moregame/img/(\\d+)\\.png$");
 
-        private readonly string _dataFolder;
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, Player> _players = new Dictionary<string, Player>();
         private readonly object _lock = new object();
@@ -50,8 +49,8 @@ namespace GameServer
         /// <summary>Mails the mailer accepted: mailTo, subject, content, header.</summary>
         public List<Dictionary<string, string>> Mails { get; } = new List<Dictionary<string, string>>();
 
-        /// <summary>Port 0 picks a free loopback port. A null folder keeps the data in memory only.</summary>
-        public GameServerStandIn(int port, string dataFolder)
+        /// <summary>Port 0 picks a free loopback port. The data is kept in memory.</summary>
+        public GameServerStandIn(int port)
         {
             if (port == 0)
             {
@@ -61,22 +60,8 @@ namespace GameServer
                 probe.Stop();
             }
             Port = port;
-            _dataFolder = dataFolder;
-            if (_dataFolder != null)
-            {
-                Directory.CreateDirectory(_dataFolder);
-                if (File.Exists(PlayersFile))
-                {
-                    foreach (Player p in JsonConvert.DeserializeObject<List<Player>>(File.ReadAllText(PlayersFile)))
-                    {
-                        _players[p.facebook_id] = p;
-                    }
-                }
-            }
             _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         }
-
-        private string PlayersFile { get { return Path.Combine(_dataFolder, "players.json"); } }
 
         public void Start()
         {
@@ -200,10 +185,6 @@ namespace GameServer
                 lock (_lock)
                 {
                     Mails.Add(mail);
-                    if (_dataFolder != null)
-                    {
-                        File.WriteAllText(Path.Combine(_dataFolder, "mails.json"), JsonConvert.SerializeObject(Mails, Formatting.Indented));
-                    }
                 }
                 Console.WriteLine("GameServer: mail to " + mail["mailTo"] + ": " + mail["subject"]);
                 type = "text/plain";
@@ -226,7 +207,6 @@ namespace GameServer
                 Player p = Get(socialId);
                 if (!string.IsNullOrEmpty(form["name"])) p.name = form["name"];
                 if (!string.IsNullOrEmpty(form["email"])) p.email = form["email"];
-                Save();
                 return p;
             }
         }
@@ -246,7 +226,6 @@ namespace GameServer
                     p.levels.Add(level);
                 }
                 p.levels.Sort((a, b) => a.number.CompareTo(b.number));
-                Save();
                 return p;
             }
         }
@@ -291,14 +270,6 @@ namespace GameServer
                 _players[socialId] = p;
             }
             return p;
-        }
-
-        private void Save()
-        {
-            if (_dataFolder != null)
-            {
-                File.WriteAllText(PlayersFile, JsonConvert.SerializeObject(_players.Values, Formatting.Indented));
-            }
         }
 
         private static byte[] Json(object o)

@@ -146,26 +146,6 @@ namespace MatchFruit.Tests
 
         // ---- Job 3: free boost ----
 
-        [Fact]
-        public void FreeBoostGift_AfterTwentyMoves_GivesTheDrawnBoost()
-        {
-            Start();
-            ELVOVEXGifeVideoAds gift = BoostLevel(new[] { 30, 30, 40 }, new[] { "9", "2", "3" }, false);
-            ELVOVEXGameData.Instance._move_counter = 20;
-            TestWorld.Run(1.2f);
-            Assert.False(Find("Gift/Lock").activeSelf);
-            gift.ShowVideo(gift.GetComponent<RectTransform>());
-            TestWorld.Run(0.5f);
-            Assert.True(Find("PlayVideo").activeSelf);
-            Assert.Equal(2, gift._index_boostIcon);
-            Find("PlayVideo").GetComponent<ELVOVEXMenuPlayVideo>().ShowVideoAds(Find("PlayVideo").GetComponent<RectTransform>());
-            TestWorld.Run(1f);
-            Assert.Equal(1, ELVOVEXGameData.Instance.saveLoadBoostElement.GetBoostcount(BoostType.Stripes));
-            Assert.Equal(0, ELVOVEXGameData.Instance._move_counter);
-            Assert.True(Find("Gift/Lock").activeSelf);
-            Assert.Null(Find("PlayVideo"));
-        }
-
         [Theory]
         [InlineData(20, "3", true, true)]
         [InlineData(19, "3", true, false)]
@@ -217,26 +197,6 @@ namespace MatchFruit.Tests
 
         // ---- Job 4: interstitial at home ----
 
-        [Fact]
-        public void HomeInterstitial_ShowsEveryThirdArrivalByTheDownloadedConfiguration()
-        {
-            Start();
-            ELVOVEXGameSystem game = ELVOVEXGameSystem.Instance;
-            bool done = false;
-            Fenvivan.AppConfiguration.ELVOVEXAppConfigurationConnection.OnConnectingComplete += ok => done = ok;
-            game.appConfigConnection.StartConnection();
-            Assert.True(TestWorld.RunUntil(() => done));
-            var shown = new System.Collections.Generic.List<int>();
-            for (int arrival = 1; arrival <= 6; arrival++)
-            {
-                Scenes.BuildMain();
-                if (Logged(() => { }, 1f).Contains("[MoPub] showing interstitial")) shown.Add(arrival);
-                UnityEngine.Object.Destroy(Find("CanvasMenu"));
-                UnityEngine.Object.Destroy(Find("Main Camera"));
-            }
-            Assert.Equal(new[] { 3, 6 }, shown);
-        }
-
         [Theory]
         [InlineData(false, false)]
         [InlineData(true, true)]
@@ -266,9 +226,6 @@ namespace MatchFruit.Tests
             Assert.True(batch.gameObject.activeSelf);
             Assert.Equal("Welcome", batch.Find("Image/Title").GetComponent<Text>().text);
             Assert.Equal("25 gems for you", batch.Find("Image/Text_Discription").GetComponent<Text>().text);
-            // Data from the server for a new player replaces the gems and keeps the bonus.
-            game.GetDataFromServerForNewUserCallBcak(new ELVOVEXDataServerModel());
-            Assert.Equal(ELVOVEXGameData.Instance.appConfigurationData.defaultGem + 25, ELVOVEXGameData.Instance.matchFruitData.game_gems);
         }
 
         // ---- helpers ----

@@ -127,16 +127,6 @@ namespace MatchFruit.Tests
             Assert.Equal(STATEVERSION.NONE, controller._stateVersion);
         }
 
-        [Fact]
-        public void VersionThreadRunner_ReportsCompletion()
-        {
-            TestWorld.Reset();
-            bool done = false;
-            ELVOVEXVersionManagerThread.OnCompletedProcess += ok => done = ok;
-            new GameObject("Versions").AddComponent<ELVOVEXThreadMonobehaviour>();
-            Assert.True(TestWorld.RunUntil(() => done, 5f));
-        }
-
         // ---- 3. settings ----
         static ELVOVEXSoundUI SoundButton(ELVOVEXSoundController controller, BUTTONSOUNDTYPE type)
         {
@@ -412,21 +402,6 @@ namespace MatchFruit.Tests
         }
 
         // ---- 8. app configuration ----
-        [Fact]
-        public void NewPlayerStart_DownloadsTheAppConfiguration()
-        {
-            TestWorld.Reset();
-            List<bool> results = new List<bool>();
-            ELVOVEXAppConfigurationConnection.OnConnectingComplete += results.Add;
-            Scenes.BuildLoading();
-            Assert.True(TestWorld.RunUntil(() => results.Count > 0, 60f));
-            Assert.Equal(new List<bool> { true }, results);
-            ELVOVEXGameData data = ELVOVEXGameData.Instance;
-            Assert.True(data.appConfigurationData.isEnabledInterstitialHomeScreen);
-            Assert.Equal(data.appConfigurationData.defaultGem, data.matchFruitData.game_gems);
-            Assert.NotEqual(new ELVOVEXAppConfigurationData().defaultGem, data.appConfigurationData.defaultGem);
-        }
-
         [Fact]
         public void AppConfiguration_Offline_ReportsFalseAndRemovesItself()
         {

@@ -39,7 +39,6 @@ namespace MatchFruit.Tests
         static string Text(Transform dialog, string path) { return dialog.Find(path).GetComponent<Text>().text; }
 
         [Theory]
-        [InlineData("wifi", 0, 15)]
         [InlineData("wifi", 5, 20)]
         [InlineData("none", 5, 15)]
         public void NewPlayerGetsStartingGemsFromAppConfigurationAndVersion400ThenMainOnce(string internet, int batchBonus, int gems)

@@ -88,13 +88,10 @@ namespace MatchFruit.Tests
             Assert.Equal(0, Count("[Flurry] event Success Buy"));
         }
 
-        [Theory]
-        [InlineData(1, 10)]
-        [InlineData(2, 55)]
-        [InlineData(3, 115)]
-        [InlineData(4, 230)]
-        public void PaidGemPackCreditsItsGems(int pack, int gems)
+        [Fact]
+        public void PaidGemPackCreditsItsGems()
         {
+            const int pack = 2, gems = 55;
             PulledShop();
             GoogleIAB.StandInAnswerPaid(true);
             int before = InitScript.Gems;

@@ -149,6 +149,8 @@ public class ELVOVEXLoadingScreen : MonoBehaviour {
 		}
 
 		gameData.matchFruitData.game_gems += ELVOVEXBatchService.gemBonus;
+		// A push offer redeemed while waiting has already written a save file; it gets these gems too.
+		if (!gameData.saveLoadData.IsNewLocalData) gameData.saveLoadData.SaveLocal();
 
 		// Cloud setup starts only after starting gems are set.
 		gameData.cloudService.Initialize();

@@ -8,7 +8,12 @@ public class InitScript
 	public static int Gems
 	{
 		get { return ELVOVEXGameData.Instance.matchFruitData.game_gems; }
-		set { ELVOVEXGameData.Instance.matchFruitData.game_gems = value; }
+		set
+		{
+			// Saved as the game's other grants are, so bought gems outlast a restart.
+			ELVOVEXGameData.Instance.matchFruitData.game_gems = value;
+			ELVOVEXGameData.Instance.saveLoadData.Save();
+		}
 	}
 
 	public int CapOfLife

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Debug, JsonUtility, Texture2D (PNG size only), Sprite, Camera and script attributes, written for this project's scripts.
+// Stand-in for the Unity engine's Debug, JsonUtility, Texture2D (PNG size only; a placeholder when a load fails), Sprite, Camera and script attributes, written for this project's scripts.
 using System;
 using System.Linq;
 using Newtonsoft.Json;
@@ -33,14 +33,18 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
+        // What a failed load leaves in the texture: an 8x8 placeholder image.
+        static readonly byte[] Placeholder = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAICAIAAABLbSncAAAAEUlEQVR42mP4z/AfK2IYWhIA0ad/gQofP30AAAAASUVORK5CYII=");
+
         public bool LoadImage(byte[] data)
         {
             byte[] sig = { 137, 80, 78, 71, 13, 10, 26, 10 };
-            if (data == null || data.Length < 24 || !data.Take(8).SequenceEqual(sig)) return false;
+            bool png = data != null && data.Length >= 24 && data.Take(8).SequenceEqual(sig);
+            if (!png) data = Placeholder;
             width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
             height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             _png = data;
-            return true;
+            return png;
         }
         public byte[] EncodeToPNG() { return _png; }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -519,6 +520,46 @@ namespace MatchFruit.Tests
             Assert.Empty(ELVOVEXMoregameController.lst_Button);
             Assert.Equal(0, panel.contentPanel.transform.childCount);
             Assert.False(panel.transform.GetChild(0).gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void MoreGamesPictureThatIsNotAnImageKeepsAPlaceholderAndTheOtherGamesShow()
+        {
+            TestWorld.Reset();
+            // Before the game server, a site that answers the first game's picture with a web page.
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            string site = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string server = Environment.GetEnvironmentVariable("UNITY_WWW_BASE");
+            using (System.Net.HttpListener web = new System.Net.HttpListener())
+            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+            {
+                web.Prefixes.Add(site + "/");
+                web.Start();
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            System.Net.HttpListenerContext c = web.GetContext();
+                            string path = c.Request.Url.PathAndQuery;
+                            byte[] body = path == "/moregame/img/1.png" ? System.Text.Encoding.UTF8.GetBytes("<html><body>Moved</body></html>") : client.GetByteArrayAsync(server + path).Result;
+                            c.Response.OutputStream.Write(body, 0, body.Length);
+                            c.Response.Close();
+                        }
+                    }
+                    catch (Exception) { } // closed
+                });
+                Environment.SetEnvironmentVariable("UNITY_WWW_BASE", site);
+                ELVOVEXMoregameController panel = MoreGames();
+                panel.Show();
+                Assert.True(TestWorld.RunUntil(() => ELVOVEXMoregameJSonConnection.IsCompleteDownload, 300f));
+                TestWorld.Run(0.5f);
+                Assert.Equal(new[] { "Jewel Garden", "Candy Farm" }, Buttons().Select(b => b.button_text.text));
+                Assert.Equal(new[] { 8, 16 }, Buttons().Select(b => b.button_sprite.sprite.texture.width));
+            }
         }
 
         [Theory]

@@ -39,13 +39,14 @@ namespace MatchFruit.Tests
         static string Text(Transform dialog, string path) { return dialog.Find(path).GetComponent<Text>().text; }
 
         [Theory]
-        [InlineData("wifi", 5, 20)]
-        [InlineData("none", 5, 15)]
-        public void NewPlayerGetsStartingGemsFromAppConfigurationAndVersion400ThenMainOnce(string internet, int batchBonus, int gems)
+        [InlineData("wifi", 20)]
+        [InlineData("none", 15)]
+        public void NewPlayerGetsStartingGemsFromAppConfigurationPlusAPushOfferAndVersion400ThenMainOnce_AndKeepsThemAtTheNextStart(string internet, int gems)
         {
-            TestWorld.Reset();
+            string dir = TestWorld.Reset();
             Environment.SetEnvironmentVariable("UNITY_INTERNET", internet);
-            ELVOVEXBatchService.gemBonus = batchBonus;
+            File.WriteAllText(Path.Combine(dir, "offers.json"), "{\"automatic\":[{\"reference\":\"GIFT\",\"resources\":{\"GEMS\":5},\"parameters\":{}}]}");
+            Environment.SetEnvironmentVariable("BATCH_STANDIN_OFFERS", Path.Combine(dir, "offers.json"));
             Start();
             ELVOVEXGameSystem system = ELVOVEXGameSystem.Instance;
             Assert.NotNull(system._navigator);
@@ -58,6 +59,10 @@ namespace MatchFruit.Tests
             Assert.Equal(400, new FrantGardenVersionUpdateManager().GetInstalledVersion());
             TestWorld.Run(12f);
             Assert.Equal(1, LoadsOf("main"));
+
+            TestWorld.Reset(dir);
+            Start();
+            Assert.Equal(gems, ELVOVEXGameData.Instance.matchFruitData.game_gems);
         }
 
         [Theory]
@@ -76,9 +81,8 @@ namespace MatchFruit.Tests
             }
             ELVOVEXGameData.Instance.matchFruitData.game_gems = 42;
             ELVOVEXGameData.Instance.saveLoadData.SaveLocal();
-            string second = TestWorld.Reset();
-            foreach (string file in Directory.GetFiles(first)) File.Copy(file, Path.Combine(second, Path.GetFileName(file)), true);
-            if (pull != "fails") Environment.SetEnvironmentVariable("FB_STANDIN_ACCOUNT", Path.Combine(second, "account.json"));
+            TestWorld.Reset(first);
+            if (pull != "fails") Environment.SetEnvironmentVariable("FB_STANDIN_ACCOUNT", Path.Combine(first, "account.json"));
             bool completed = false;
             ELVOVEXDataServerService.onCompleted += () => completed = true;
             // A server that takes the request and never answers.

@@ -89,7 +89,7 @@ namespace MatchFruit.Tests
         }
 
         [Fact]
-        public void PaidGemPackCreditsItsGems()
+        public void PaidGemPackCreditsItsGemsKeptAtTheNextStart()
         {
             const int pack = 2, gems = 55;
             PulledShop();
@@ -101,6 +101,10 @@ namespace MatchFruit.Tests
             Assert.Equal(before + gems, InitScript.Gems);
             Assert.Equal(1, Count("[Flurry] event Success Buy Gem Pack " + pack));
             Assert.Equal(0, _refused);
+
+            TestWorld.Reset(Application.persistentDataPath);
+            Host.Scenes.BuildLoading();
+            Assert.Equal(before + gems, InitScript.Gems);
         }
 
         [Fact]

@@ -44,6 +44,8 @@ public class ELVOVEXNavigator : MonoBehaviour
     GameObject _dialogStoreNotAvailable;
     GameObject _dialogBatch;
     GameObject _dialogCloudConflict;
+    // The actions of the conflict dialog's latest showing, which its buttons run.
+    Action _conflictAccept, _conflictDeny;
     GameState _gameState = GameState.SPLASH;
     GameState _pauseState = GameState.SPLASH;
     
@@ -303,6 +305,8 @@ public class ELVOVEXNavigator : MonoBehaviour
 
     public void ShowDialogCloudConflict(Action accept, Action deny)
     {
+        _conflictAccept = accept;
+        _conflictDeny = deny;
         if (_dialogCloudConflict == null)
         {
             _dialogCloudConflict = Instantiate(Resources.Load("PrefabDialog/CloudConflict")) as GameObject;
@@ -312,13 +316,14 @@ public class ELVOVEXNavigator : MonoBehaviour
             _dialogCloudConflict.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
             _dialogCloudConflict.GetComponent<RectTransform>().sizeDelta = Vector2.one;
             RectTransform buttonOK = _dialogCloudConflict.transform.Find("Image/Ok").GetComponent<RectTransform>();
-            // These listeners are added only when the dialog is first built. Each runs its action,
-            // pops one dialog level, then plays the close animation.
+            // These listeners are added only when the dialog is first built and run the latest
+            // showing's actions. Each runs its action, pops one dialog level, then plays the close
+            // animation.
             buttonOK.GetComponent<Button>().onClick.AddListener(() =>
             {
                 buttonOK.AnimationBobblePlay(() => 
                 {
-                    accept();
+                    _conflictAccept();
                     ClearBackDialog();
                     _dialogCloudConflict.transform.GetChild(0).GetComponent<ELVOVEXDialogAnimationController>().CloseDialog(oncomplete: null);
                 });
@@ -329,7 +334,7 @@ public class ELVOVEXNavigator : MonoBehaviour
             {
                 buttonCancel.AnimationBobblePlay(() =>
                 {
-                    deny();
+                    _conflictDeny();
                     ClearBackDialog();
                     _dialogCloudConflict.transform.GetChild(0).GetComponent<ELVOVEXDialogAnimationController>().CloseDialog(oncomplete: null);
                 });

@@ -11,8 +11,10 @@ namespace UnityEngine
     public class ScriptableObject : Object { }
 
     /// <summary>
-    /// Load("A/B") reads Resources/A/B.json: a prefab {name, components:[{type, fields}], children:[…]}
+    /// Load("A/B") reads Resources/A/B.json: a prefab {name, components:[{type, fields, onClick}], children:[…]}
     /// or an asset {type, fields}. A field of GameObject/Component type takes a path from the prefab root.
+    /// A Button's onClick lists persistent calls {target, component, method, argument}: the method of that
+    /// component on the target path, with one argument, the object at the argument path (paths from the root).
     /// </summary>
     public static class Resources
     {
@@ -35,7 +37,11 @@ namespace UnityEngine
             {
                 List<KeyValuePair<Component, JObject>> pending = new List<KeyValuePair<Component, JObject>>();
                 GameObject root = Build(json, pending);
-                foreach (KeyValuePair<Component, JObject> p in pending) SetFields(p.Key, p.Value, root);
+                foreach (KeyValuePair<Component, JObject> p in pending)
+                {
+                    SetFields(p.Key, p.Value["fields"] as JObject, root);
+                    foreach (JObject call in (p.Value["onClick"] as JArray ?? new JArray()).OfType<JObject>()) AddCall((UI.Button)p.Key, call, root);
+                }
                 o = root;
             }
             _loaded[path] = o;
@@ -51,7 +57,7 @@ namespace UnityEngine
             {
                 Type type = TypeOf((string)entry["type"]);
                 Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
-                if (entry["fields"] is JObject fields) pending.Add(new KeyValuePair<Component, JObject>(c, fields));
+                if (entry["fields"] != null || entry["onClick"] != null) pending.Add(new KeyValuePair<Component, JObject>(c, entry));
             }
             foreach (JObject child in (node["children"] as JArray ?? new JArray()).OfType<JObject>())
                 Build(child, pending).transform.Attach(go.transform);
@@ -69,6 +75,13 @@ namespace UnityEngine
                 if (f == null) throw new InvalidDataException("Resources: " + target.GetType().Name + " has no field '" + p.Name + "'");
                 f.SetValue(target, typeof(Object).IsAssignableFrom(f.FieldType) ? Reference((string)p.Value, f.FieldType, root) : p.Value.ToObject(f.FieldType));
             }
+        }
+
+        static void AddCall(UI.Button button, JObject call, GameObject root)
+        {
+            Component target = (Component)Reference((string)call["target"], TypeOf((string)call["component"]), root);
+            MethodInfo method = target.GetType().GetMethods().Single(m => m.Name == (string)call["method"] && m.GetParameters().Length == 1 && typeof(Object).IsAssignableFrom(m.GetParameters()[0].ParameterType));
+            button.AddPersistentCall(target, method, (Object)Reference((string)call["argument"], method.GetParameters()[0].ParameterType, root));
         }
 
         static object Reference(string path, Type ft, GameObject root)

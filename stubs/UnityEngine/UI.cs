@@ -9,11 +9,14 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
+        // The persistent calls a prefab gives (see UI.Button), run before the listeners added in code.
+        internal UnityAction _persistent;
 
         public void AddListener(UnityAction call) { _listeners.Add(call); }
 
         public void Invoke()
         {
+            _persistent?.Invoke();
             // A listener may add or remove listeners while the event runs.
             foreach (UnityAction call in _listeners.ToArray())
                 call();
@@ -77,8 +80,24 @@ namespace UnityEngine.UI
 
         // Per instance: a clone starts with no listeners.
         [NonSerialized] private ButtonClickedEvent _onClick;
+        // Persistent calls from a prefab file (Resources): a component's method with one object argument.
+        // Instantiate copies them, so a clone calls its own objects.
+        private List<Object> _callTargets = new List<Object>(), _callArguments = new List<Object>();
+        private List<System.Reflection.MethodInfo> _callMethods = new List<System.Reflection.MethodInfo>();
 
-        public ButtonClickedEvent onClick { get { return _onClick ?? (_onClick = new ButtonClickedEvent()); } }
+        public ButtonClickedEvent onClick { get { return _onClick ?? (_onClick = new ButtonClickedEvent { _persistent = CallPersistent }); } }
+
+        internal void AddPersistentCall(Object target, System.Reflection.MethodInfo method, Object argument)
+        {
+            _callTargets.Add(target);
+            _callMethods.Add(method);
+            _callArguments.Add(argument);
+        }
+
+        void CallPersistent()
+        {
+            for (int i = 0; i < _callMethods.Count; i++) _callMethods[i].Invoke(_callTargets[i], new object[] { _callArguments[i] });
+        }
     }
 
     public class GridLayoutGroup : MonoBehaviour

@@ -489,10 +489,19 @@ namespace MatchFruit.Tests
             Set(item.sp_img.gameObject.AddComponent<ELVOVEXCrown>(), "crown", crowns);
             item.rank_num_text = Ui<Text>("Rank", item.transform); item.name_text = Ui<Text>("Name", item.transform); item.score_text = Ui<Text>("Score", item.transform);
             GridLayoutGroup grid = Ui<GridLayoutGroup>("Board");
+            int backs = 0;
+            ELVOVEXGameSystem.Instance._navigator.SetGameStateWithCallBack(ELVOVEXNavigator.GameState.MAP, () => backs++);
             Build<ELVOVEXFacebookLeaderboard>("Leaderboard", null, "item_prefab", item, "layout_group", grid, "back_button", Ui("Back"));
             TestWorld.RunUntil(() => grid.transform.childCount == 4, 3f);
             ELVOVEXFacebookLeaderboardItem[] rows = grid.GetComponentsInChildren<ELVOVEXFacebookLeaderboardItem>();
-            if (!yes) { Assert.Empty(rows); return; }
+            if (!yes)
+            {
+                // After "No" the navigator is no longer busy: back works.
+                Assert.Empty(rows);
+                TestWorld.PressBack();
+                Assert.Equal(1, backs);
+                return;
+            }
             Assert.Equal(new[] { "#1 Dee Has A Very Long  ... 900  \tLEVELS", "#2 Bob 300  \tLEVELS", "#3 Ann Player 120  \tLEVELS", "#4 Cyd 50  \tLEVELS" },
                 rows.Select(r => r.rank_num_text.text + " " + r.name_text.text + " " + r.score_text.text).ToArray());
             Assert.Equal(new[] { "100", "010", "001", "000" },

@@ -153,6 +153,12 @@ namespace MatchFruit.Tests
             PressBack();
             Assert.True(quit.gameObject.activeInHierarchy);
             Assert.Single(Dialogs.Cast<Transform>(), t => t.name == "Quit");
+            // Its Close button, wired in the prefab, does the same.
+            TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/Quit/Image/Close");
+            TestWorld.Run(1f);
+            Assert.False(quit.gameObject.activeInHierarchy);
+            Assert.Equal(ELVOVEXNavigator.GameState.HOME, Navigator.CurrentState);
+            PressBack();
 
             Assert.False(Application.HasQuit);
             TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/Quit/Image/Ok");
@@ -169,10 +175,11 @@ namespace MatchFruit.Tests
             int accepted = 0, denied = 0;
             for (int i = 0; i < 2; i++)
             {
+                int showing = i + 1;
                 Navigator.ShowDialogNoInternet();
                 Navigator.ShowDialogStoreNotAvailable();
                 Navigator.ShowDialogBatch("Gift " + i, "5 gems " + i);
-                Navigator.ShowDialogCloudConflict(() => accepted++, () => denied++);
+                Navigator.ShowDialogCloudConflict(() => accepted = showing, () => denied = showing);
                 TestWorld.Run(1f);
             }
             foreach (string name in new[] { "NoInternet", "StoreNotAvailable", "Batch", "CloudConflict" })
@@ -186,21 +193,36 @@ namespace MatchFruit.Tests
             // Four dialogs slid in: three levels pushed, the fourth replaces the top callback.
             Assert.Equal(ELVOVEXNavigator.GameState.SUB_IN_DIALOG, Navigator.CurrentState);
 
+            // Each showing's buttons run that showing's actions.
             TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/CloudConflict/Image/Ok");
             TestWorld.Run(1f);
-            Assert.Equal(1, accepted);
-            Assert.Equal(0, denied);
+            Assert.Equal(new[] { 2, 0 }, new[] { accepted, denied });
             Assert.False(Dialogs.Find("CloudConflict").gameObject.activeSelf);
+            Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
+            Navigator.ShowDialogCloudConflict(() => accepted = 3, () => denied = 3);
+            TestWorld.Run(1f);
+            TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/CloudConflict/Image/Close");
+            TestWorld.Run(1f);
+            Assert.Equal(new[] { 2, 3 }, new[] { accepted, denied });
             Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
 
             Navigator.SetBusy(true);
             PressBack();
             Assert.Equal(ELVOVEXNavigator.GameState.SUB_DIALOG, Navigator.CurrentState);
             Navigator.SetBusy(false);
+
+            // The Ok buttons wired in the prefabs close their dialogs, each going back one level.
+            List<ELVOVEXNavigator.GameState> states = new List<ELVOVEXNavigator.GameState>();
+            foreach (string name in new[] { "NoInternet", "StoreNotAvailable", "Batch" })
+            {
+                TestWorld.Click("GameSystem/Navigator/Navigator(Clone)/" + name + "/Image/Ok");
+                TestWorld.Run(1f);
+                Assert.False(Dialogs.Find(name).gameObject.activeSelf);
+                states.Add(Navigator.CurrentState);
+            }
+            Assert.Equal(new[] { ELVOVEXNavigator.GameState.DIALOG, ELVOVEXNavigator.GameState.HOME, ELVOVEXNavigator.GameState.HOME }, states);
             PressBack();
-            Assert.Equal(ELVOVEXNavigator.GameState.DIALOG, Navigator.CurrentState);
-            PressBack();
-            Assert.Equal(ELVOVEXNavigator.GameState.HOME, Navigator.CurrentState);
+            Assert.True(Dialogs.Find("Quit").gameObject.activeSelf);
         }
     }
 }

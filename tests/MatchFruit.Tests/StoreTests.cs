@@ -140,6 +140,17 @@ namespace MatchFruit.Tests
         }
 
         [Fact]
+        public void FailedPullShowsTheStoreNotAvailableDialog()
+        {
+            ELVOVEXNavigator navigator = ELVOVEXGameSystem.Instance._navigator;
+            // Billing not bound, as on a device without the store, before the game system's pull answers.
+            GoogleIAB.init(null);
+            TestWorld.Run(1);
+            Assert.Equal(0, _pulls);
+            Assert.True(navigator.transform.GetChild(0).Find("StoreNotAvailable").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void FailedRestoreIsReported()
         {
             PulledShop();

@@ -205,6 +205,7 @@ namespace Fenvivan.Facebook {
         private void NotAvailableLoadFriend()
         {
             is_request_permission = true;
+            ELVOVEXGameSystem.Instance._navigator.SetBusy(false);
         }
 
     }

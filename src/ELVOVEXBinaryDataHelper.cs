@@ -25,9 +25,8 @@ public class ELVOVEXBinaryDataHelper
 
 	public static byte[] GetCompressByte(string string_data)
 	{
-		// Non-ASCII characters in the JSON become '?' here, and the change is not reversed on
-		// load.
-		byte[] source = Encoding.ASCII.GetBytes(string_data);
+		// UTF-8 keeps non-ASCII text, and reads older ASCII files the same.
+		byte[] source = Encoding.UTF8.GetBytes(string_data);
 		return source;
 	}
 
@@ -58,10 +57,12 @@ public class ELVOVEXBinaryDataHelper
 		var binaryFormatter = new BinaryFormatter();
 		// Must be set before Deserialize, or the type check does not apply.
 		binaryFormatter.Binder = new ByteArrayOnlyBinder();
-		FileStream file1 				= File.Open(path, FileMode.Open);
-		var Data_binary 				= (byte[]) binaryFormatter.Deserialize(file1);
-		file1.Close();
-		var Data_deserial_to_string 	= Encoding.ASCII.GetString(Data_binary);
+		byte[] Data_binary;
+		// Closed even when Deserialize throws, so the file can be read or written again.
+		using (FileStream file1 		= File.Open(path, FileMode.Open)) {
+			Data_binary 				= (byte[]) binaryFormatter.Deserialize(file1);
+		}
+		var Data_deserial_to_string 	= Encoding.UTF8.GetString(Data_binary);
 		return Data_deserial_to_string;
 
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 
 
 public class ELVOVEXConstanURL {
-	public const string url_get  = "http://game-server.example/match3/script/get_all_users.php";
+	public const string url_get  = "https://game-server.example/match3/script/get_all_users.php";
 	public const string method  = "getPlayerJsonMatchingId";
 
 }

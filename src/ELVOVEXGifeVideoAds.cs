@@ -87,8 +87,10 @@ public class ELVOVEXGifeVideoAds : MonoBehaviour
 			yield return new WaitForSeconds(1);
 			if (ELVOVEXGameSystem.Instance.videoAds.ads && Application.internetReachability != NetworkReachability.NotReachable && ELVOVEXGameData.Instance._move_counter >= 20 && IsAvaraibleVideoButton())
 			{
+				// Only the poll that unlocks the gift asks for the bobble, so it plays once.
+				if (lock_gift_panel.gameObject.activeSelf)
+					isAvaraible = true;
 				lock_gift_panel.gameObject.SetActive(false);
-				isAvaraible = true;
 			}
 			else if(lock_gift_panel.gameObject.activeSelf == false){
 				ResetGift();
@@ -160,7 +162,8 @@ public class ELVOVEXGifeVideoAds : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the first index whose running sum exceeds the roll.
+	/// Returns the first index whose running sum exceeds the roll, or the last index when all
+	/// weights are 0.
 	/// </summary>
 	private int StateNumber(int percent)
 	{
@@ -173,7 +176,7 @@ public class ELVOVEXGifeVideoAds : MonoBehaviour
 				return i;
 			}
 		}
-		return _percent_boost[_percent_boost.Length - 1]._id;
+		return _percent_boost.Length - 1;
 	}
 
 	private bool IsAvaraibleVideoButton() { 

@@ -61,7 +61,7 @@ public class ELVOVEXLoadingScreen : MonoBehaviour {
 		else {
 			gameData.saveLoadData.Load();
 			gameSystem._versionController._stateVersion = STATEVERSION.VERSION_300;
-			StartCoroutine(WaitingFacebookInitialize());
+			StartCoroutine("WaitingFacebookInitialize");
 			StartCoroutine(WaitingTimeOut());
 		}
 		
@@ -94,7 +94,7 @@ public class ELVOVEXLoadingScreen : MonoBehaviour {
 	IEnumerator WaitingTimeOut() {
 		// After 10 s the pull is treated as failed so the game never waits on it indefinitely.
 		yield return new WaitForSeconds (10f);
-		StopCoroutine (WaitingFacebookInitialize ());
+		StopCoroutine ("WaitingFacebookInitialize");
 		onFialed ();
 	}
 	
@@ -103,6 +103,15 @@ public class ELVOVEXLoadingScreen : MonoBehaviour {
 		Application.LoadLevel ("main");
 	}
 	
+	void OnDestroy () {
+		// The handlers are on static events: they go with this screen, so a later pull or cloud
+		// finish does not load main again.
+		ELVOVEXDataServerService.onCompleted -= onCompleted;
+		ELVOVEXDataServerService.onFialed -= onFialed;
+		SMPMFCloudService._onCloudFinishAction -= PullCloudComplete;
+		SMPMFCloudService._onCloudTimeOut -= PullCloudTimeOut;
+	}
+
 	void PullCloudTimeOut () {
 		gameData.isIcloud_Time_out = true;
 	}

@@ -339,6 +339,12 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 			AddLevelTopScoreToCatch(level, dataScoreUsers);
 			PrepareToCloneItem(dataScoreUsers);
 		}
+		else
+		{
+			// A failed request ends the loading text and frees the buttons.
+			StopLoadingText();
+			isBusy = false;
+		}
 	}
 	
 	void PrepareToCloneItem(ELVOVEXDataLevelTopScore[] dataScoreUsers)
@@ -498,9 +504,9 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 	{
 		float width = grid.cellSize.x + grid.spacing.x;
 		int constraintCount = grid.constraintCount;
-		// Width counts only whole columns: 10 items with a constraint of 2 and cells of 100 plus
-		// spacing 10 give 5 * 110 = 550.
-		float contentWidth = width * Mathf.FloorToInt((float)count / (float)constraintCount);
+		// Width counts every column, a partial last one too: 9 items with a constraint of 2 and
+		// cells of 100 plus spacing 10 give 5 * 110 = 550.
+		float contentWidth = width * Mathf.CeilToInt((float)count / (float)constraintCount);
 		content.sizeDelta = new Vector2(contentWidth, 0);
 	}
 

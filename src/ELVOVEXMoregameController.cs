@@ -432,8 +432,12 @@ public class ELVOVEXMoregameController : MonoBehaviour
         // The first button lands 100 below the panel top, each next one 230 lower; e.g. height 690
         // gives y of 590, 360, 130.
         float y = contentPanel.GetComponent<RectTransform>().sizeDelta.y - 100;
-        foreach (RectTransform bt in lst_Button)
+        // A copy, as ClearButtonLoading may remove placeholders between the delays; removed ones
+        // are skipped.
+        foreach (RectTransform bt in lst_Button.ToArray())
         {
+            if (!lst_Button.Contains(bt))
+                continue;
             bt.gameObject.SetActive(true);
             LeanTween.move(bt, new Vector2(399.75f, y), moregameAnamation.time_Move).setEase(moregameAnamation.leanTweenType);
             yield return new WaitForSeconds(moregameAnamation.time_Delay);

@@ -91,8 +91,19 @@ public class ELVOVEXMoregameData
                     if (File.Exists(Application.persistentDataPath + PATH_ITEM + i))
                     {
                         StreamReader reader1 = new StreamReader(File.Open(Application.persistentDataPath + PATH_ITEM + i, FileMode.Open));
-                        MoreGameItem item = JsonUtility.FromJson<MoreGameItem>(reader1.ReadToEnd());
-                        reader1.Close();
+                        MoreGameItem item = null;
+                        try
+                        {
+                            item = JsonUtility.FromJson<MoreGameItem>(reader1.ReadToEnd());
+                        }
+                        catch (ArgumentException e)
+                        {
+                            Debug.Log(e.Message);
+                        }
+                        finally
+                        {
+                            reader1.Close();
+                        }
                         if (item != null)
                         {
                             collection.Add(item);

@@ -71,6 +71,8 @@ public class ELVOVEXNavigator : MonoBehaviour
     public void SetGameState(GameState state)
     {
         _gameState = state;
+        // A screen set from a dialog's callback ends that dialog stack and the screen it paused.
+        _pauseState = GameState.SPLASH;
         // Every state change also clears busy.
         SetBusy(false);
     }
@@ -78,6 +80,7 @@ public class ELVOVEXNavigator : MonoBehaviour
     public void SetGameStateWithCallBack(GameState state, Action callback)
     {
         _gameState = state;
+        _pauseState = GameState.SPLASH;
         OnBackMainState = callback;
         SetBusy(false);
     }

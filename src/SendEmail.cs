@@ -24,7 +24,7 @@ public class SendEmail : MonoBehaviour {
 
 			string sub =  "Support";
 			string gameVersion = "Version 9.2.0";
-			string deviceOS = string.Empty;
+			string deviceOS = DeviceOS();
 			string deviceModel = SystemInfo.deviceModel;
 
 			// Overwrites the serialized text_body on every send. The <br /> tags go into the body

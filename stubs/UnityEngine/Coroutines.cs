@@ -14,6 +14,7 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly IEnumerator _root;
+        internal string _methodName; // when started by name
         internal bool _done;
         object _wait;
         double _until;

@@ -153,8 +153,15 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartRoutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return PlayerLoop.StartRoutine(this, PlayerLoop.Call(this, methodName) as IEnumerator); }
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine co = PlayerLoop.StartRoutine(this, PlayerLoop.Call(this, methodName) as IEnumerator);
+            if (co != null) co._methodName = methodName;
+            return co;
+        }
         public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopRoutines(this, c => ReferenceEquals(c._root, routine)); }
+        /// <summary>Stops the routines started by that name.</summary>
+        public void StopCoroutine(string methodName) { PlayerLoop.StopRoutines(this, c => c._methodName == methodName); }
         public void StopAllCoroutines() { PlayerLoop.StopRoutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }

@@ -13,11 +13,15 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Log("Exception: " + exception); }
     }
 
-    /// <summary>Through Newtonsoft.Json: the game's records hold public fields only.</summary>
+    /// <summary>Through Newtonsoft.Json: the game's records hold public fields only; text that is not JSON throws ArgumentException, as the engine's does.</summary>
     public static class JsonUtility
     {
         public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj); }
-        public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
+        public static T FromJson<T>(string json)
+        {
+            try { return JsonConvert.DeserializeObject<T>(json); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
+        }
     }
 
     public enum TextureFormat { ETC2_RGBA8 = 47 }

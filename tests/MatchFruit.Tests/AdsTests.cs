@@ -159,19 +159,25 @@ namespace MatchFruit.Tests
             ELVOVEXGameData.Instance._move_counter = moves;
             TestWorld.Run(1.2f);
             Assert.Equal(unlocked, !Find("Gift/Lock").activeSelf);
+            // The gift bobbles once when it unlocks, not again at the next poll.
+            TestWorld.Run(1.2f);
+            Assert.False(LeanTween.isTweening(Find("Gift/Present")));
         }
 
         [Theory]
         [InlineData(new[] { "2", "2", "2" }, true, new[] { 0.25, 0.25, 0.5 })]
         [InlineData(new[] { "9", "2", "3" }, false, new[] { 0.0, 0.0, 1.0 })]
         [InlineData(new[] { "2", "9", "12" }, true, new[] { 1.0, 0.0, 0.0 })]
+        [InlineData(new[] { "9", "9", "9" }, true, new[] { 0.0, 0.0, 1.0 })] // all full: the last weight's boost
         public void FreeBoostDraw_FollowsTheWeights_FullAndHiddenBoostsWeighNothing(string[] counts, bool timeShown, double[] shares)
         {
             Start();
             ELVOVEXGifeVideoAds gift = BoostLevel(new[] { 25, 25, 50 }, counts, timeShown);
+            int[] ids = { 0, 1, 4 }; // the third weight is the fifth boost's
+            ((ELVOVEXGifeVideoAds.BoostModel[])Get(gift, "_percent_boost"))[2]._id = ids[2];
             UnityEngine.Random.InitState(8);
             int[] drawn = Enumerable.Range(0, 1000).Select(i => gift.BoostFreeFromVideo()).ToArray();
-            for (int id = 0; id < 3; id++) Assert.InRange(drawn.Count(d => d == id) / 1000.0, shares[id] - 0.05, shares[id] + 0.05);
+            for (int i = 0; i < 3; i++) Assert.InRange(drawn.Count(d => d == ids[i]) / 1000.0, shares[i] - 0.05, shares[i] + 0.05);
         }
 
         [Theory]

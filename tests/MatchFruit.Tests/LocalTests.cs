@@ -73,6 +73,9 @@ namespace MatchFruit.Tests
             using (FileStream file = File.Create(SaveFile)) new BinaryFormatter().Serialize(file, new List<int> { 999 });
             Assert.Throws<SerializationException>(() => data.saveLoadData.Load());
             Assert.Equal(ELVOVEXGameData.DEFAULT_GEM, data.matchFruitData.game_gems);
+            // Text beyond ASCII comes back as it was written.
+            ELVOVEXBinaryDataHelper.WriteBinaryData(SaveFile, "{\"name\":\"Zoë 李\"}");
+            Assert.Equal("{\"name\":\"Zoë 李\"}", ELVOVEXBinaryDataHelper.LoadFromBinaryToString(SaveFile));
         }
 
         // ---- 2. version migration ----
@@ -402,18 +405,42 @@ namespace MatchFruit.Tests
         }
 
         // ---- 8. app configuration ----
-        [Fact]
-        public void AppConfiguration_Offline_ReportsFalseAndRemovesItself()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AppConfiguration_OfflineOrAnErrorPage_ReportsFalseAndKeepsTheDefaults(bool offline)
         {
             TestWorld.Reset();
-            Application.SetInternetReachability(NetworkReachability.NotReachable);
             List<bool> results = new List<bool>();
             ELVOVEXAppConfigurationConnection.OnConnectingComplete += results.Add;
             ELVOVEXAppConfigurationConnection connection = ELVOVEXGameSystem.Instance.appConfigConnection;
-            connection.StartConnection();
-            TestWorld.Run(0.1f);
+            using (System.Net.HttpListener site = new System.Net.HttpListener())
+            {
+                if (offline) Application.SetInternetReachability(NetworkReachability.NotReachable);
+                else
+                {
+                    // A site that answers with an error page.
+                    System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                    probe.Start();
+                    string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                    probe.Stop();
+                    site.Prefixes.Add(url + "/");
+                    site.Start();
+                    site.BeginGetContext(r =>
+                    {
+                        System.Net.HttpListenerResponse page = site.EndGetContext(r).Response;
+                        byte[] body = System.Text.Encoding.UTF8.GetBytes("<html><body>Service unavailable</body></html>");
+                        page.OutputStream.Write(body, 0, body.Length);
+                        page.Close();
+                    }, null);
+                    Environment.SetEnvironmentVariable("UNITY_WWW_BASE", url);
+                }
+                connection.StartConnection();
+                Assert.True(TestWorld.RunUntil(() => results.Count > 0, 10f));
+                TestWorld.Run(0.1f);
+            }
             Assert.Equal(new List<bool> { false }, results);
-            Assert.True(connection == null);
+            Assert.Equal(offline, connection == null);
             Assert.Equal(10, ELVOVEXGameData.Instance.appConfigurationData.defaultGem);
         }
     }

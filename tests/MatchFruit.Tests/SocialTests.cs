@@ -302,10 +302,12 @@ namespace MatchFruit.Tests
         [InlineData("no sign-in")]
         [InlineData("no snapshot")]
         [InlineData("no answer")]
+        [InlineData("corrupt snapshot")]
         public void CloudKeepsLocalProgressAndReportsTheEnd(string situation)
         {
             TestWorld.Reset();
             string dir = Cloud(7, 20, 44, 800);
+            if (situation == "corrupt snapshot") File.WriteAllText(Path.Combine(dir, ELVOVEXGameData.KEY_CLOUD_DATA), "not a snapshot");
             if (situation == "no sign-in") Environment.SetEnvironmentVariable("PLAYGAMES_STANDIN_DIR", null);
             if (situation == "no snapshot") File.Delete(Path.Combine(dir, ELVOVEXGameData.KEY_CLOUD_DATA));
             if (situation == "timed out before") Data.isIcloud_Time_out = true;
@@ -321,6 +323,24 @@ namespace MatchFruit.Tests
             Assert.True(finished);
             Assert.Equal(situation == "no answer", timedOut);
             Assert.Equal(new[] { 10, 50 }, new[] { Data.matchFruitData.game_gems, LocalScore(1) });
+        }
+
+        [Fact]
+        public void CloudConflictDialogOnIOSKeepsLocalProgressOnClose()
+        {
+            TestWorld.Reset();
+            Local(1, 0, 10, 50);
+            ELVOVEXCloudiOSStrategy ios = new ELVOVEXCloudiOSStrategy();
+            ios.SetConflictResolverStrategy(new SMPMFCloudResolveStrategy());
+            ios._cloudData = new ELVOVEXGameData.ELVOVEXMatchFruitData { game_gems = 44 };
+            bool local = false;
+            ios.GetAwareDelegate().DetectConflictAndResolvedByTakingLocalData += () => local = true;
+            ios.ShowDataConflictDialog();
+            TestWorld.Run(1f);
+            TestWorld.Click(Dialogs + "CloudConflict/Image/Close");
+            TestWorld.Run(1f);
+            Assert.True(local);
+            Assert.Equal(10, Data.matchFruitData.game_gems);
         }
 
         [Theory]
@@ -386,8 +406,8 @@ namespace MatchFruit.Tests
             RectTransform scroll = Ui("Scroll");
             scroll.sizeDelta = new Vector2(200, 100);
             GridLayoutGroup grid = Ui<GridLayoutGroup>("Rows", scroll);
-            grid.spacing = new Vector2(10, 0); // cells of 100 x 100 in one row
-            grid.constraintCount = 1;
+            grid.spacing = new Vector2(10, 0); // cells of 100 x 100 in columns of two
+            grid.constraintCount = 2;
             s.Rows = grid.transform;
             s.List = Build<ELVOVEXMapFriendsScoreList>("ScoreList", null, "content", (RectTransform)s.Rows, "scoreItemPrefab", row, "grid", grid,
                 "scrollRect", scroll.gameObject.AddComponent<ScrollRect>(), "buttonMe", s.Me = Ui<Button>("Me", scroll), "onlinePanel", Ui("OnlinePanel").gameObject,
@@ -404,30 +424,31 @@ namespace MatchFruit.Tests
             Seed(id + "b", 1, 1, 1, "1:800", "2:10");
             Seed(id + "c", 1, 1, 1, "1:700", "2:1", "3:1", "4:1", "5:1");
             Seed(id + "d", 1, 1, 1, "1:100");
-            Local(1, 1, 10, 500);
+            Local(1, 1, 10, 50);
             MapScene s = BuildMap();
             s.List.Initialize();
             TestWorld.Run(0.2f);
-            Assert.Equal(new[] { "1 User 500" }, s.RowTexts(s.Offline));
+            Assert.Equal(new[] { "1 User 50" }, s.RowTexts(s.Offline));
 
             Login(id, "\"email\",\"user_friends\"", id + "a:Bob:1", id + "b:Christopher Long:1", id + "c:Dee:1", id + "d:Eve:1");
             Assert.True(TestWorld.RunUntil(() => s.RowTexts(s.Rows).Length == 5 && s.Avatars.childCount == 3));
-            Assert.Equal(new[] { "1 Bob 900", "2 Christoph. 800", "3 Dee 700", "4 Ann Playe. 500", "5 Eve 100" }, s.RowTexts(s.Rows));
+            Assert.Equal(new[] { "1 Bob 900", "2 Christoph. 800", "3 Dee 700", "4 Eve 100", "5 Ann Playe. 50" }, s.RowTexts(s.Rows));
             // Beside the level after each friend's top level (the last level for a friend at the top), one group per level.
             Transform[] groups = s.Avatars.Cast<Transform>().OrderBy(t => t.position.x).ToArray();
             Assert.Equal(new[] { "2.45,4:1", "3.45,6:2", "5.45,10:1" },
                 groups.Select(t => Math.Round(t.position.x, 2) + "," + t.position.y + ":" + t.Cast<Transform>().Count(c => c.gameObject.activeSelf)).ToArray());
 
-            // The list scrolls to the player, and its buttons to the top and back.
+            // The list scrolls to the player, alone in the third column, and its buttons to the top and back.
             TestWorld.Run(0.5f);
             Assert.True(s.Me.gameObject.activeSelf);
-            Assert.Equal(-220f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
+            Assert.Equal(330f, ((RectTransform)s.Rows).sizeDelta.x, 1);
+            Assert.Equal(-110f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
             s.List.GotoTopRank(Ui("Top"));
             TestWorld.Run(0.8f);
             Assert.Equal(0f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
             s.List.GotoMe((RectTransform)s.Me.transform);
             TestWorld.Run(0.8f);
-            Assert.Equal(-220f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
+            Assert.Equal(-110f, ((RectTransform)s.Rows).anchoredPosition.x, 1);
 
             // A group of two fans out when pressed and folds back.
             RectTransform second = (RectTransform)groups[1].GetChild(1);
@@ -473,6 +494,18 @@ namespace MatchFruit.Tests
             Seed(id + "a", 1, 1, 1, "1:11", "2:21");
             Assert.Equal("1 Bob 20", show(2)); // still cached
             Assert.Equal("1 Bob 11", show(1)); // dropped as the sixth level came in
+
+            // A request that fails ends the loading text and frees the buttons.
+            TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
+            probe.Stop();
+            s.Level.currentLevel = 7;
+            s.List.Initialize();
+            Assert.True(TestWorld.RunUntil(() => !TestWorld.Find("Scroll/Loading").activeSelf, 5f));
+            RectTransform top = Ui("Top");
+            s.List.GotoTopRank(top);
+            Assert.True(LeanTween.isTweening(top.gameObject));
         }
 
         [Theory]

@@ -130,6 +130,14 @@ namespace MatchFruit.Tests
             Assert.Equal(1, LoadsOf("game"));
             Assert.NotNull(LevelManager.THIS);
             Assert.Equal(ELVOVEXNavigator.GameState.PLAY_GROUND, Navigator.CurrentState);
+
+            // Home reached while a dialog is open over the level leaves the level behind.
+            Navigator.ShowDialogNoInternet();
+            TestWorld.Run(1f);
+            Assert.True(Navigator.IsPlayGroundState);
+            Application.LoadLevel("main");
+            Assert.True(TestWorld.RunUntil(() => LoadsOf("main") == 4 && Navigator.CurrentState == ELVOVEXNavigator.GameState.HOME));
+            Assert.False(Navigator.IsPlayGroundState);
         }
 
         [Fact]

@@ -34,11 +34,20 @@ namespace Fenvivan.AppConfiguration
 			WWW w = new WWW(URL_APP_CONFIG);
 			yield return w;
 			// On success the parsed config replaces the game data before listeners are told; empty
-			// text leaves the old config and still reports true.
+			// text leaves the old config and still reports true. Text that is not JSON (an error
+			// page) leaves the old config and reports false.
 			if (w.isDone && w.error == null)
 			{
-				ConnectSuccess(w.text);
-				InvokeConnectionCallBack(true);
+				bool isSuccess = true;
+				try
+				{
+					ConnectSuccess(w.text);
+				}
+				catch (JsonException)
+				{
+					isSuccess = false;
+				}
+				InvokeConnectionCallBack(isSuccess);
 			}
 			else
 			{

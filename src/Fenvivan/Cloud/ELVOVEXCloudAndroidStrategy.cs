@@ -13,6 +13,8 @@ namespace Fenvivan.Cloud
         public SMPIConflictResolverStrategy _conflictResolverStrategy;
 		public object _cloudData;
         bool isPullingData;//check stop download file when have no network connection
+        // The running pull's time-out, stopped when that pull ends so it cannot end a later one.
+        ELVOVEXCloudAndroidPullService _pullingService;
 
         public SMPICloudAwareDelegate _cloudAwareDelegate = new SMPICloudAwareDelegate();
 
@@ -35,8 +37,8 @@ namespace Fenvivan.Cloud
             if(!isPullingData){
                 isPullingData = true;
                 PlayGameServices.loadSnapshot(fileName);
-                ELVOVEXCloudAndroidPullService pullingService = new GameObject("PullService").AddComponent<ELVOVEXCloudAndroidPullService>();
-                pullingService.StartCheckLimitTimeOut(OnPullingTimeOut);
+                _pullingService = new GameObject("PullService").AddComponent<ELVOVEXCloudAndroidPullService>();
+                _pullingService.StartCheckLimitTimeOut(OnPullingTimeOut);
             }
         }
 
@@ -103,9 +105,20 @@ namespace Fenvivan.Cloud
         {
 			if(isPullingData){
 				isPullingData = false;
+				UnityEngine.Object.Destroy(_pullingService.gameObject);
 
 				if(snapShot!=null && snapShot.snapshotData!=null && snapShot.snapshotData.Length>0){
-					_cloudData = GetTemplateDataFromArrayBytes(snapShot.snapshotData);
+					try{
+						_cloudData = GetTemplateDataFromArrayBytes(snapShot.snapshotData);
+					}catch (Exception e){
+						// A corrupt or foreign snapshot ends the pull as failed; local data stays.
+						Debug.LogWarning(e);
+						_cloudData = null;
+						if (_cloudAwareDelegate.DidFinishDownloadFile != null) {
+							_cloudAwareDelegate.DidFinishDownloadFile(false, null);
+						}
+						return;
+					}
 					DetectAndResolveConflictIfNecessary();
 				}else{
 					_cloudData = null;
@@ -123,6 +136,7 @@ namespace Fenvivan.Cloud
         {
 			if(isPullingData){
 				isPullingData = false;
+				UnityEngine.Object.Destroy(_pullingService.gameObject);
 	            if (_cloudAwareDelegate.DidFinishDownloadFile != null) {
 	                _cloudAwareDelegate.DidFinishDownloadFile(false, null);
 	            }

@@ -41,7 +41,7 @@ namespace Fenvivan.Cloud
 
         public void ShowDataConflictDialog()
         {
-            ELVOVEXGameSystem.Instance._navigator.ShowDialogCloudConflict(ResolveTakeCloudData, ResolveTakeCloudData);
+            ELVOVEXGameSystem.Instance._navigator.ShowDialogCloudConflict(ResolveTakeCloudData, ResolveTakeLocalData);
         }
 
         public void SetConflictResolverStrategy(SMPIConflictResolverStrategy conflictStrategy)

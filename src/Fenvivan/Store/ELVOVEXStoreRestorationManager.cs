@@ -118,8 +118,9 @@ namespace Fenvivan.Store
         /// </summary>
         public void DidFinishRestoration()
         {
+            List<string> restoredItems = new List<string>(_restoredItemList);
             _restoredItemList.Clear();
-            _endingRestorationDelegate.DidFinishAllRestoration(new List<string>());
+            _endingRestorationDelegate.DidFinishAllRestoration(restoredItems);
             UnityEngine.Debug.Log("Finish Restoration");
         }
     }

@@ -296,10 +296,10 @@ namespace Fenvivan.VersionManagerFramework
 			if (File.Exists (this._filePathWithName)) {
 				BinaryFormatter bf = new BinaryFormatter ();
 				bf.Binder = new VersionNumberBinder ();
-				FileStream file = File.Open (this._filePathWithName, FileMode.Open);
-				int ver = (int)bf.Deserialize (file);
-				file.Close ();
-				return ver;
+				// Closed even when Deserialize throws.
+				using (FileStream file = File.Open (this._filePathWithName, FileMode.Open)) {
+					return (int)bf.Deserialize (file);
+				}
 			}
 			return -1;
 		}

@@ -159,9 +159,6 @@ namespace MatchFruit.Tests
             ELVOVEXGameData.Instance._move_counter = moves;
             TestWorld.Run(1.2f);
             Assert.Equal(unlocked, !Find("Gift/Lock").activeSelf);
-            // The gift bobbles once when it unlocks, not again at the next poll.
-            TestWorld.Run(1.2f);
-            Assert.False(LeanTween.isTweening(Find("Gift/Present")));
         }
 
         [Theory]

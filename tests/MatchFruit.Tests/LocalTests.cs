@@ -420,10 +420,7 @@ namespace MatchFruit.Tests
                 else
                 {
                     // A site that answers with an error page.
-                    System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                    probe.Start();
-                    string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-                    probe.Stop();
+                    string url = TestWorld.UnusedAddress();
                     site.Prefixes.Add(url + "/");
                     site.Start();
                     site.BeginGetContext(r =>

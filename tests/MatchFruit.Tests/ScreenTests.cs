@@ -527,10 +527,7 @@ namespace MatchFruit.Tests
         {
             TestWorld.Reset();
             // Before the game server, a site that answers the first game's picture with a web page.
-            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            string site = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            string site = TestWorld.UnusedAddress();
             string server = Environment.GetEnvironmentVariable("UNITY_WWW_BASE");
             using (System.Net.HttpListener web = new System.Net.HttpListener())
             using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())

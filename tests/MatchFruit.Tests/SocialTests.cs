@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using Assets.Plugins.SmartLevelsMap.Scripts;
@@ -240,10 +239,7 @@ namespace MatchFruit.Tests
             Assert.Equal(-1, ServerScore(id, 1));
 
             string server = Environment.GetEnvironmentVariable("UNITY_WWW_BASE");
-            TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
-            probe.Stop();
+            Environment.SetEnvironmentVariable("UNITY_WWW_BASE", TestWorld.UnusedAddress());
             try
             {
                 Data.saveLoadData.Save();
@@ -496,10 +492,7 @@ namespace MatchFruit.Tests
             Assert.Equal("1 Bob 11", show(1)); // dropped as the sixth level came in
 
             // A request that fails ends the loading text and frees the buttons.
-            TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
-            probe.Stop();
+            Environment.SetEnvironmentVariable("UNITY_WWW_BASE", TestWorld.UnusedAddress());
             s.Level.currentLevel = 7;
             s.List.Initialize();
             Assert.True(TestWorld.RunUntil(() => !TestWorld.Find("Scroll/Loading").activeSelf, 5f));

@@ -16,7 +16,7 @@ namespace MatchFruit.Tests
         static readonly string[] Networks = { "chartboost", "vungle", "unityads", "adcolony" };
         static readonly string[] ShowLines = { "[Chartboost] showing", "[Vungle] playing", "[UnityAds] show", "[AdColony] showing" };
 
-        // ---- Job 1: rotation and the finish of every network ----
+        // ---- rotation and the finish of every network ----
 
         [Fact]
         public void RewardedVideos_GoThroughTheReadyNetworksInTurn()
@@ -72,7 +72,7 @@ namespace MatchFruit.Tests
             Assert.Equal(new[] { 1f, 1f }, audio.Select(a => a.volume));
         }
 
-        // ---- Job 2: gem reward ----
+        // ---- gem reward ----
 
         [Fact]
         public void GemRewardVideo_AddsTheLabelsGemsAndSaves()
@@ -144,7 +144,7 @@ namespace MatchFruit.Tests
             Assert.Null(Find("PreFailed"));
         }
 
-        // ---- Job 3: free boost ----
+        // ---- free boost ----
 
         [Theory]
         [InlineData(20, "3", true, true)]
@@ -198,7 +198,7 @@ namespace MatchFruit.Tests
             Assert.Null(Find("PlayVideo"));
         }
 
-        // ---- Job 4: interstitial at home ----
+        // ---- interstitial at home ----
 
         [Theory]
         [InlineData(false, false)]
@@ -215,7 +215,7 @@ namespace MatchFruit.Tests
             Assert.DoesNotContain("[MoPub] showing interstitial", log);
         }
 
-        // ---- Job 5: push offers ----
+        // ---- push offers ----
 
         [Fact]
         public void PushOffer_AddsItsGemsToTheGameAndTheBonus_AndOpensTheBatchDialog()

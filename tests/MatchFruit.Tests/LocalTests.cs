@@ -18,7 +18,7 @@ using static MatchFruit.Tests.TestWorld;
 namespace MatchFruit.Tests
 {
     /// <summary>
-    /// Local jobs: progress file, version migration, settings toggles, texts, rate prompt, help mail,
+    /// Local features: progress file, version migration, settings toggles, texts, rate prompt, help mail,
     /// reminders and the app configuration download.
     /// </summary>
     public class LocalTests
@@ -33,7 +33,7 @@ namespace MatchFruit.Tests
 
         static string SaveFile { get { return Application.persistentDataPath + "/MatchFruitData"; } }
 
-        // ---- 1. local progress ----
+        // ---- local progress ----
         [Fact]
         public void Progress_SavedInOneStart_IsLoadedByTheNext()
         {
@@ -78,7 +78,7 @@ namespace MatchFruit.Tests
             Assert.Equal("{\"name\":\"Zoë 李\"}", ELVOVEXBinaryDataHelper.LoadFromBinaryToString(SaveFile));
         }
 
-        // ---- 2. version migration ----
+        // ---- version migration ----
         [Theory]
         [InlineData(100, STATEVERSION.VERSION_100)]
         [InlineData(200, STATEVERSION.VERSION_200)]
@@ -130,7 +130,7 @@ namespace MatchFruit.Tests
             Assert.Equal(STATEVERSION.NONE, controller._stateVersion);
         }
 
-        // ---- 3. settings ----
+        // ---- settings ----
         static ELVOVEXSoundUI SoundButton(ELVOVEXSoundController controller, BUTTONSOUNDTYPE type)
         {
             Image board = Ui<Image>(type + "Board");
@@ -178,7 +178,7 @@ namespace MatchFruit.Tests
             Assert.False(ELVOVEXGameData.Instance.IsNotification);
         }
 
-        // ---- 4. texts ----
+        // ---- texts ----
         [Theory]
         [InlineData("English", Language.ENGLISH)]
         [InlineData("French", Language.FRENCH)]
@@ -276,7 +276,7 @@ namespace MatchFruit.Tests
             Assert.Equal(new KeyValuePair<SystemLanguage, bool>(expected, true), answers.Single());
         }
 
-        // ---- 5. rate prompt ----
+        // ---- rate prompt ----
         static RateSystem RatePrompt(out GameObject dialog)
         {
             dialog = UnityEngine.Object.Instantiate(Resources.Load("PrefabDialog/Quit")) as GameObject;
@@ -332,7 +332,7 @@ namespace MatchFruit.Tests
             Assert.False(rate.isRateShow());
         }
 
-        // ---- 6. help mail ----
+        // ---- help mail ----
         [Fact]
         public void HelpButton_OpensAMailWithSubjectBuildAndDevice()
         {
@@ -378,7 +378,7 @@ namespace MatchFruit.Tests
             Assert.EndsWith("d : " + SystemInfo.deviceModel, Uri.UnescapeDataString(Application.LastOpenedURL));
         }
 
-        // ---- 7. reminders ----
+        // ---- reminders ----
         [Fact]
         public void Background_SchedulesThreeDaysOfReminders_StartAndResumeCancelThem()
         {
@@ -404,7 +404,7 @@ namespace MatchFruit.Tests
             Assert.Empty(LocalNotifications.Scheduled);
         }
 
-        // ---- 8. app configuration ----
+        // ---- app configuration ----
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -73,7 +73,7 @@ namespace MatchFruit.Tests
 
         static int LocalScore(int level) => Data.matchFruitData._dictionary_LevelSelect[level]["score"];
 
-        // ---------------------------------------------------------------- 1. login and logout
+        // ---------------------------------------------------------------- login and logout
 
         [Fact]
         public void LoginAndLogoutFromTheSettingsButtonStoreAndClearTheProfile()
@@ -135,7 +135,7 @@ namespace MatchFruit.Tests
             Assert.True(TestWorld.Find(Dialogs + "NoInternet").activeSelf);
         }
 
-        // ---------------------------------------------------------------- 2. server sync
+        // ---------------------------------------------------------------- server sync
 
         [Fact]
         public void AfterLoginTheServerPlayerIsPulledAndModifiedLevelsArePushed()
@@ -257,7 +257,7 @@ namespace MatchFruit.Tests
             Assert.Equal(new List<int> { 1 }, Data.List_Level_Modify);
         }
 
-        // ---------------------------------------------------------------- 3. cloud save
+        // ---------------------------------------------------------------- cloud save
 
         static string Cloud(int plays, int spent, int gems, int score)
         {
@@ -355,7 +355,7 @@ namespace MatchFruit.Tests
             Assert.Equal(ELVOVEXCloudConstant.CloudConflictResult.LOCAL_DATA_BIGGER, rule.FindConflict(null));
         }
 
-        // ---------------------------------------------------------------- 4. friends and leaderboard
+        // ---------------------------------------------------------------- friends and leaderboard
 
         class MapScene
         {
@@ -534,7 +534,7 @@ namespace MatchFruit.Tests
                 rows.Select(r => string.Concat(r.sp_img.transform.Cast<Transform>().Select(c => c.gameObject.activeSelf ? "1" : "0"))).ToArray());
         }
 
-        // ---------------------------------------------------------------- 5. prices and share
+        // ---------------------------------------------------------------- prices and share
 
         [Fact]
         public void PricesInTheAccountCurrencyAndShareLink()

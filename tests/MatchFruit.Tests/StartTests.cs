@@ -10,7 +10,7 @@ using static MatchFruit.Tests.TestWorld;
 
 namespace MatchFruit.Tests
 {
-    /// <summary>The start, home and back-key jobs: loading screen, home menu, navigator dialogs.</summary>
+    /// <summary>The start, home screen and back key: loading screen, home menu, navigator dialogs.</summary>
     public class StartTests
     {
         // The scenes as examples/Host builds them; Loads counts each scene's loads.

@@ -23,8 +23,7 @@ public class AdApplovinSupport : IAdsSupport
     }
 
     public bool RequestRewardVideo() {
-        bool is_loaded = AppLovin.IsIncentInterstitialReady();
-       return is_loaded;
+        return AppLovin.IsIncentInterstitialReady();
     }
 
     public void ShowRewardVideo() {

@@ -39,26 +39,26 @@ public class AdSupporter
     }
     private void ShowNextRewardVideo()
     {
-        IAdsSupport[] ads_request = list_ads_supporters.Where(ads => ads.RequestRewardVideo()).ToArray();
-        if (ads_request.Length > 0)
+        IAdsSupport[] ready_ads = list_ads_supporters.Where(ads => ads.RequestRewardVideo()).ToArray();
+        if (ready_ads.Length > 0)
         {
 
             // With 3 ready and index 0, 1, 2, shows go [0], [1], [2] and then wrap to 0. If the
             // ready set shrinks below the index, the last ready network is shown and the index
             // resets.
-            if (ads_request.Length - 1 == id_next_video)
+            if (ready_ads.Length - 1 == id_next_video)
             {
-                ads_request[id_next_video].ShowRewardVideo();
+                ready_ads[id_next_video].ShowRewardVideo();
                 id_next_video = 0;
             }
-            else if (ads_request.Length - 1 > id_next_video)
+            else if (ready_ads.Length - 1 > id_next_video)
             {
-                ads_request[id_next_video].ShowRewardVideo();
+                ready_ads[id_next_video].ShowRewardVideo();
                 id_next_video++;
             }
             else
             {
-                ads_request[ads_request.Length - 1].ShowRewardVideo();
+                ready_ads[ready_ads.Length - 1].ShowRewardVideo();
                 id_next_video = 0;
             }
         }

@@ -30,7 +30,7 @@ public class AdUnityAdsSupport : IAdsSupport
     public void ShowRewardVideo() {
         if (RequestRewardVideo()) {
 
-            bool resultBool = true;
+            bool finished = true;
 
             Advertisement.Show(string.Empty, new ShowOptions
             {
@@ -38,18 +38,18 @@ public class AdUnityAdsSupport : IAdsSupport
                 {
                     switch (result) {
                         case UnityEngine.Advertisements.ShowResult.Finished:
-                            resultBool = true;
+                            finished = true;
                             AdsManagerEventlistener.OnUnityadsVideoComplate();
                             break;
                         case UnityEngine.Advertisements.ShowResult.Failed:
-                            resultBool = false;
+                            finished = false;
                             break;
                         case UnityEngine.Advertisements.ShowResult.Skipped:
-                            resultBool = false;
+                            finished = false;
                             break;
                     }
 
-                    if (!resultBool) {
+                    if (!finished) {
                         AdsManagerEventlistener.OnUnityadsVideoFailed();
                     }
 

@@ -6,7 +6,7 @@ public class AdsService : MonoBehaviour
     /// Calls AdsManager.Instance() once at start and does not keep the returned reference.
     /// </summary>
     void Start() {
-        AdsManager adsManager = AdsManager.Instance();
+        AdsManager.Instance();
         
     }
 }

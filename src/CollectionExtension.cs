@@ -16,11 +16,7 @@ public static class CollectionExtension
 	{
 		if (List_ != null)
 		{
-			List<T> templist = List_;
-			templist.Add(tsource);
-			// Reassigning the parameter changes nothing for the caller; the Add above already
-			// updates the shared list.
-			List_ = templist;
+			List_.Add(tsource);
 		}
 	}
 	

@@ -41,25 +41,24 @@ public class ELVOVEXAffectColorController : MonoBehaviour
     /// </summary>
     private string StringColor()
     {
-        string color;
         switch (ItemRootAffect)
         {
             case SquareTypes.WIREBLOCK:
-                return color = "F7FCFCFF";
+                return "F7FCFCFF";
             case SquareTypes.SOLIDBLOCK:
-                return color = "E9AB73FF";
+                return "E9AB73FF";
             case SquareTypes.UNDESTROYABLE:
-                return color = "4D422AFF";
+                return "4D422AFF";
             case SquareTypes.THRIVING:
-                return color = "B36403FF";
+                return "B36403FF";
             case SquareTypes.ROOTTREE:
-                return color = "BFE504FF";
+                return "BFE504FF";
             case SquareTypes.BLOCK:
-                return color = "85E315FF";
+                return "85E315FF";
             case SquareTypes.DOUBLEBLOCK:
-                return color = "85E315FF";
+                return "85E315FF";
             default:
-                return color = "9F5E20FF";
+                return "9F5E20FF";
         }
     }
 }

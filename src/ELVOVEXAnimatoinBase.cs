@@ -87,10 +87,10 @@ public class ELVOVEXAnimatoinBase : MonoBehaviour
     /// target, neither the tween nor the callback runs, so callers waiting on oncomplete never
     /// continue.
     /// </summary>
-    protected void MoveTo(RectTransform temp ,Vector3 positoin,float time,LeanTweenType leanTweenType_,Action oncomplete=null)
+    protected void MoveTo(RectTransform target ,Vector3 positoin,float time,LeanTweenType leanTweenType_,Action oncomplete=null)
     {
-        if (animationAction != AnimationAction.NONE && temp != null) {
-            LeanTween.move(temp, positoin, time)
+        if (animationAction != AnimationAction.NONE && target != null) {
+            LeanTween.move(target, positoin, time)
                 .setEase(leanTweenType_)
                 .setOnComplete(()=>{
                     if(oncomplete != null)
@@ -111,9 +111,9 @@ public class ELVOVEXAnimatoinBase : MonoBehaviour
     /// Unlike MoveTo this always tweens, whatever animationAction is, and tells the manager the
     /// animation finished before running the caller's callback.
     /// </summary>
-    protected void MoveFromUP(GameObject temp ,Vector3 positoin,float time,LeanTweenType leanTweenType_,Action oncomplete=null)
+    protected void MoveFromUP(GameObject target ,Vector3 positoin,float time,LeanTweenType leanTweenType_,Action oncomplete=null)
     {
-        LeanTween.move(temp, positoin, time)
+        LeanTween.move(target, positoin, time)
             .setEase(leanTweenType_)
             .setOnComplete(()=>{
                 animationManager.OnFinished();

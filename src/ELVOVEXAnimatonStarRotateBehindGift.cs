@@ -40,8 +40,8 @@ public class ELVOVEXAnimatonStarRotateBehindGift : MonoBehaviour
 	/// </summary>
 	IEnumerator Rotating(Transform trans, float speed)
 	{
-		UnityEngine.UI.Image sprite = trans.GetComponent<UnityEngine.UI.Image>();
-		Color col = sprite.color;
+		UnityEngine.UI.Image image = trans.GetComponent<UnityEngine.UI.Image>();
+		Color col = image.color;
 		float alpa = col.a;
 		float dir = -1;
 		float scale = trans.localScale.x;
@@ -50,7 +50,7 @@ public class ELVOVEXAnimatonStarRotateBehindGift : MonoBehaviour
 			trans.Rotate(Vector3.back * Time.deltaTime * speed);
 			alpa += dir * Time.deltaTime;
 			col.a = alpa;
-			sprite.color = col;
+			image.color = col;
 			scale += dir * Time.deltaTime*0.02f;
 			trans.localScale = Vector3.one * scale;
 			if (dir == -1 && alpa<=0.2f)

@@ -23,11 +23,10 @@ public class ELVOVEXBinaryDataHelper
 		}
 	}
 
-	public static byte[] GetCompressByte(string string_data)
+	public static byte[] GetUtf8Bytes(string string_data)
 	{
 		// UTF-8 keeps non-ASCII text, and reads older ASCII files the same.
-		byte[] source = Encoding.UTF8.GetBytes(string_data);
-		return source;
+		return Encoding.UTF8.GetBytes(string_data);
 	}
 
 	public static void WriteBinaryData(string path, string Data)
@@ -37,12 +36,12 @@ public class ELVOVEXBinaryDataHelper
 			File.Delete(path);
 		}
 
-		var compressStrream 	= GetCompressByte(Data);
+		var bytes 	= GetUtf8Bytes(Data);
 		// The bytes are stored as a BinaryFormatter byte[] record, so the file must be read back
 		// through LoadFromBinaryToString.
 		BinaryFormatter bf		= new BinaryFormatter();  
         FileStream file			= System.IO.File.Create(path); 
-		bf.Serialize(file, compressStrream);
+		bf.Serialize(file, bytes);
 		file.Close();
 
 	}
@@ -59,11 +58,10 @@ public class ELVOVEXBinaryDataHelper
 		binaryFormatter.Binder = new ByteArrayOnlyBinder();
 		byte[] Data_binary;
 		// Closed even when Deserialize throws, so the file can be read or written again.
-		using (FileStream file1 		= File.Open(path, FileMode.Open)) {
-			Data_binary 				= (byte[]) binaryFormatter.Deserialize(file1);
+		using (FileStream file 		= File.Open(path, FileMode.Open)) {
+			Data_binary 				= (byte[]) binaryFormatter.Deserialize(file);
 		}
-		var Data_deserial_to_string 	= Encoding.UTF8.GetString(Data_binary);
-		return Data_deserial_to_string;
+		return Encoding.UTF8.GetString(Data_binary);
 
 	}
 

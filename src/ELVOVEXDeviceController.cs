@@ -21,8 +21,8 @@ public class ELVOVEXDeviceController : MonoBehaviour {
 		get {
 			// Screen diagonal in inches from pixels over DPI. For example, 1920/400 and 1080/400
 			// give 4.8 and 2.7, about 5.5 in, which is below the 6.5 tablet cutoff.
-			float width = DisplayMetricsAndroid.HeightPixels / DisplayMetricsAndroid.YDPI;
-			float height =  DisplayMetricsAndroid.WidthPixels / DisplayMetricsAndroid.XDPI;
+			float height = DisplayMetricsAndroid.HeightPixels / DisplayMetricsAndroid.YDPI;
+			float width =  DisplayMetricsAndroid.WidthPixels / DisplayMetricsAndroid.XDPI;
 			double size = Mathf.Sqrt (width * width + height * height);
 			if (size >= 6.5) {
 				return true;

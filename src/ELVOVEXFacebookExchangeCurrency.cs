@@ -94,10 +94,10 @@ public class ELVOVEXFacebookExchangeCurrency : MonoBehaviour {
         {
             try
             {
-                ResponeCurrency cd = JsonConvert.DeserializeObject<ResponeCurrency>(result.RawResult);
-                if (cd != null)
+                ResponeCurrency response = JsonConvert.DeserializeObject<ResponeCurrency>(result.RawResult);
+                if (response != null)
                 {
-                    SetPrice(cd.currency);
+                    SetPrice(response.currency);
                 }
             }
             catch (Exception e)

@@ -120,9 +120,7 @@ public class ELVOVEXGameData : MonoBehaviour
 
             // Adds each level's "score" value; a level entry without that key throws
             // KeyNotFoundException, and an empty dictionary gives 0.
-            int  _totalScore = matchFruitData._dictionary_LevelSelect.AsEnumerable().Sum(e => { return e.Value["score"]; });
-
-            return _totalScore;
+            return matchFruitData._dictionary_LevelSelect.AsEnumerable().Sum(e => { return e.Value["score"]; });
         }
     }
 

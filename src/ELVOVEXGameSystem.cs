@@ -134,9 +134,9 @@ public class ELVOVEXGameSystem : MonoBehaviour
 
          _versionController = new ELVOVEXVersionController();
 
-        GameObject _interstitial = new GameObject("ServerParsingService");
-        serverParsingService = _interstitial.AddComponent<ELVOVEXServerParsingService>();
-        _interstitial.transform.SetParent(this.transform);
+        GameObject _serverParsing = new GameObject("ServerParsingService");
+        serverParsingService = _serverParsing.AddComponent<ELVOVEXServerParsingService>();
+        _serverParsing.transform.SetParent(this.transform);
 
     }
 
@@ -347,12 +347,11 @@ public class ELVOVEXGameSystem : MonoBehaviour
     /// </summary>
     public void SetGameData(ELVOVEXGameData gameData, ELVOVEXGameData.ELVOVEXMatchFruitData dataFromServer)
     {
-        ELVOVEXGameData.ELVOVEXMatchFruitData _gameData = dataFromServer;
-        gameData.matchFruitData.comsume_gems = _gameData.comsume_gems;
-        gameData.matchFruitData.game_gems = _gameData.game_gems;
-        gameData.matchFruitData.game_play_counter = _gameData.game_play_counter;
-        gameData.matchFruitData._dictionary_Boosts = _gameData._dictionary_Boosts;
-        gameData.matchFruitData._dictionary_LevelSelect = _gameData._dictionary_LevelSelect;
+        gameData.matchFruitData.comsume_gems = dataFromServer.comsume_gems;
+        gameData.matchFruitData.game_gems = dataFromServer.game_gems;
+        gameData.matchFruitData.game_play_counter = dataFromServer.game_play_counter;
+        gameData.matchFruitData._dictionary_Boosts = dataFromServer._dictionary_Boosts;
+        gameData.matchFruitData._dictionary_LevelSelect = dataFromServer._dictionary_LevelSelect;
 
         if (gameData.matchFruitData._dictionary_Boosts == null)
         {

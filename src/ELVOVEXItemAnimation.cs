@@ -449,26 +449,24 @@ public class ELVOVEXItemAnimation : MonoBehaviour {
 	{
 		List<Square> lstItem = new List<Square> ();
 		
-		lstItem.AddCheckNull (GetItem (square_.row-rowPlus, square_.col-rowPlus));		
-		lstItem.AddCheckNull(GetItem (square_.row-rowPlus, square_.col));
-		lstItem.AddCheckNull(GetItem (square_.row-rowPlus, square_.col+rowPlus));
+		lstItem.AddCheckNull (GetSquare (square_.row-rowPlus, square_.col-rowPlus));		
+		lstItem.AddCheckNull(GetSquare (square_.row-rowPlus, square_.col));
+		lstItem.AddCheckNull(GetSquare (square_.row-rowPlus, square_.col+rowPlus));
 		
-		lstItem.AddCheckNull(GetItem (square_.row, square_.col-rowPlus));
+		lstItem.AddCheckNull(GetSquare (square_.row, square_.col-rowPlus));
 		
-		lstItem.AddCheckNull(GetItem (square_.row, square_.col+rowPlus));
+		lstItem.AddCheckNull(GetSquare (square_.row, square_.col+rowPlus));
 		
-		lstItem.AddCheckNull(GetItem (square_.row+rowPlus, square_.col-rowPlus));
-		lstItem.AddCheckNull(GetItem (square_.row+rowPlus, square_.col));
-		lstItem.AddCheckNull(GetItem (square_.row+rowPlus, square_.col+rowPlus));
+		lstItem.AddCheckNull(GetSquare (square_.row+rowPlus, square_.col-rowPlus));
+		lstItem.AddCheckNull(GetSquare (square_.row+rowPlus, square_.col));
+		lstItem.AddCheckNull(GetSquare (square_.row+rowPlus, square_.col+rowPlus));
 		
 		return lstItem;
 	}
-	Square GetItem(int row, int collunm)
+	Square GetSquare(int row, int column)
 	{
 		// A linear search over every square on each lookup, so a single call scans the array eight
 		// times.
-		Square square = LevelManager.Instance.squaresArray.Where (e => e.row == row && e.col == collunm).FirstOrDefault ();
-		
-		return square;
+		return LevelManager.Instance.squaresArray.Where (e => e.row == row && e.col == column).FirstOrDefault ();
 	}
 }

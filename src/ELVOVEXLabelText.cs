@@ -16,16 +16,16 @@ public class ELVOVEXLabelText : MonoBehaviour {
 	{
 		if(name == "lblMove")
 		{
-			ELVOVEXGameLanguage lst = ELVOVEXGameData.Instance.gameLanguage;
+			ELVOVEXGameLanguage gameLanguage = ELVOVEXGameData.Instance.gameLanguage;
 			// Placeholder that shows up only if no branch assigns the text.
 			string text = "?$?" + name;
 			if(LevelManager.THIS.limitType == LIMIT.MOVES)
 			{
-				text = lst.move;
+				text = gameLanguage.move;
 			}
 			else
 			{
-				text = lst.time;
+				text = gameLanguage.time;
 			}
 			gameObject.GetComponent<Text>().text = text;
 		}
@@ -36,19 +36,19 @@ public class ELVOVEXLabelText : MonoBehaviour {
 	/// placeholder.
 	/// </summary>
 	void Start () {
-		ELVOVEXGameLanguage lst = ELVOVEXGameData.Instance.gameLanguage;
+		ELVOVEXGameLanguage gameLanguage = ELVOVEXGameData.Instance.gameLanguage;
 		bool ignore = false;
 		string text = "?$?" + name;
 		switch(name)
 		{
 		case "lblScore":
 		{		
-			text = lst.score + ":";
+			text = gameLanguage.score + ":";
 			break;
 		}
 		case "lblScoreNoDot":
 		{		
-			text = lst.score;
+			text = gameLanguage.score;
 			break;
 		}
 		case "lblMove":
@@ -60,37 +60,37 @@ public class ELVOVEXLabelText : MonoBehaviour {
 		}
 		case "lblTarget":
 		{		
-			text = lst.target;
+			text = gameLanguage.target;
 			break;
 		}
 		case "lblWatchVideo":
 		{
-			text = lst.watch_video;
+			text = gameLanguage.watch_video;
 			break;
 		}
 		case "lblFreeGift":
 		{
-			text = lst.free_gift;
+			text = gameLanguage.free_gift;
 			break;
 		}
 		case "lblRetry":
 		{
-			text = lst.retry;
+			text = gameLanguage.retry;
 			break;
 		}
 		case "lblGiveUp":
 		{
-			text = lst.give_up;
+			text = gameLanguage.give_up;
 			break;
 		}
 		case "lblFailed":
 		{
-			text = lst.failed;
+			text = gameLanguage.failed;
 			break;
 		}
 		case "lblBooster":
 		{
-			text = lst.menu_boost;
+			text = gameLanguage.menu_boost;
 			break;
 		}
 		case "lblBoostDescription":
@@ -102,57 +102,57 @@ public class ELVOVEXLabelText : MonoBehaviour {
 		}
 		case "lblTutorial":
 		{
-			text = lst.setting_tutorial;
+			text = gameLanguage.setting_tutorial;
 			break;
 		}
 		case "lblBuyNow":
 		{
-			text = lst.buy_now;
+			text = gameLanguage.buy_now;
 			break;
 		}
 		case "lblRefillLife":
 		{
-			text = lst.refill_life;
+			text = gameLanguage.refill_life;
 			break;
 		}
 		case "lblSoundFx":
 		{
-			text = lst.setting_soundFx;
+			text = gameLanguage.setting_soundFx;
 			break;
 		}
 		case "lblAudio":
 		{
-			text = lst.setting_soundMusic;
+			text = gameLanguage.setting_soundMusic;
 			break;
 		}
 		case "lblRestore":
 		{
-			text = lst.setting_restore;
+			text = gameLanguage.setting_restore;
 			break;
 		}	
 		case "lblReward":
 		{
-			text = lst.reward;
+			text = gameLanguage.reward;
 			break;
 		}
 		case "lblHowToPlay":
 		{
-			text = lst.menu_how_to_play;
+			text = gameLanguage.menu_how_to_play;
 			break;
 		}
 		case "lblChooseBoost":
 		{
-			text = lst.choose_boost;
+			text = gameLanguage.choose_boost;
 			break;
 		}
 		case "lblSetting":
 		{
-			text = lst.menu_setting;
+			text = gameLanguage.menu_setting;
 			break;
 		}
 		case "lblNext":
 		{
-			text = lst.next;
+			text = gameLanguage.next;
 			if(ELVOVEXGameData.Instance.language == Language.SPANISH)
 			{
 				Text txt = gameObject.GetComponent<Text>();
@@ -162,72 +162,72 @@ public class ELVOVEXLabelText : MonoBehaviour {
 		}
 		case "TargetDescription2":
 		{
-			text = lst.target_get_one_star;
+			text = gameLanguage.target_get_one_star;
 			break;
 		}
 		case "lblLevelComplete":
 		{
-			text = lst.level_complete;
+			text = gameLanguage.level_complete;
 			break;
 		}
 		case "lblStore":
 		{
-			text = lst.menu_store;
+			text = gameLanguage.menu_store;
 			break;
 		}
 		case "lblRemoveAds":
 		{
-			text = lst.store_remove_ads;
+			text = gameLanguage.store_remove_ads;
 			break;
 		}
 		case "lblContinue":
 		{
-			text = lst.continue_button;
+			text = gameLanguage.continue_button;
 			break;
 		}
 		case "lblBoostInfoDescription1":
 		{
-			text = lst.boost_info_description1;
+			text = gameLanguage.boost_info_description1;
 			break;
 		}
 		case "lblBoostInfoDescription2":
 		{
-			text = lst.boost_info_description2;
+			text = gameLanguage.boost_info_description2;
 			break;
 		}
 		case "lblBoostInfoDescription3":
 		{
-			text = lst.boost_info_description3;
+			text = gameLanguage.boost_info_description3;
 			break;
 		}
 		case "lblPause":
 		{
-			text = lst.menu_pause;
+			text = gameLanguage.menu_pause;
 			break;
 		}
 		case "lblGift":
 		{
-			text = lst.gift;
+			text = gameLanguage.gift;
 			break;
 		}
 		case "lblMap":
 		{
-			text = lst.map_button;
+			text = gameLanguage.map_button;
 			break;
 		}	
 		case "lblPlayVideoToWin":
 		{
-			text = lst.play_video_to_win_this;
+			text = gameLanguage.play_video_to_win_this;
 			break;
 		}
 		case "lblPlayVideo":
 		{
-			text = lst.play_video;
+			text = gameLanguage.play_video;
 			break;
 		}
 		case "lblNotification":
 		{
-			text = lst.setting_notification;
+			text = gameLanguage.setting_notification;
 			break;
 		}
 		

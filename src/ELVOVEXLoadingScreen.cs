@@ -29,7 +29,7 @@ public class ELVOVEXLoadingScreen : MonoBehaviour {
 
 	void Awake() {
 
-		GameObject soundbaseObj = Instantiate(_prefab_soundBase, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject soundbaseObj = Instantiate(_prefab_soundBase, Vector3.zero, Quaternion.identity);
 		soundBase = soundbaseObj.GetComponent<SoundBase>();
 		soundbaseObj.name = "SoundBase";
 
@@ -154,7 +154,7 @@ public class ELVOVEXLoadingScreen : MonoBehaviour {
 		} else {
 			// Without app config the player starts with 10 gems. The batch bonus is added in both
 			// cases, so a bonus of 5 gives 15.
-			gameData.matchFruitData.game_gems = 10;
+			gameData.matchFruitData.game_gems = ELVOVEXGameData.DEFAULT_GEM;
 		}
 
 		gameData.matchFruitData.game_gems += ELVOVEXBatchService.gemBonus;

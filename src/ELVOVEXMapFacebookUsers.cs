@@ -222,11 +222,11 @@ public class ELVOVEXMapFacebookUsers : MonoBehaviour {
     /// </summary>
     public static string GetProfileUrlByID(string id)
     {
-        foreach (ELVOVEXFacebookFriendsUser users in facebookUserList)
+        foreach (ELVOVEXFacebookFriendsUser user in facebookUserList)
         {
-            if (users.userId == id)
+            if (user.userId == id)
             {
-                return users.profileUrl;
+                return user.profileUrl;
             }
         }
         return string.Empty;

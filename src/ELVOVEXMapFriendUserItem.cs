@@ -83,7 +83,7 @@ public class ELVOVEXMapFriendUserItem : MonoBehaviour {
         {
             if(i < count)
             {
-                profileTrans[i].anchoredPosition = new Vector2(i * 5, i * 5);
+                profileTrans[i].anchoredPosition = new Vector2(i * START_UP, i * START_UP);
                 profileTrans[i].gameObject.SetActive(true);
                 var _profileImage = profileTrans[i].GetChild(0).GetComponent<Image>();
                 ELVOVEXGameSystem.Instance.facebookService.LoadProfileByURL(users[i].social_id, ELVOVEXMapFacebookUsers.GetProfileUrlByID(users[i].social_id), _profileImage);

@@ -320,13 +320,13 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 			currentUser.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150f, -20f);
 			currentUser.transform.localScale = Vector3.one;
 			currentUser._textNo.text = string.Empty + 1;
-			string name = ELVOVEXGameData.Instance.User_Name;
+			string userName = ELVOVEXGameData.Instance.User_Name;
 			// Falls back to a fixed label when no name is stored.
-			if (name == string.Empty)
+			if (userName == string.Empty)
 			{
-				name = "User";
+				userName = "User";
 			}
-			currentUser._textName.text = CropNameText(name);
+			currentUser._textName.text = CropNameText(userName);
 			currentUser._textScore.text = GetCurrentScore().ToString();
 			friendsItems.Add(currentUser);
 		}
@@ -351,14 +351,14 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 	{
 		// One extra slot holds the player's own entry, which is added locally rather than read
 		// from the server reply.
-		int index = dataScoreUsers.Length + 1;
-		System.Array.Resize(ref dataScoreUsers, index);
+		int newLength = dataScoreUsers.Length + 1;
+		System.Array.Resize(ref dataScoreUsers, newLength);
 		ELVOVEXDataLevelTopScore dataCurrent = new ELVOVEXDataLevelTopScore();
 		ELVOVEXGameData gameData = ELVOVEXGameData.Instance;
 		dataCurrent.social_id = gameData.User_ID;
 		dataCurrent.name = gameData.User_Name;
 		dataCurrent.score = GetCurrentScore();
-		dataScoreUsers[index - 1] = dataCurrent;
+		dataScoreUsers[newLength - 1] = dataCurrent;
 		// The sort returns a new array, so the cached array keeps only the server entries and
 		// never gains a second copy of the player.
 		dataScoreUsers = dataScoreUsers.OrderByDescending(d => d.score).ToArray();

@@ -396,15 +396,14 @@ public class ELVOVEXMoregameController : MonoBehaviour
 
     private void SetButton(ELVOVEXMoregameButtonEvent buttonEvent, MoreGameItem mgButton, Texture2D texture)
     {
-        Sprite s = new Sprite();
-        string t = mgButton.text_eng;
+        string caption = mgButton.text_eng;
         if (changeLanguage == SystemLanguage.French)
         {
-            t = mgButton.text_fr;
+            caption = mgButton.text_fr;
         }
-        s = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-        buttonEvent.button_sprite.sprite = s;
-        buttonEvent.button_text.text = t;
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        buttonEvent.button_sprite.sprite = sprite;
+        buttonEvent.button_text.text = caption;
         buttonEvent.storeURL = mgButton.store_url;
         buttonEvent.border_image.gameObject.SetActive(true);
         buttonEvent.loading_text.gameObject.SetActive(false);

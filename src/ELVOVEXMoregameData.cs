@@ -39,10 +39,10 @@ public class ELVOVEXMoregameData
             writer.Close();
             // The count is rewritten after every item, so an interrupted download still leaves a
             // count matching the files already written.
-            FileStream fs1 = File.Create(Application.persistentDataPath + PATH_ITEM_COUNT);
-            StreamWriter writer1 = new StreamWriter(fs1);
-            writer1.Write(mgButtonCollection.Count.ToString());
-            writer1.Close();
+            FileStream countStream = File.Create(Application.persistentDataPath + PATH_ITEM_COUNT);
+            StreamWriter countWriter = new StreamWriter(countStream);
+            countWriter.Write(mgButtonCollection.Count.ToString());
+            countWriter.Close();
 
             // Raised only after both files are written, so a listener reading from disk sees the
             // new item.
@@ -90,11 +90,11 @@ public class ELVOVEXMoregameData
                     // items than the count.
                     if (File.Exists(Application.persistentDataPath + PATH_ITEM + i))
                     {
-                        StreamReader reader1 = new StreamReader(File.Open(Application.persistentDataPath + PATH_ITEM + i, FileMode.Open));
+                        StreamReader itemReader = new StreamReader(File.Open(Application.persistentDataPath + PATH_ITEM + i, FileMode.Open));
                         MoreGameItem item = null;
                         try
                         {
-                            item = JsonUtility.FromJson<MoreGameItem>(reader1.ReadToEnd());
+                            item = JsonUtility.FromJson<MoreGameItem>(itemReader.ReadToEnd());
                         }
                         catch (ArgumentException e)
                         {
@@ -102,7 +102,7 @@ public class ELVOVEXMoregameData
                         }
                         finally
                         {
-                            reader1.Close();
+                            itemReader.Close();
                         }
                         if (item != null)
                         {
@@ -127,11 +127,11 @@ public class ELVOVEXMoregameData
     {
         try
         {
-            url = ImportUrl(url);
-            FileStream fs1 = File.Create(Application.persistentDataPath + PATH_IMG + url);
+            url = UrlToFileName(url);
+            FileStream imageStream = File.Create(Application.persistentDataPath + PATH_IMG + url);
             byte[] png = img.EncodeToPNG();
-            fs1.Write(png, 0, png.Length);
-            fs1.Close();
+            imageStream.Write(png, 0, png.Length);
+            imageStream.Close();
         }
         catch (IOException e)
         {
@@ -145,17 +145,17 @@ public class ELVOVEXMoregameData
 
         try
         {
-            url = ImportUrl(url);
+            url = UrlToFileName(url);
             if (File.Exists(Application.persistentDataPath + PATH_IMG + url))
             {
 
-                byte[] bt = File.ReadAllBytes(Application.persistentDataPath + PATH_IMG + url);
+                byte[] pngBytes = File.ReadAllBytes(Application.persistentDataPath + PATH_IMG + url);
                 // The 2x2 size and format are placeholders; LoadImage resizes the texture to the
                 // PNG's own dimensions.
                 img = new Texture2D(2, 2, TextureFormat.ETC2_RGBA8, false);
                 // Undecodable bytes destroy the texture and return null, which the controller
                 // treats as not cached yet.
-                if (!img.LoadImage(bt))
+                if (!img.LoadImage(pngBytes))
                 {
                     UnityEngine.Object.Destroy(img);
                     img = null;
@@ -169,7 +169,7 @@ public class ELVOVEXMoregameData
         return img;
     }
 
-    private string ImportUrl(string url)
+    private string UrlToFileName(string url)
     {
         // Slashes would create subdirectories, so they become "%" to keep the whole URL as one
         // flat file name.
@@ -177,7 +177,7 @@ public class ELVOVEXMoregameData
     }
 
 
-    private string ExportUrl(string url)
+    private string FileNameToUrl(string url)
     {
         return url.Replace("%", "/");
     }

@@ -44,7 +44,7 @@ public class ELVOVEXSaveLoadData
 		else {
 			Debug.Log ("new local data ");
 			// A new player starts with 10 gems. The rest of the existing data object is kept.
-			ELVOVEXGameData.Instance.matchFruitData.game_gems 	= 10;
+			ELVOVEXGameData.Instance.matchFruitData.game_gems 	= ELVOVEXGameData.DEFAULT_GEM;
 		}
 	}
 		

@@ -38,7 +38,7 @@ public class ELVOVEXNavigator : MonoBehaviour
 
     bool _isBusy;
     bool _isDisableBack;
-    GameObject _navigatorHide;
+    GameObject _inputBlocker;
     GameObject _dialogQuit;
     GameObject _dialogNoInternet;
     GameObject _dialogStoreNotAvailable;
@@ -61,9 +61,9 @@ public class ELVOVEXNavigator : MonoBehaviour
     {
         // After parenting, only the prefab's first child is kept as the input blocker. SetBusy
         // needs it, so every Set* call must come after Awake.
-        _navigatorHide = Instantiate(Resources.Load("Navigator/Navigator")) as GameObject;
-        _navigatorHide.transform.SetParent(transform);
-        _navigatorHide = _navigatorHide.transform.GetChild(0).gameObject;
+        _inputBlocker = Instantiate(Resources.Load("Navigator/Navigator")) as GameObject;
+        _inputBlocker.transform.SetParent(transform);
+        _inputBlocker = _inputBlocker.transform.GetChild(0).gameObject;
         // The blocker starts hidden.
         SetBusy(false);
     }
@@ -113,7 +113,7 @@ public class ELVOVEXNavigator : MonoBehaviour
     public void SetBusy(bool isBusy)
     {
         _isBusy = isBusy;
-        _navigatorHide.SetActive(isBusy);
+        _inputBlocker.SetActive(isBusy);
     }
 
     public void DisableBackState(bool isDisable)

@@ -25,12 +25,12 @@ public class ELVOVEXPrePlayController : MonoBehaviour
 			ShowMiniBorader();
 		}
 		else {
-			int ingre = LevelManager.THIS.ingrCountTarget.Where(e => e > 0).ToArray().Length;
-			if (ingre > 2)
+			int ingredientTargets = LevelManager.THIS.ingrCountTarget.Where(e => e > 0).ToArray().Length;
+			if (ingredientTargets > 2)
 			{
 				ShowBigBorader();
 			}
-			else if (ingre > 1)
+			else if (ingredientTargets > 1)
 			{
 				if (LevelManager.THIS.TargetBlocks > 0)
 				{

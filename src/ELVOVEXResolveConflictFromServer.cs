@@ -22,10 +22,9 @@ public class ELVOVEXResolveConflictFromServer
         }
      
         ELVOVEXGameData.ELVOVEXMatchFruitData _localData = ELVOVEXGameData.Instance.matchFruitData;
-        ELVOVEXGameData.ELVOVEXMatchFruitData _severData = serverData;
-        if (_localData.game_play_counter > _severData.game_play_counter)
+        if (_localData.game_play_counter > serverData.game_play_counter)
         {
-            if (_localData.comsume_gems >= _severData.comsume_gems)
+            if (_localData.comsume_gems >= serverData.comsume_gems)
             {
              
                 return (SERVERCONFLICTRESULTS.LOCAL_DATA);
@@ -35,9 +34,9 @@ public class ELVOVEXResolveConflictFromServer
                 return SERVERCONFLICTRESULTS.CONFLICT_LOCAL_SERVER ;
             }
         }
-        else if (_localData.game_play_counter < _severData.game_play_counter)
+        else if (_localData.game_play_counter < serverData.game_play_counter)
         {
-            if (_severData.comsume_gems >= _localData.comsume_gems)
+            if (serverData.comsume_gems >= _localData.comsume_gems)
             {
                 return SERVERCONFLICTRESULTS.SERVER_DATA;
             }
@@ -49,7 +48,7 @@ public class ELVOVEXResolveConflictFromServer
         else
         {
             // Equal play counts go to the side that spent more gems, and a tie goes to local.
-            if (_localData.comsume_gems >= _severData.comsume_gems)
+            if (_localData.comsume_gems >= serverData.comsume_gems)
             {
                 return SERVERCONFLICTRESULTS.LOCAL_DATA;
             }

@@ -7,14 +7,12 @@ public class ELVOVEXSaveLoadData
 
 	private string pathGameData			= Application.persistentDataPath + "/MatchFruitData";
 	private const string pathPrefXTutorial = "Tutorial_Level";
-	private static Action<bool> nh;
 	/// <summary>
 	/// Reads and decodes the whole save file on every access.
 	/// </summary>
 	public bool IsNewLocalData {
 		get {
-			var ss =  ELVOVEXBinaryDataHelper.LoadFromBinaryToString (pathGameData);
-			return string.IsNullOrEmpty (ss);
+			return string.IsNullOrEmpty (ELVOVEXBinaryDataHelper.LoadFromBinaryToString (pathGameData));
 		}
 	}
 
@@ -27,7 +25,7 @@ public class ELVOVEXSaveLoadData
 
 	public void SaveLocal () {
 		var PlaygameData  = ELVOVEXGameData.Instance.matchFruitData;
-		string jsonData_m = JsonConvert.SerializeObject(PlaygameData);//Use NewtoSoft
+		string jsonData_m = JsonConvert.SerializeObject(PlaygameData);//Use Newtonsoft.Json
 		ELVOVEXBinaryDataHelper.WriteBinaryData (pathGameData, jsonData_m);
 	}
 

@@ -16,9 +16,9 @@ public class ELVOVEXSerailizeDataFromSever
 
 
 
-    public ELVOVEXGameData.ELVOVEXMatchFruitData GetDataJson(string resaults)
+    public ELVOVEXGameData.ELVOVEXMatchFruitData GetDataJson(string json)
     {
-        ELVOVEXDataServerModel jsonResponse = JsonConvert.DeserializeObject<ELVOVEXDataServerModel>(resaults);
+        ELVOVEXDataServerModel jsonResponse = JsonConvert.DeserializeObject<ELVOVEXDataServerModel>(json);
         ELVOVEXGameData.ELVOVEXMatchFruitData data = new ELVOVEXGameData.ELVOVEXMatchFruitData();
         if (jsonResponse != null)
         {
@@ -66,30 +66,30 @@ public class ELVOVEXSerailizeDataFromSever
 
     }
 
-    private Dictionary<int, Dictionary<string, int>> ConvertToLevelSelectData(Dictionary<int, Dictionary<string, int>> level_selete, ELVOVEXDataServerModel dataServerModel)
+    private Dictionary<int, Dictionary<string, int>> ConvertToLevelSelectData(Dictionary<int, Dictionary<string, int>> levelSelect, ELVOVEXDataServerModel dataServerModel)
     {
-        if (level_selete == null)
+        if (levelSelect == null)
         {
-            level_selete = new Dictionary<int, Dictionary<string, int>>();
+            levelSelect = new Dictionary<int, Dictionary<string, int>>();
         }
-        level_selete.Clear();
+        levelSelect.Clear();
 
         // A level number repeated in the server list makes Add throw.
-        foreach (Levels levels in dataServerModel.levels)
+        foreach (Levels level in dataServerModel.levels)
         {
 
             // Stored with the same "score" and "star" keys that the push side reads.
-            Dictionary<string, int> list_level = new Dictionary<string, int>();
-            list_level.Add("score", levels.score);
-            list_level.Add("star", levels.star);
-            level_selete.Add(levels.number, list_level);
+            Dictionary<string, int> levelEntry = new Dictionary<string, int>();
+            levelEntry.Add("score", level.score);
+            levelEntry.Add("star", level.star);
+            levelSelect.Add(level.number, levelEntry);
 
         }
 
      
 
 
-        return level_selete;
+        return levelSelect;
 
     }
 

@@ -48,8 +48,7 @@ public class ELVOVEXServerParsingService : MonoBehaviour {
 				ELVOVEXDataServerModel model = null;
 				if (!string.IsNullOrEmpty(results))
 				{
-                    ELVOVEXDataRespone response = new ELVOVEXDataRespone();
-                    response = JsonConvert.DeserializeObject<ELVOVEXDataRespone>(results);
+                    ELVOVEXDataRespone response = JsonConvert.DeserializeObject<ELVOVEXDataRespone>(results);
                     // A body that parses to null makes this line throw instead of passing null on.
                     if (response.data!=null)
                     {
@@ -75,7 +74,7 @@ public class ELVOVEXServerParsingService : MonoBehaviour {
         // The URL is built from the stored user ID rather than the social_id in the payload.
         pushAPI = "https://api.fruitgame.example/gameserver/api/private/v1/player/" + player_id + "/update";
       
-         StartCoroutine(SaveAllPlayerPrefs(pushAPI, data, (bool result) =>
+         StartCoroutine(PostJson(pushAPI, data, (bool result) =>
          {
              onComplete(result);
 
@@ -92,15 +91,13 @@ public class ELVOVEXServerParsingService : MonoBehaviour {
     /// <summary>
     /// Sends the JSON as the raw request body; any request error gives false.
     /// </summary>
-    IEnumerator SaveAllPlayerPrefs(string db_url, string json_data, System.Action<bool> oncomplete)
+    IEnumerator PostJson(string db_url, string json_data, System.Action<bool> oncomplete)
     {
-        string ourPostData = json_data;
-
         Dictionary<string, string> headers = new Dictionary<string, string>();
         headers.Add("Content-Type", "application/json");
         headers.Add("Cookie", "Our session cookie");
 
-        byte[] pData = System.Text.Encoding.UTF8.GetBytes(ourPostData);
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(json_data);
         WWW webRequest = new WWW(db_url, pData, headers);
         yield return webRequest;
 
@@ -154,8 +151,7 @@ public class ELVOVEXServerParsingService : MonoBehaviour {
 				ELVOVEXDataLevelTopScore[] model = null;
 				if (!string.IsNullOrEmpty(results))
 				{
-                    ELVOVEXDataResponeScoreBoard response = new ELVOVEXDataResponeScoreBoard();
-                    response = JsonConvert.DeserializeObject<ELVOVEXDataResponeScoreBoard>(results);
+                    ELVOVEXDataResponeScoreBoard response = JsonConvert.DeserializeObject<ELVOVEXDataResponeScoreBoard>(results);
                     if (response.data!=null)
                     {
                         model = response.data.ToArray();
@@ -189,8 +185,7 @@ public class ELVOVEXServerParsingService : MonoBehaviour {
 				List<ELVOVEXFriendTopLevel> model = null;
 				if (!string.IsNullOrEmpty(results))
 				{
-                    ELVOVEXDataResponeFriendTopLevel response = new ELVOVEXDataResponeFriendTopLevel();
-                    response = JsonConvert.DeserializeObject<ELVOVEXDataResponeFriendTopLevel>(results);
+                    ELVOVEXDataResponeFriendTopLevel response = JsonConvert.DeserializeObject<ELVOVEXDataResponeFriendTopLevel>(results);
                     if (response.data!=null)
                     {
                         model = response.data;
@@ -276,9 +271,7 @@ public class ELVOVEXServerParsingService : MonoBehaviour {
         using (StreamWriter streamWriter = new StreamWriter(httpWebRequest.GetRequestStream()))
         {
 
-            string json = json_data;
-
-            streamWriter.Write(json);
+            streamWriter.Write(json_data);
             streamWriter.Flush();
             streamWriter.Close();
         }

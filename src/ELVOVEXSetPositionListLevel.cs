@@ -40,13 +40,13 @@ public class ELVOVEXSetPositionListLevel : MonoBehaviour {
 	private bool IsTablet
 	{
 		get{
-			float px = (float)DisplayMetricsAndroid.HeightPixels;
-			float py= (float)DisplayMetricsAndroid.YDPI;
-			float inchHeight  = px / py;
+			float heightPixels = DisplayMetricsAndroid.HeightPixels;
+			float yDpi= DisplayMetricsAndroid.YDPI;
+			float inchHeight  = heightPixels / yDpi;
 
-			float px2 = (float)DisplayMetricsAndroid.WidthPixels;
-			float py2 = (float)DisplayMetricsAndroid.XDPI;
-			float inchWith = px2 / py2;
+			float widthPixels = DisplayMetricsAndroid.WidthPixels;
+			float xDpi = DisplayMetricsAndroid.XDPI;
+			float inchWith = widthPixels / xDpi;
 
 			
 

@@ -42,8 +42,8 @@ public class ELVOVEXStarVideoAnimation : MonoBehaviour {
 	}
 	IEnumerator Rotating(Transform trans, float speed)
 	{
-		Image sprite = trans.GetComponent<Image>();
-		Color col = sprite.color;
+		Image image = trans.GetComponent<Image>();
+		Color col = image.color;
 		float alpa = col.a;
 		float dir = -1f;
 		float scale = trans.localScale.x;
@@ -52,7 +52,7 @@ public class ELVOVEXStarVideoAnimation : MonoBehaviour {
 			trans.Rotate(Vector3.back * Time.deltaTime * speed);
 			alpa +=dir * Time.deltaTime;
 			col.a = alpa;
-			sprite.color = col;
+			image.color = col;
 			
 			scale += dir * Time.deltaTime *0.02f;
 			trans.localScale = Vector3.one * scale;

@@ -83,11 +83,11 @@ public class ELVOVEXVideoAvaribleDialog : MonoBehaviour
 		if (transform.parent.parent.name == "PreFailed") {
 			gameObject.GetComponentInParent<AnimationManager> ().DismissDialogAndGoOnFailed ();
 		} else {
-			ELVOVEXGameData datas = ELVOVEXGameData.Instance;
+			ELVOVEXGameData gameData = ELVOVEXGameData.Instance;
 			// The bonus is read back from the label, so the label must hold only an integer;
 			// otherwise int.Parse throws and no gems are given.
-			datas.matchFruitData.game_gems += int.Parse (_gems_bonus.text.Trim ());
-			datas.saveLoadData.Save ();
+			gameData.matchFruitData.game_gems += int.Parse (_gems_bonus.text.Trim ());
+			gameData.saveLoadData.Save ();
 
 			ResetVideoEvent ();
 		}

@@ -14,12 +14,12 @@ public class ELVOVEXFacebookLogout : MonoBehaviour
     [SerializeField]
     private Text _text_button_logout;
 
-    private ELVOVEXGameLanguage gl;
+    private ELVOVEXGameLanguage gameLanguage;
     public bool isConnected = false;
 
     private void Start()
     {
-        gl = ELVOVEXGameData.Instance.gameLanguage;
+        gameLanguage = ELVOVEXGameData.Instance.gameLanguage;
     }
     void OnEnable()
     {

@@ -44,7 +44,7 @@ namespace Fenvivan.Cloud
 
         public void DetectAndResolveConflictIfNecessary()
         {
-            ELVOVEXCloudConstant.CloudConflictResult conflictResult = _conflictResolverStrategy.FindConflict(_cloudData);
+            _conflictResolverStrategy.FindConflict(_cloudData);
             if(!ELVOVEXGameData.Instance.isIcloud_Time_out){
                 ResolveTakeCloudData();
             }
@@ -197,8 +197,7 @@ namespace Fenvivan.Cloud
                 var binForm = new BinaryFormatter();
                 memStream.Write(arrBytes, 0, arrBytes.Length);
                 memStream.Seek(0, SeekOrigin.Begin);
-                var obj = binForm.Deserialize(memStream);
-                return obj;
+                return binForm.Deserialize(memStream);
             }
         }
 

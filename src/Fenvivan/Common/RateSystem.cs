@@ -215,17 +215,17 @@ namespace Fenvivan.Common
         /// </summary>
         private void LoadRateData()
         {
-                is_show_first_rate =( PlayerPrefs.GetInt("ELVOVEX_First_Rate") == 1)? true :false;
+                is_show_first_rate = PlayerPrefs.GetInt("ELVOVEX_First_Rate") == 1;
                 if (is_show_first_rate)
                 {
-                    is_rate_ready = (PlayerPrefs.GetInt("ELVOVEX_Rate_Ready") == 1) ? true : false;
+                    is_rate_ready = PlayerPrefs.GetInt("ELVOVEX_Rate_Ready") == 1;
 
-                    string DATERATED = PlayerPrefs.GetString("ELVOVEX_Date_Rated");
-                    if(DATERATED != string.Empty)
+                    string savedDate = PlayerPrefs.GetString("ELVOVEX_Date_Rated");
+                    if(savedDate != string.Empty)
                     {
                         // long.Parse accepts only a whole-number string, which holds as long as
                         // every saved date comes from DateTime.Today.
-                        date_rated = long.Parse(DATERATED);
+                        date_rated = long.Parse(savedDate);
                     }
                     else
                     {

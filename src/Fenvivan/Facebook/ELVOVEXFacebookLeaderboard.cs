@@ -35,7 +35,7 @@ namespace Fenvivan.Facebook {
         /// </summary>
         private void LoadFriendList()
         {
-            ELVOVEXGameLanguage gl = ELVOVEXGameData.Instance.gameLanguage;
+            ELVOVEXGameLanguage gameLanguage = ELVOVEXGameData.Instance.gameLanguage;
 
             if (facebookService.ContainsPermission(ELVOVEXFacebookService.USER_FRIENDS_PERMISSION))
             {
@@ -46,11 +46,11 @@ namespace Fenvivan.Facebook {
                 }
                 else
                 {
-                    ShowWithDialogConfirmRequest(gl.facebook_ask_publish, () =>
+                    ShowWithDialogConfirmRequest(gameLanguage.facebook_ask_publish, () =>
                     {
-                        facebookService.PerformRequestPublishPermission((ELVOVEXFacebookResult p_rusult) =>
+                        facebookService.PerformRequestPublishPermission((ELVOVEXFacebookResult publishResult) =>
                         {
-                            if (p_rusult.IsSuccessful)
+                            if (publishResult.IsSuccessful)
                             {
                                 RequestFriendPerformFetch();
                             }
@@ -64,7 +64,7 @@ namespace Fenvivan.Facebook {
             }    
             else
             {
-                ShowWithDialogConfirmRequest(gl.facebook_ask_friends, () =>
+                ShowWithDialogConfirmRequest(gameLanguage.facebook_ask_friends, () =>
                 {
                     facebookService.PerformRequestUserFriendsPermission((ELVOVEXFacebookResult fbResult)=> 
                     {
@@ -118,9 +118,9 @@ namespace Fenvivan.Facebook {
             {
                 // A failed fetch logs in again and, on success, restarts the whole permission
                 // check.
-                facebookService.PerformFacebookLogin((ELVOVEXFacebookResult re_try_result) =>
+                facebookService.PerformFacebookLogin((ELVOVEXFacebookResult loginResult) =>
                 {
-                    if (re_try_result.IsSuccessful)
+                    if (loginResult.IsSuccessful)
                     {
                         LoadFriendList();
                     }
@@ -161,14 +161,14 @@ namespace Fenvivan.Facebook {
             if (count == 0)
                 return;
 
-            RectTransform rect_tansform = layout_group.GetComponent<RectTransform>();
+            RectTransform contentRect = layout_group.GetComponent<RectTransform>();
 
             // Sizes the content for one row per user. For example, cell 100, spacing 10, 5 users
             // and padding 20 + 20 give 110 * 5 + 40 = 590.
             float height = ((layout_group.cellSize.y + layout_group.spacing.y) *
                           count) + (layout_group.padding.bottom + layout_group.padding.top);
 
-            rect_tansform.sizeDelta = new Vector2(rect_tansform.rect.width, height);
+            contentRect.sizeDelta = new Vector2(contentRect.rect.width, height);
             //Generate User Item.
             for (int i = 0; i < count; i++)
             {

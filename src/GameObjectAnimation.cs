@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.InteropServices;
 
 public static class GameObjectAnimation
 {
@@ -31,7 +30,7 @@ public static class GameObjectAnimation
 	/// <param name="time">Time.</param>
 	/// <param name="easeType">Ease type.</param>
 	/// <param name="oncompleted">Oncompleted.</param>
-	static public void MoveToPingPong(this GameObject gameObject_, Vector3 position_, [Optional, DefaultParameterValue(1f)]float time, [Optional, DefaultParameterValue(LeanTweenType.linear)]LeanTweenType easeType, Action oncompleted = null)
+	static public void MoveToPingPong(this GameObject gameObject_, Vector3 position_, float time = 1f, LeanTweenType easeType = LeanTweenType.linear, Action oncompleted = null)
 	{
 		// With ping-pong looping, the tween may never finish, so the callback may never run.
 		LeanTween.move(gameObject_, position_, time).setEase(easeType).setOnComplete(() => 
@@ -43,7 +42,7 @@ public static class GameObjectAnimation
 		}).setLoopPingPong();
 	}
 	
-	static public void MoveToLocalPingPong(this GameObject gameObject_, Vector3 position_, [Optional, DefaultParameterValue(1f)]float time, [Optional, DefaultParameterValue(LeanTweenType.linear)]LeanTweenType easeType, Action oncompleted = null)
+	static public void MoveToLocalPingPong(this GameObject gameObject_, Vector3 position_, float time = 1f, LeanTweenType easeType = LeanTweenType.linear, Action oncompleted = null)
 	{
 		LeanTween.moveLocal(gameObject_, position_, time).setEase(easeType).setOnComplete(() => 
 		                                                                             {
@@ -62,7 +61,7 @@ public static class GameObjectAnimation
 	/// <param name="time">Time.</param>
 	/// <param name="easeType">Ease type.</param>
 	/// <param name="oncompleted">Oncompleted.</param>
-	static public void MoveTo(this GameObject gameObject_, Vector3 position_, [Optional, DefaultParameterValue(1f)]float time, [Optional, DefaultParameterValue(LeanTweenType.linear)]LeanTweenType easeType, Action oncompleted = null)
+	static public void MoveTo(this GameObject gameObject_, Vector3 position_, float time = 1f, LeanTweenType easeType = LeanTweenType.linear, Action oncompleted = null)
 	{
 		LeanTween.move(gameObject_, position_, time).setEase(easeType).setOnComplete(() => 
 		                                                                             {

@@ -12,7 +12,7 @@ public class Level : MonoBehaviour
 	void Start()
 	{
 		if ( ELVOVEXGameData.Instance.matchFruitData._dictionary_LevelSelect[number]["score"] > 0 ) {
-			lockimage.gameObject.SetActive(false);
+			lockimage.SetActive(false);
 			label.text = "" + number;
 		}
 		// The key is zero-padded, so level 7 reads "Level.007.StarsCount".

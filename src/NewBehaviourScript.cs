@@ -17,11 +17,11 @@ public class NewBehaviourScript : MonoBehaviour
 	{
 		// Children are stacked 1024 apart starting at -2687, in sibling order: -2687, -1663, -639
 		// and so on.
-		float height = -2687;
+		float positionY = -2687;
 		foreach (Transform child in transform) {
 			float positionX = child.GetComponent<RectTransform> ().anchoredPosition.x;
-			child.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (positionX,  height);
-			height += 1024;
+			child.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (positionX,  positionY);
+			positionY += 1024;
 		}
 	}
 	

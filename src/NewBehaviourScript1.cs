@@ -58,7 +58,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 		Scale (obj);
 		LeanTween.move (obj, position, time).setEase (leanTweenType).setOnComplete (() => {
 			// Each object is hidden when it arrives, and ResetPosition shows it again.
-			obj.gameObject.SetActive (false);
+			obj.SetActive (false);
 		});
 	}
 
@@ -74,7 +74,7 @@ public class NewBehaviourScript1 : MonoBehaviour
 		for (int i = 0; i < objectNeedMove.Count; i++) {
 			objectNeedMove [i].transform.position = startPosition [i];
 			objectNeedMove [i].transform.localScale = Vector3.one;
-			objectNeedMove [i].gameObject.SetActive (true);
+			objectNeedMove [i].SetActive (true);
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class SMPMFCloudService : MonoBehaviour
 
 
 		if (isSuccess) {
-			_cloudManager.PullFileFromCloud ("MatchFruitData_Cloud");
+			_cloudManager.PullFileFromCloud (ELVOVEXGameData.KEY_CLOUD_DATA);
 		} else {
 			FinishCLoudAction ();
 		}

@@ -71,22 +71,22 @@ public class ELVOVEXDeserailizeDataFromServer
     private ELVOVEXModelPushToServer ConvertCurrentLevelToDataSever(ELVOVEXModelPushToServer modelPushToServer, Dictionary<int, Dictionary<string, int>> dict_level)
     {
         
-        List<Levels> somelevel = new List<Levels>();
-        Dictionary<int, Dictionary<string, int>> x = ELVOVEXGameSystem.Instance.detechLevelsNeedToPush.DetectLevel(dict_level);
-        foreach (Dictionary<string, int> levels in x.Values)
+        List<Levels> pushedLevels = new List<Levels>();
+        Dictionary<int, Dictionary<string, int>> modifiedLevels = ELVOVEXGameSystem.Instance.detechLevelsNeedToPush.DetectLevel(dict_level);
+        foreach (Dictionary<string, int> levelData in modifiedLevels.Values)
         {
-            Levels _levels = new Levels();
+            Levels level = new Levels();
             // Finds the level number by matching the inner dictionary by reference; each pass
             // scans the whole dictionary.
-            _levels.number = x.Where((KeyValuePair<int, Dictionary<string, int>> e) => e.Value == levels).First().Key;
+            level.number = modifiedLevels.Where(e => e.Value == levelData).First().Key;
             // Every level entry must hold both "score" and "star" keys, or the lookup throws.
-            _levels.score = levels["score"];
-            _levels.star = levels["star"];
-            somelevel.Add(_levels);
+            level.score = levelData["score"];
+            level.star = levelData["star"];
+            pushedLevels.Add(level);
 
         } 
 
-        modelPushToServer.levels = somelevel;
+        modelPushToServer.levels = pushedLevels;
         return modelPushToServer;
     }
 
@@ -146,8 +146,7 @@ public class ELVOVEXDetectLevelsNeedToPush
     public void RemoveLevelModify(int level)
     {
         ELVOVEXGameData.Instance.List_Level_Modify.Remove(level);
-        string _data = JsonConvert.SerializeObject(ELVOVEXGameData.Instance.List_Level_Modify);
-        PlayerPrefs.SetString("levelModify", _data);
+        PlayerPrefs.SetString("levelModify", JsonConvert.SerializeObject(ELVOVEXGameData.Instance.List_Level_Modify));
         
     }
 

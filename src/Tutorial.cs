@@ -8,7 +8,7 @@ public class Tutorial : MonoBehaviour
 
     public Image image;
 
-    private int i = 0;
+    private int page = 0;
 
     [SerializeField]
     private RectTransform back;
@@ -16,7 +16,7 @@ public class Tutorial : MonoBehaviour
     private RectTransform next;
     private void OnEnable()
     {
-        CheckNextBack(i);
+        CheckNextBack(page);
     }
     public void Next(RectTransform button)
     {
@@ -25,11 +25,11 @@ public class Tutorial : MonoBehaviour
         // already played.
         ELVOVEXAnimationButtonExtension.AnimationBobblePlay(button, () =>
         {
-            i++;
-            CheckNextBack(i);
+            page++;
+            CheckNextBack(page);
             // Buttons are set from the unclamped index, then the index is pulled back into range.
             // With 3 sprites, Next on page 2 gives 3, disables next, and stays on 2.
-            i = Mathf.Clamp(i, 0, sprites.Length - 1);
+            page = Mathf.Clamp(page, 0, sprites.Length - 1);
             SetImage();
         });
     }
@@ -39,20 +39,20 @@ public class Tutorial : MonoBehaviour
         SoundBase.Instance._audioSource.PlayOneShot(SoundBase.Instance.click);
         ELVOVEXAnimationButtonExtension.AnimationBobblePlay(button, () =>
         {
-            i--;
-            CheckNextBack(i);
-            i = Mathf.Clamp(i, 0, sprites.Length - 1);
+            page--;
+            CheckNextBack(page);
+            page = Mathf.Clamp(page, 0, sprites.Length - 1);
             SetImage();
         });
     }
     private void SetImage()
     {
-        image.sprite = sprites[i];
+        image.sprite = sprites[page];
     }
 
-    private void CheckNextBack(int i)
+    private void CheckNextBack(int page)
     {
-        if (i >= sprites.Length - 1)
+        if (page >= sprites.Length - 1)
         {
             next.gameObject.GetComponent<Button>().interactable = false;
         }
@@ -61,7 +61,7 @@ public class Tutorial : MonoBehaviour
             next.gameObject.GetComponent<Button>().interactable = true; 
         }
 
-        if (i <= 0)
+        if (page <= 0)
         {
             back.gameObject.GetComponent<Button>().interactable = false;
         }

@@ -26,7 +26,7 @@ namespace Fenvivan.VersionManagerFramework
 		public String _filePathWithName;
 		private ELVOVEXMigrationStrategyProvider _migrationStrategyProvider;
 		private ELVOVEXVersionManagerConfiguration _versionManagerConfiguration;
-		private ELVOVEXMigrationStrategyTemplate _strategies;
+		private ELVOVEXMigrationStrategyTemplate _strategy;
 		private SMPIVersionManagerEventAware _eventDelegate;
 		private List<SMPICustomVersionManagerBehaviour> _listCustomVersionManager;
 
@@ -43,7 +43,7 @@ namespace Fenvivan.VersionManagerFramework
 		public void InitializeWithFilePath(String _path)
 		{
 			this._filePathWithName = _path;
-			this.Instance ();
+			this.CreateMembers ();
 		}
 		/// <summary>
 		/// Initializes the manager.  Takes no argument.
@@ -53,14 +53,14 @@ namespace Fenvivan.VersionManagerFramework
 		public void Initialize()
 		{
 			this._filePathWithName = Application.persistentDataPath +  "/version.txt";
-			this.Instance ();
+			this.CreateMembers ();
 		}
 
 		/// <summary>
 		/// Replaces the provider, configuration and custom list, so strategies or a running version
 		/// set before initialization are lost.
 		/// </summary>
-		private void Instance()
+		private void CreateMembers()
 		{
 			this._migrationStrategyProvider = new ELVOVEXMigrationStrategyProvider ();
 			this._versionManagerConfiguration = new ELVOVEXVersionManagerConfiguration ();
@@ -188,14 +188,14 @@ namespace Fenvivan.VersionManagerFramework
 					/// Get the strategy from the list
 					/// 
 
-					this._strategies = 
+					this._strategy = 
 					this._migrationStrategyProvider.GetMigrationStrategyWithVersion(
 						_installedVersion, this.GetRunningVersion ());
 
 					// The version file is updated even when the migration cancelled or failed,
 					// because ApplyMigrationTemplate catches MigrationException and returns
 					// normally.
-					this._strategies.ApplyMigrationTemplate ();
+					this._strategy.ApplyMigrationTemplate ();
 					Debug.Log ("Apply Existed strategy and update version file to running version");
 					
 					//Everything is fine, override the version file with running version

@@ -225,7 +225,7 @@ public class ELVOVEXFacebookService
 
     private IEnumerator IELoadProfileByURL(string id, string url, Image image)
     {
-        if (SetImageFromCatch(id, image) || string.IsNullOrEmpty(url)) yield break;
+        if (SetImageFromCache(id, image) || string.IsNullOrEmpty(url)) yield break;
         WWW www = new WWW(url);
         yield return www;
         if (string.IsNullOrEmpty(www.error)) SaveAndSetImage(id, www.bytes, image);
@@ -234,9 +234,9 @@ public class ELVOVEXFacebookService
     /// <summary>
     /// Shows the picture of this user, asked of the Graph API the first time and from the cache afterwards.
     /// </summary>
-    public IEnumerator LoadUserImageRoundWithCatch(string id, Image image)
+    public IEnumerator LoadUserImageRoundWithCache(string id, Image image)
     {
-        if (SetImageFromCatch(id, image)) yield break;
+        if (SetImageFromCache(id, image)) yield break;
         IGraphResult picture = null;
         FB.API(id + "/picture?type=square&width=128&height=128", HttpMethod.GET, (IGraphResult result) => picture = result);
         while (picture == null) yield return null;
@@ -246,7 +246,7 @@ public class ELVOVEXFacebookService
     /// <summary>
     /// Deletes every cached profile picture, so the next showing downloads them again.
     /// </summary>
-    public void ClearProfilesImageCatch()
+    public void ClearProfilesImageCache()
     {
         foreach (string file in Directory.GetFiles(Application.persistentDataPath, PROFILE_IMAGE_PREFIX + "*"))
         {
@@ -259,7 +259,7 @@ public class ELVOVEXFacebookService
         return Path.Combine(Application.persistentDataPath, PROFILE_IMAGE_PREFIX + id + ".png");
     }
 
-    private static bool SetImageFromCatch(string id, Image image)
+    private static bool SetImageFromCache(string id, Image image)
     {
         string path = ImagePath(id);
         return !string.IsNullOrEmpty(id) && File.Exists(path) && SetImage(File.ReadAllBytes(path), image);

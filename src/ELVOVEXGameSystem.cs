@@ -200,7 +200,7 @@ public class ELVOVEXGameSystem : MonoBehaviour
     {
         // Listeners run before the cached profile images and login date are cleared.
         if (OnLogoutComplete != null) { OnLogoutComplete.Invoke(); }
-        facebookService.ClearProfilesImageCatch();
+        facebookService.ClearProfilesImageCache();
         PlayerPrefs.DeleteKey("MF_FB_LOGIN_DATE");
         _navigator.SetBusy(false);
     }

@@ -69,7 +69,7 @@ public class ELVOVEXMapFacebookUsers : MonoBehaviour {
         if (Application.internetReachability != NetworkReachability.NotReachable && facebookService.IsUserLogin())
         {
             SetProfileOnlineMode(true);
-            CheckExpireCatch();
+            CheckExpireCache();
             facebookService.GetAllFriendsWithoutPublicPermission(FriendRecivceFromFacebook);
         }
         else
@@ -174,18 +174,18 @@ public class ELVOVEXMapFacebookUsers : MonoBehaviour {
         userItems.Add(userItem);
     }
 
-    private void CheckExpireCatch()
+    private void CheckExpireCache()
     {
         // With no stored date, nothing is cleared here. A date 7 or more days old clears the
         // avatar cache and stores today's date.
         string dateString = PlayerPrefs.GetString("MF_FB_LOGIN_DATE", string.Empty);
-        DateTime catchDate;
+        DateTime cacheDate;
         if (dateString != string.Empty)
         {
-            catchDate = DateTime.Parse(dateString);
-            if ((DateTime.Now - catchDate).TotalDays >= 7) //7 day
+            cacheDate = DateTime.Parse(dateString);
+            if ((DateTime.Now - cacheDate).TotalDays >= 7) //7 day
             {
-                ELVOVEXGameSystem.Instance.facebookService.ClearProfilesImageCatch();
+                ELVOVEXGameSystem.Instance.facebookService.ClearProfilesImageCache();
                 PlayerPrefs.SetString("MF_FB_LOGIN_DATE", DateTime.Now.ToShortDateString());
                 PlayerPrefs.Save();
             }

@@ -107,7 +107,7 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 	{
 		
 		// When the level is cached, no server request is sent and no loading text is shown.
-		ELVOVEXDataLevelTopScore[] levelTopScores = GetLevelTopScoreFromCatch(level);
+		ELVOVEXDataLevelTopScore[] levelTopScores = GetLevelTopScoreFromCache(level);
 		
 		if (levelTopScores != null)
 		{
@@ -336,7 +336,7 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 	{
 		if (dataScoreUsers != null)
 		{
-			AddLevelTopScoreToCatch(level, dataScoreUsers);
+			AddLevelTopScoreToCache(level, dataScoreUsers);
 			PrepareToCloneItem(dataScoreUsers);
 		}
 		else
@@ -462,11 +462,11 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Gets the level top score from catch.
+	/// Gets the level top score from cache.
 	/// </summary>
-	/// <returns>The level top score from catch.</returns>
+	/// <returns>The level top score from cache.</returns>
 	/// <param name="level">Level.</param>
-	ELVOVEXDataLevelTopScore[] GetLevelTopScoreFromCatch(int level)
+	ELVOVEXDataLevelTopScore[] GetLevelTopScoreFromCache(int level)
 	{
 		foreach (LevelUesrsBestScore elementLevel in listTopScore)
 		{
@@ -479,11 +479,11 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Adds the level top score to catch.
+	/// Adds the level top score to cache.
 	/// </summary>
 	/// <param name="level">Level.</param>
 	/// <param name="userTopScore">User top score.</param>
-	void AddLevelTopScoreToCatch(int level, ELVOVEXDataLevelTopScore[] userTopScore)
+	void AddLevelTopScoreToCache(int level, ELVOVEXDataLevelTopScore[] userTopScore)
 	{
 		LevelUesrsBestScore levelUesrsBestScore = new LevelUesrsBestScore();
 		levelUesrsBestScore.level = level;

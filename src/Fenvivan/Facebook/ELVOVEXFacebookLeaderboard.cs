@@ -192,7 +192,7 @@ namespace Fenvivan.Facebook {
                 _item.score_text.text = level > 1 ? level + "  \tLEVELS" : level + "  \tLEVEL";
 
                 // The avatar loads in a coroutine, so rows can appear before their pictures.
-                StartCoroutine(facebookService.LoadUserImageRoundWithCatch(users[i].userId, _item.sp_img));
+                StartCoroutine(facebookService.LoadUserImageRoundWithCache(users[i].userId, _item.sp_img));
 
                 Transform t = _item.transform;
                 t.name = "Item" + (i + 1);

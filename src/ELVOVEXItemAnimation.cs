@@ -26,30 +26,30 @@ public class ELVOVEXItemAnimation : MonoBehaviour {
 		// tile that is moving into place.
 		List<Square> listItem = GetItemsAffect (square_, 1).Where(e => e!=null && e!=switchItem.square).ToList();
 
-		foreach (var item in listItem) {
-			if(item !=null)
+		foreach (var square in listItem) {
+			if(square !=null)
 			{
-				if(item.item !=null)
+				if(square.item !=null)
 				{
 
-					Vector3 pointAffect = PositionTarget(square_, item);
-					LeanTween.move(item.item.gameObject,pointAffect,0.1f).setEase(LeanTweenType.linear);
+					Vector3 pointAffect = PositionTarget(square_, square);
+					LeanTween.move(square.item.gameObject,pointAffect,0.1f).setEase(LeanTweenType.linear);
 					// A block is moved along with the tile only when the square holds exactly one;
 					// zero or several blocks stay where they are.
-					if(item.block.Count ==1)
+					if(square.block.Count ==1)
 					{
-						Vector3 pointAffectBlock = PositionBlockTarget(square_, item);
-						LeanTween.move(item.block[0].gameObject,pointAffectBlock,0.1f).setEase(LeanTweenType.linear);
+						Vector3 pointAffectBlock = PositionBlockTarget(square_, square);
+						LeanTween.move(square.block[0].gameObject,pointAffectBlock,0.1f).setEase(LeanTweenType.linear);
 
 					}
 
 				}
 				else 
 				{
-					if(item.block.Count ==1)
+					if(square.block.Count ==1)
 					{
-						Vector3 pointAffectBlock = PositionBlockTarget(square_, item);
-						LeanTween.move(item.block[0].gameObject,pointAffectBlock,0.1f).setEase(LeanTweenType.linear);
+						Vector3 pointAffectBlock = PositionBlockTarget(square_, square);
+						LeanTween.move(square.block[0].gameObject,pointAffectBlock,0.1f).setEase(LeanTweenType.linear);
 						
 					}
 				}
@@ -64,12 +64,12 @@ public class ELVOVEXItemAnimation : MonoBehaviour {
 	/// </summary>
 	public void ScaleAnimationAffect(Square square_, List<Square> listItem)
 	{
-		foreach (var item in listItem) {
-			if(item!=null && item.item !=null)
+		foreach (var square in listItem) {
+			if(square!=null && square.item !=null)
 			{
-				Vector3 pointAffect = ScaleTarget(square_, item);
+				Vector3 pointAffect = ScaleTarget(square_, square);
 				
-				LeanTween.scale(item.item.gameObject,pointAffect,0.3f).setEase(LeanTweenType.easeOutBack).setOnComplete(()=>{});
+				LeanTween.scale(square.item.gameObject,pointAffect,0.3f).setEase(LeanTweenType.easeOutBack).setOnComplete(()=>{});
 			}
 		}
 	}
@@ -97,28 +97,28 @@ public class ELVOVEXItemAnimation : MonoBehaviour {
 
 		ScaleAnimationAffect (square_, list_added_more);
 
-		foreach (var item in listItem) {
-			if(item!=null)
+		foreach (var square in listItem) {
+			if(square!=null)
 			{
-				if(item.item !=null)
+				if(square.item !=null)
 				{
 					
-					Vector3 pointAffect = PositionTarget(square_, item);
-					LeanTween.move(item.item.gameObject,pointAffect,0.3f).setEase(LeanTweenType.linear);
-					if(item.block.Count ==1)
+					Vector3 pointAffect = PositionTarget(square_, square);
+					LeanTween.move(square.item.gameObject,pointAffect,0.3f).setEase(LeanTweenType.linear);
+					if(square.block.Count ==1)
 					{
-						Vector3 pointAffectBlock = PositionBlockTarget(square_, item);
-						LeanTween.move(item.block[0].gameObject,pointAffectBlock,0.3f).setEase(LeanTweenType.linear);
+						Vector3 pointAffectBlock = PositionBlockTarget(square_, square);
+						LeanTween.move(square.block[0].gameObject,pointAffectBlock,0.3f).setEase(LeanTweenType.linear);
 						
 					}
 					
 				}
 				else 
 				{
-					if(item.block.Count ==1)
+					if(square.block.Count ==1)
 					{
-						Vector3 pointAffectBlock = PositionBlockTarget(square_, item);
-						LeanTween.move(item.block[0].gameObject,pointAffectBlock,0.3f).setEase(LeanTweenType.linear);
+						Vector3 pointAffectBlock = PositionBlockTarget(square_, square);
+						LeanTween.move(square.block[0].gameObject,pointAffectBlock,0.3f).setEase(LeanTweenType.linear);
 						
 					}
 				}
@@ -144,28 +144,28 @@ public class ELVOVEXItemAnimation : MonoBehaviour {
 		
 		List<Square> listItem = GetItemsAffect (square_, 1).Where(e => e!=null && e!=switchItem.square).ToList();
 		
-		foreach (var item in listItem) {
-			if(item !=null)
+		foreach (var square in listItem) {
+			if(square !=null)
 			{
-				if(item.item !=null)
+				if(square.item !=null)
 				{
 					
-					Vector3 pointAffect = item.transform.position;
-					LeanTween.move(item.item.gameObject,pointAffect,0.15f).setEase(LeanTweenType.easeOutSine);
-					if(item.block.Count ==1)
+					Vector3 pointAffect = square.transform.position;
+					LeanTween.move(square.item.gameObject,pointAffect,0.15f).setEase(LeanTweenType.easeOutSine);
+					if(square.block.Count ==1)
 					{
-						Vector3 pointAffectBlock = item.transform.position;
-						LeanTween.move(item.block[0].gameObject,pointAffectBlock,0.15f).setEase(LeanTweenType.easeOutSine);
+						Vector3 pointAffectBlock = square.transform.position;
+						LeanTween.move(square.block[0].gameObject,pointAffectBlock,0.15f).setEase(LeanTweenType.easeOutSine);
 						
 					}
 					
 				}
 				else 
 				{
-					if(item.block.Count ==1)
+					if(square.block.Count ==1)
 					{
-						Vector3 pointAffectBlock = item.transform.position;
-						LeanTween.move(item.block[0].gameObject,pointAffectBlock,0.15f).setEase(LeanTweenType.easeOutSine);
+						Vector3 pointAffectBlock = square.transform.position;
+						LeanTween.move(square.block[0].gameObject,pointAffectBlock,0.15f).setEase(LeanTweenType.easeOutSine);
 						
 					}
 				}
@@ -184,31 +184,31 @@ public class ELVOVEXItemAnimation : MonoBehaviour {
 			return;
 		}
 		
-		foreach (var item in list_square) {
-			if(item !=null)
+		foreach (var square in list_square) {
+			if(square !=null)
 			{
-				if(item.item !=null)
+				if(square.item !=null)
 				{
 					
-					Vector3 pointAffect = item.transform.position;
+					Vector3 pointAffect = square.transform.position;
 
 					// The scale is set to 0.6, not to what it was before the push, so this value
 					// has to match the tiles' resting scale.
-					LeanTween.scale(item.item.gameObject,new Vector3(0.6f,0.6f,1f),0.25f).setEase(LeanTweenType.linear);
-					LeanTween.move(item.item.gameObject,pointAffect,0.25f).setEase(LeanTweenType.easeOutSine);
-					if(item.block.Count ==1)
+					LeanTween.scale(square.item.gameObject,new Vector3(0.6f,0.6f,1f),0.25f).setEase(LeanTweenType.linear);
+					LeanTween.move(square.item.gameObject,pointAffect,0.25f).setEase(LeanTweenType.easeOutSine);
+					if(square.block.Count ==1)
 					{
-						LeanTween.move(item.block[0].gameObject, item.transform.position,0.25f).setEase(LeanTweenType.easeOutSine);
+						LeanTween.move(square.block[0].gameObject, square.transform.position,0.25f).setEase(LeanTweenType.easeOutSine);
 						
 					}
 					
 				}
 				else 
 				{
-					if(item.block.Count ==1)
+					if(square.block.Count ==1)
 					{
 
-						LeanTween.move(item.block[0].gameObject, item.transform.position,0.25f).setEase(LeanTweenType.easeOutSine);
+						LeanTween.move(square.block[0].gameObject, square.transform.position,0.25f).setEase(LeanTweenType.easeOutSine);
 						
 					}
 				}

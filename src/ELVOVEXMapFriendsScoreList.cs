@@ -160,7 +160,7 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 				}
 				else
 				{
-					AskPublicWithoutComfirm();
+					AskFriendPermissionWithoutConfirm();
 				}
 			}
 		});
@@ -182,7 +182,7 @@ public class ELVOVEXMapFriendsScoreList : MonoBehaviour {
 		isBusy = false;
 	}
 	
-	void AskPublicWithoutComfirm()
+	void AskFriendPermissionWithoutConfirm()
 	{
 		if(!facebookService.ContainsPermission(ELVOVEXFacebookService.USER_FRIENDS_PERMISSION))
 		{
